@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class CalculduFond3 : MonoBehaviour {
+	
+	// Use this for initialization
+	void Awake () {
+		
+		float tw = (Screen.width/(64f)) ;
+		float th = (Screen.height/(64f));  
+		renderer.material.mainTextureScale  = new Vector2(  tw , th );
+		
+	}
+}
