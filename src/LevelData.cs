@@ -208,6 +208,11 @@ public class LevelData {
 		TextToLayer(indexValues[7], objects, "0-0-0-1");
 		if (indexValues.Length <= 11)
 			GlobalData.BOSSLEVEL = MaxMobLevel(objects);
+		// a dragon (mob type 8) or demon (9) makes it a lair
+		GlobalData.DRAGON = 0;
+		foreach (string cell in objects)
+			if (cell.StartsWith("MOB-8-") || cell.StartsWith("MOB-9-"))
+				GlobalData.DRAGON = cell[4] == '8' ? 1 : 2;
 		GlobalData.panelContent.Clear();
 		if (indexValues.Length > 12 && indexValues[12] != "")
 			foreach (string panel in indexValues[12].Split('|')) {
