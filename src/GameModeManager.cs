@@ -50,6 +50,7 @@ public class GameModeManager : MonoBehaviour
 		GlobalData.GameMode = "NORMAL";
 		GlobalData.GameState = "ROGUE";
 		GlobalData.DUNGEON_MODE = 3;
+		Application.LoadLevel("DungeonBoardROGUE");
 	} // StartRogueLike()
 
 	// Update is called once per frame

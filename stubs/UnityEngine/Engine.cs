@@ -21,6 +21,9 @@ namespace UnityEngine
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
 		public static bool Building { get; private set; }
 
+		/// <summary>Every object of the scene (active or not), in the order they were made.</summary>
+		public static IEnumerable<GameObject> Objects => Engine.objects.ToList();
+
 		/// <summary>Runs one frame.</summary>
 		public static void Frame() => Engine.Frame();
 
@@ -29,7 +32,9 @@ namespace UnityEngine
 		{
 			Engine.objects.Clear(); Engine.destroyQueue.Clear(); Engine.invokes.Clear(); Engine.coroutines.Clear();
 			Engine.pendingLevel = null; Application.loadedLevelName = null;
-			Time.time = 0; Time.frameCount = 0; Screen.showCursor = true;
+			Time.time = 0; Time.frameCount = 0;
+			Screen.width = 1366; Screen.height = 768; Screen.showCursor = true; Screen.sleepTimeout = 0;
+			Event.current = new Event();
 			Input.Reset(); GUI.Reset(); PlayerPrefs.values = null;
 			Random.rng = Random.Make();
 			Physics.gravity = new Vector3(0, -9.81f, 0);

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	/// <summary>Plays the host's part: the scene table, the frame loop and the typed commands.
+	/// The console program and the tests both drive the game through it.</summary>
+	public class Host
+	{
+		// Scene methods: static methods marked [Scene("Name")] anywhere in the player.
+		static readonly Dictionary<string, MethodInfo> scenes = typeof(Host).Assembly.GetTypes()
+			.SelectMany(t => t.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			.Where(m => m.GetCustomAttribute<SceneAttribute>() != null)
+			.ToDictionary(m => m.GetCustomAttribute<SceneAttribute>().Name);
+		static readonly string[] managers = { "GUIMANAGER", "GAMEMANAGER", "EDITORMANAGER" };
+		static GameServer.Server server;
+
+		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>
+		public int FramesPerCommand = 2;
+
+		/// <summary>Starts the stand-in game server, loads the saved profile and the first scene.</summary>
+		public void Start(string scene)
+		{
+			server?.Stop();
+			server = new GameServer.Server();
+			server.Start();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+			StandIn.SceneBuilder = Build;
+			LoadLevelo.LoadPlayerPrefs();
+			Load(scene);
+		}
+
+		public void Load(string scene)
+		{
+			Application.LoadLevel(scene);
+			Frames(1 + FramesPerCommand);
+		}
+
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n; i++) StandIn.Frame();
+		}
+
+		static void Build(string name)
+		{
+			scenes.TryGetValue(name, out var m);
+			if (m == null) StandIn.Print("(scene " + name + " is not in the player: an empty scene)");
+			StandIn.Build(name, m == null ? null : () => m.Invoke(null, null));
+		}
+
+		/// <summary>Runs one command line; false when it was "quit".</summary>
+		public bool Run(string line)
+		{
+			var a = Split(line);
+			if (a.Count == 0) return true;
+			string Rest(int i) => string.Join(" ", a.Skip(i));
+			float F(int i) => float.Parse(a[i], CultureInfo.InvariantCulture);
+			int frames = FramesPerCommand;
+			try
+			{
+				switch (a[0])
+				{
+					case "send":
+						var target = a.Count > 2 ? GameObject.Find(a[1]) : null;
+						int at = target == null ? 1 : 2;
+						(target ?? Manager())?.SendMessage(a[at], a.Count > at + 1 ? Rest(at + 1) : null);
+						break;
+					case "key": Input.Tap(Key(a[1])); break;
+					case "hold": Input.Press(Key(a[1])); break;
+					case "release": Input.Release(Key(a[1])); break;
+					case "click": case "rclick":
+						Input.MoveMouse(F(1) * 64 + 32, F(2) * 64 + 32);
+						Input.Tap(a[0] == "click" ? "mouse0" : "mouse1");
+						break;
+					case "scroll": Input.Scroll(F(1)); break;
+					case "type": Set(a[1], "tk2dUITextInput", "Text", Rest(2)); break;
+					case "toggle": Set(a[1], "tk2dUIToggleButton", "IsOn", a[2] == "on"); break;
+					case "slide": Set(a[1], "tk2dUIScrollbar", "Value", F(2)); break;
+					case "gui": GUI.Press(Rest(1)); break;
+					case "field": GUI.Type(a[1], Rest(2)); break;
+					case "wait": frames = (int)Math.Ceiling(F(1) * 30); break;
+					case "frames": frames = int.Parse(a[1]); break;
+					case "load": Application.LoadLevel(a[1]); break;
+					case "show": Show(); frames = 0; break;
+					case "quit": return false;
+					default: StandIn.Print("unknown command: " + a[0]); frames = 0; break;
+				}
+			}
+			catch (Exception e) when (e is ArgumentException || e is FormatException || e is NullReferenceException || e is InvalidCastException)
+			{
+				StandIn.Print("bad command: " + line + " (" + e.Message + ")");
+			}
+			Frames(frames);
+			return true;
+		}
+
+		// Words split at spaces; "double quotes" keep spaces in one word.
+		static List<string> Split(string line)
+		{
+			var words = new List<string>();
+			var w = new StringBuilder();
+			bool quoted = false, any = false;
+			foreach (var ch in line.Trim() + " ")
+			{
+				if (ch == '"') { quoted = !quoted; any = true; }
+				else if (ch == ' ' && !quoted) { if (any || w.Length > 0) words.Add(w.ToString()); w.Clear(); any = false; }
+				else w.Append(ch);
+			}
+			return words;
+		}
+
+		// A KeyCode name (Escape, UpArrow, F1) or the key's string name (1, space, [0]).
+		static string Key(string name) =>
+			!name.All(char.IsDigit) && Enum.TryParse<KeyCode>(name, true, out var k) ? Input.Name(k) : name.ToLowerInvariant();
+
+		static IEnumerable<GameObject> AllActive() => StandIn.Objects.Where(g => g.activeInHierarchy);
+
+		static bool IsGame(Component c) => c is MonoBehaviour && c.GetType().Assembly == typeof(LoadLevelo).Assembly;
+
+		static GameObject Manager() =>
+			managers.Select(GameObject.Find).FirstOrDefault(g => g != null)
+			?? AllActive().FirstOrDefault(g => g.name.ToUpperInvariant().Contains("MANAGER") && g.GetComponents<Component>().Any(IsGame))
+			?? AllActive().FirstOrDefault(g => g.GetComponents<Component>().Any(IsGame));
+
+		static void Set(string objectName, string typeName, string member, object value)
+		{
+			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == typeName || (typeName == "tk2dUIToggleButton" && x.GetType().Name == "tk2dUIToggleControl"));
+			if (c == null) { StandIn.Print("no " + typeName + " on " + objectName); return; }
+			var t = c.GetType();
+			var p = t.GetProperty(member);
+			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
+		}
+
+		static object Static(string type, string member)
+		{
+			var t = typeof(LoadLevelo).Assembly.GetType(type);
+			return t?.GetField(member)?.GetValue(null) ?? t?.GetProperty(member)?.GetValue(null);
+		}
+
+		void Show()
+		{
+			StandIn.Print("current scene: " + Application.loadedLevelName);
+			foreach (var g in AllActive())
+				foreach (var c in g.GetComponents<Component>())
+				{
+					var m = (MemberInfo)c.GetType().GetProperty("text") ?? c.GetType().GetProperty("Text") ?? (MemberInfo)c.GetType().GetField("text") ?? c.GetType().GetField("Text");
+					var v = m is PropertyInfo p ? p.GetValue(c) : (m as FieldInfo)?.GetValue(c);
+					if (v is string s && s.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
+				}
+			foreach (var l in GUI.Shown) StandIn.Print("  gui " + l);
+			if (Camera.main != null) StandIn.Print("camera: fieldOfView " + Camera.main.fieldOfView);
+			if (Static("LevelData", "dataTilesLayer") is bool[,] tiles && Static("LevelData", "dataObjectsLayer") is string[,] objs && Static("LevelData", "dataDarksLayer") is bool[,] darks
+				&& Static("GlobalData", "COLUMNS") is int cols && Static("GlobalData", "ROWS") is int rows
+				&& (tiles.Cast<bool>().Any(b => b) || objs.Cast<string>().Any(o => o != null && o.Length > 0 && o[0] != '0')))
+			{
+				StandIn.Print("board (# wall, . floor, first letter of an object; lower case or , in the dark):");
+				for (int y = rows - 1; y >= 0; y--)
+				{
+					var row = new StringBuilder();
+					for (int x = 0; x < cols; x++)
+					{
+						char ch = tiles[x, y] ? '#' : objs[x, y] != null && objs[x, y].Length > 0 && objs[x, y][0] != '0' ? objs[x, y][0] : '.';
+						row.Append(darks[x, y] ? (ch == '.' ? ',' : char.ToLowerInvariant(ch)) : ch);
+					}
+					StandIn.Print(y.ToString().PadLeft(3) + " " + row);
+				}
+			}
+			var stats = new[] { "PLAYER_LIFE", "PLAYER_LIFEMAX", "PLAYER_MANA", "PLAYER_GOLD", "PLAYER_XP", "PLAYER_LEVEL", "GameState", "DUNGEON_MODE" };
+			StandIn.Print("stats: " + string.Join(" ", stats.Select(s => (s.StartsWith("PLAYER_") ? s.Substring(7) : s) + " " + Static("GlobalData", s))));
+		}
+	}
+}
