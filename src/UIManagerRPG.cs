@@ -27,12 +27,6 @@ public class UIManagerRPG : MonoBehaviour
 		inFight = false;
 	}
 
-	public void Start()
-	{
-		UpdatePlayerStats();
-		ShowKey(1);
-	}
-
 	/// <summary>Sets a text mesh, printing only real changes (refreshInfo runs every frame).</summary>
 	public void SetText(tk2dTextMesh mesh, string text)
 	{
