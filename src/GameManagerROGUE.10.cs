@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+// The path finder (Point3D, World, PathFinder) stands nested in GameManager (GameManager.7, the fullest
+// copy) and GameManagerRPG (.11/.12); the rogue board uses the copy that is in the build.
+using Paths = GameManagerRPG;
 
 // The rogue board's state and the members its other parts call but none holds: board input,
 // the path preview, the fight, the cell readers, run set-up and the small board effects.
@@ -65,9 +68,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	World world = new World(36, 32);
 	#endregion
 
-	// The path finder is GameManager's; the rogue names its types through these.
-	public class Point3D : GameManager.Point3D { public Point3D(int x, int y, int z) : base(x, y, z) {} }
-	public class World : GameManager.World { public World(int width, int height) : base(width, height) {} }
+	// The rogue board names the path finder's types through these.
+	public class Point3D : Paths.Point3D { public Point3D(int x, int y, int z) : base(x, y, z) {} }
+	public class World : Paths.World { public World(int width, int height) : base(width, height, 1) {} }
 
 	void Awake() {
 		instance = this;
@@ -203,6 +206,15 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	#endregion
 
 	#region Board input
+	/// <summary>The start panels' button: the panels go and the board takes input.</summary>
+	void OffInfo() {
+		AudioController.Play("Toggle");
+		startInfos.SetActive(false);
+		NameAtStart.SetActive(false);
+		fondNoirTotal.SetActive(false);
+		GlobalData.questionAsk = cantRun = cantHitKey = cantClick = false;
+	}
+
 	void KeysTest() {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			mainMenuOn = !mainMenuOn;
@@ -270,7 +282,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		int tx = GlobalData.boardX, ty = GlobalData.boardY, hx = GlobalData.PlayerPosX, hy = GlobalData.PlayerPosY;
 		aPathX.Clear(); aPathY.Clear(); aDir.Clear();
 		if (LevelData.dataDarksLayer[tx, ty] || (tx == hx && ty == hy)) return;
-		GameManager.SearchNode node = GameManager.PathFinder.FindPath(world, new Point3D(hx, hy, 0), new Point3D(tx, ty, 0));
+		Paths.SearchNode node = Paths.PathFinder.FindPath(world, new Point3D(hx, hy, 0), new Point3D(tx, ty, 0));
 		if (node == null) return;
 		aPathX.Add(hx); aPathY.Add(hy); aDir.Add(0);
 		for (node = node.next; node != null; node = node.next) {
