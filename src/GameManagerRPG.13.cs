@@ -174,7 +174,9 @@ public partial class GameManagerRPG : MonoBehaviour
 		dontGo2 = Screen.height - 85;
 		GlobalData.zoomState = 0;
 		camSprite.GetComponentInChildren<AlignedCamera>().scale = 1;
-		CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		GlobalData.BasePosX = GlobalData.BasePosY = -32;
+		camSprite.transform.position = new Vector3(-32, -32, -500);
+		MoveCam();
 		ColorRarityPlayer();
 		UIManagerRPG.Instance.UpdatePlayerStats();
 		UIManagerRPG.Instance.ShowKey(1);
@@ -574,10 +576,16 @@ public partial class GameManagerRPG : MonoBehaviour
 		cantHitKey = false;
 	}
 
-	/// <summary>The camera follows the player.</summary>
+	/// <summary>
+	/// The camera follows the player on a board larger than the screen; a board that fits stays
+	/// shown from its corner (cell 0,0 at the screen's corner).
+	/// </summary>
 	void MoveCam()
 	{
-		CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		if (GlobalData.COLUMNS * 64 > dontGo || GlobalData.ROWS * 64 > Screen.height)
+		{
+			CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		}
 	}
 
 	/// <summary>Leaves GlobalData ready for the board scene to load its level afresh.</summary>

@@ -922,8 +922,8 @@ public partial class GameManagerRPG : MonoBehaviour
 			testLayer[xtest,ytest] = true;
 
 			//get the new test calculated
-			test_x = xtest + test_x;
-			test_y = ytest + test_y;
+			test_x = xtest - GlobalData.COLUMNS + testX - 1;
+			test_y = ytest - GlobalData.ROWS + testY - 1;
 			
 			//check if we are not off the worklayer (needed to calc properly a certain tiles)
 			
