@@ -41,7 +41,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	int[] mobDiceUnCommon = {7, 8, 9, 10, 11, 12};
 	int[] mobDiceRare = {14, 15, 16, 17, 18, 19};
 	int[] mobDiceEpic = {21, 22, 23, 24};
-	int[,] numPower = {{7, 6, 8}, {11, 10, 9}, {13, 12, 14}, {17, 15, 16}, {7, 19, 20}};
+	int[,] numPower = {{7, 6, 8}, {11, 10, 9}, {12, 14, 13}, {15, 17, 16}, {18, 19, 20}};
 
 	// the board
 	World world = new World(GlobalData.COLUMNS, GlobalData.ROWS, 1);
@@ -86,7 +86,7 @@ public partial class GameManagerRPG : MonoBehaviour
 
 	// player base stats by class (warrior, archer, priest, mage, thief) at level 1, and per level
 	static int[] baseLife = {60, 50, 55, 45, 50}, baseAttack = {12, 11, 9, 10, 11}, baseDefense = {9, 7, 8, 6, 7}, baseMana = {20, 25, 35, 45, 25};
-	const int powerManaCost = 10;
+	const int powerManaCost = 10, powerReach = 4;
 
 	public static GameManagerRPG Instance
 	{
@@ -364,20 +364,26 @@ public partial class GameManagerRPG : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The target of an armed power or alternative power. It must lie within the power's reach
-	/// (three cells, or the class range plus one when that is more) and the power costs mana.
+	/// The target of an armed power or alternative power, within four cells of the player: wizard
+	/// eye looks at any cell, teleport needs a free lit cell, the others a mob in sight. A power
+	/// costs 10 mana; without it, or out of reach, it is refused.
 	/// </summary>
 	void TargetPower(int x, int y)
 	{
-		int reach = Mathf.Max(3, LevelData.playerRange[GlobalData.PLAYER_CLASSNUM] + 1);
 		int distance = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY);
-		if (distance > reach || distance == 0 || GlobalData.PLAYER_MANA < powerManaCost)
+		testValues2(x, y);
+		bool lit = !LevelData.dataDarksLayer[x, y];
+		bool mob = lit && indexValues2[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null;
+		bool fits = GlobalData.POWER_WizardEye || (GlobalData.POWER_Teleport ? lit && !Blocks(x, y) : mob);
+		if (distance > powerReach || distance == 0 || !fits || GlobalData.PLAYER_MANA < powerManaCost)
 		{
 			AudioController.Play("NotGood");
 			return;
 		}
 		GlobalData.PLAYER_MANA -= powerManaCost;
-		GoActivePower(x, y);
+		if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
+		else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
+		else GoActivePower(x, y);
 		UIManagerRPG.Instance.UpdatePlayerStats();
 	}
 
