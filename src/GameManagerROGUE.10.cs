@@ -50,7 +50,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	int mobZoneOrigin = 1, modifmob, modifplayer, numMob, playerdamages, plusB, poolmax, quart, rariplayer, timeLerped, UIRatio, UIRatio2;
 	int xtest, ytest, locXDemon, locXDragon, locYDemon, locYDragon, fondCarreauX, fondCarreauY;
 	int dontGo = Screen.width - 256, dontGo2 = Screen.height - 85;
-	bool altActivated, attackClicked, cantClick, cantHitKey, choosingSet, finishingFight, firstFireDamages, firstHit = true, flameOn;
+	bool altActivated, attackClicked, firstDamage, cantClick, cantHitKey, choosingSet, finishingFight, firstFireDamages, firstHit = true, flameOn;
 	bool inFight, isBoss, isRolling, mainMenuOn, nothurt = true, onlyOneAttack, onlyOneDefense, onlyOneGhost;
 	bool teleport1A, teleport1B, teleport2A, teleport2B, teleport3A, teleport3B;
 	bool modif_FirstStrike, modif_healinfight, modif_MobParade, modif_MobSuperParade, modif_PlayerParade, modif_PlayerSuperParade;
@@ -345,6 +345,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			mob.mobStatus.SetActive(false);
 			if (hiddenObjectsLayer[movex, movey] != null) Destroy(hiddenObjectsLayer[movex, movey]);
 			firstHit = false;
+			firstDamage = true;
 			inFight = true;
 			UIManagerRPG.inFight = true;
 			cantRun = true;
@@ -380,6 +381,13 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		// a magical monster ignores the hero's defense bonus
 		playerdamages = Blow(GlobalData.MOB_ATTACK_TOTAL, GlobalData.MOB_TYPE == 3 ? GlobalData.PLAYER_DEFENSE : GlobalData.PLAYER_DEFENSE_TOTAL, modifmob);
 
+		if (GlobalData.MOB_TYPE == 2) {
+			// a vampiric monster drinks what it takes
+			int leech = Mathf.RoundToInt(GlobalData.MOB_REALLEVEL * 1.2f / diviseur);
+			playerdamages += leech;
+			GlobalData.MOB_LIFE += leech;
+		}
+		if (firstDamage) Afflict();
 		GlobalData.MOB_LIFE -= mobdamages;
 		GlobalData.statTotalDamages += mobdamages;
 		if ((GlobalData.FirstStrike || modif_FirstStrike) && GlobalData.MOB_LIFE <= 0) playerdamages = 0;
@@ -399,6 +407,32 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		else if (GlobalData.MOB_LIFE <= 0) KillTheMob();
 		UIManagerROGUE.Instance.UpdateLife();
 		UIManagerROGUE.Instance.UpdateLifeBar();
+	}
+
+	/// <summary>
+	/// The first blow of an undead or a demon weakens the hero (2 attack steps, 1 when resisting),
+	/// of a poisonous monster or a demon poisons; a vaccine or an antidote in hand is spent instead.
+	/// </summary>
+	void Afflict() {
+		firstDamage = false;
+		int t = GlobalData.MOB_TYPE;
+		if ((t == 5 || t == 9) && GlobalData.POWER_Vaccine) GlobalData.POWER_Vaccine = false;
+		else if (t == 5 || t == 9) {
+			GlobalData.WEAKNESS_FORCE++;
+			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
+			ShowUpgradePlayer();
+			UIManagerROGUE.Instance.WeaknessMalus();
+		}
+		if ((t == 4 || t == 9) && GlobalData.POWER_Antidote) GlobalData.POWER_Antidote = false;
+		else if (t == 4 || t == 9) {
+			GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, LevelData.DamagePoison[(GlobalData.DUNGEON_MINIZONE - 1) * 3 + GlobalData.MOB_RANK - 1]);
+			GlobalData.isPoisoned = true;
+			GlobalData.POISON_FORCE++;
+			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+			UIManagerROGUE.Instance.PoisonMalus();
+		}
+		placeBackMini();
+		initFace();
 	}
 
 	// attack against defense, moved by a percentage, never under a tenth of the attack
