@@ -59,7 +59,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; }
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 		public TextAsset(string text) { this.text = text; }
 	}
 
@@ -75,7 +74,6 @@ namespace UnityEngine
 			if (path.StartsWith("Textures/")) return new Texture2D(64, 64) { name = Path.GetFileName(path) };
 			return new GameObject(path.Split('/').Last(), true);
 		}
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
@@ -104,19 +102,11 @@ namespace UnityEngine
 			}
 		}
 
-		static void Set(string key, string value) { Values[key] = value; Save(); }
-		static string Get(string key) => Values.TryGetValue(key, out var v) ? v : null;
 		public static void Save() => File.WriteAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"),
 			Values.Select(p => p.Key + "=" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
-		public static void SetInt(string key, int value) => Set(key, value.ToString());
-		public static void SetFloat(string key, float value) => Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		public static void SetString(string key, string value) => Set(key, value ?? "");
-		public static int GetInt(string key, int defaultValue = 0) => int.TryParse(Get(key), out var v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => float.TryParse(Get(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Get(key) ?? defaultValue;
+		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
+		public static string GetString(string key) => Values.TryGetValue(key, out var v) ? v : "";
 	}
 }
 

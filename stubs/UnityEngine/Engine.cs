@@ -32,7 +32,7 @@ namespace UnityEngine
 		{
 			Engine.objects.Clear(); Engine.destroyQueue.Clear(); Engine.invokes.Clear(); Engine.coroutines.Clear();
 			Engine.pendingLevel = null; Application.loadedLevelName = null;
-			Time.time = 0; Time.frameCount = 0;
+			Time.time = 0;
 			Screen.width = 1366; Screen.height = 768; Screen.showCursor = true; Screen.sleepTimeout = 0;
 			Event.current = new Event();
 			Input.Reset(); GUI.Reset(); PlayerPrefs.values = null;
@@ -163,14 +163,12 @@ namespace UnityEngine
 				if (Live(i.target)) { var m = FindMethod(i.target.GetType(), i.method); if (m != null) Call(i.target, m); }
 			}
 			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else if (c.owner.destroyed || c.owner.gameObject.destroyed || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
-			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "LateUpdate");
 			foreach (var r in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList()) r.Tick();
 			GUI.BeginFrame();
 			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "OnGUI");
 			GUI.EndFrame();
 			foreach (var d in destroyQueue.Where(d => d.due <= Time.time + 1e-4f).ToList()) { destroyQueue.Remove(d); DestroyNow(d.obj); }
 			Time.time += Time.deltaTime;
-			Time.frameCount++;
 			if (pendingLevel != null) LoadLevel();
 		}
 

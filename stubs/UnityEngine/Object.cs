@@ -55,11 +55,9 @@ namespace UnityEngine
 			active = value;
 			if (value) Engine.AwakeTree(this);
 		}
-		public GameObject gameObject => this;
 		public Renderer renderer => GetComponent<Renderer>();
 		public Animation animation => GetComponent<Animation>();
 		public AudioSource audio => GetComponent<AudioSource>();
-		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
@@ -84,9 +82,8 @@ namespace UnityEngine
 			foreach (var g in Engine.Tree(this)) if (g.activeInHierarchy) { var c = g.components.OfType<T>().FirstOrDefault(x => !x.destroyed); if (c != null) return c; }
 			return GetComponent<T>();
 		}
-		public T[] GetComponentsInChildren<T>() where T : Component => GetComponentsInChildren<T>(false);
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component =>
-			Engine.Tree(this).Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(x => !x.destroyed).ToArray();
+		public T[] GetComponentsInChildren<T>() where T : Component =>
+			Engine.Tree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(x => !x.destroyed).ToArray();
 		public T[] GetComponents<T>() where T : Component => components.OfType<T>().Where(x => !x.destroyed).ToArray();
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null);
@@ -111,7 +108,6 @@ namespace UnityEngine
 			return Engine.objects.FirstOrDefault(g => g.activeInHierarchy && !g.destroyed && Engine.PathIs(g.transform, parts, parts.Length - 1));
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy && !g.destroyed).ToArray();
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 	}
 
 	public class Component : Object
@@ -119,24 +115,17 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		internal bool awoken, started;
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public Renderer renderer => gameObject.renderer;
 		public AudioSource audio => gameObject.audio;
 		public Animation animation => gameObject.animation;
-		public Rigidbody rigidbody => gameObject.rigidbody;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
-		public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
-		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -147,7 +136,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.target == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => Engine.invokes.Any(i => i.target == this && i.method == methodName);
 
 		public Coroutine StartCoroutine(System.Collections.IEnumerator routine) => Engine.Start(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float deltaTime => 1f / 30f;
 	}
 
@@ -67,12 +66,8 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => held.Contains(Name(key));
 		public static bool GetKey(string name) => held.Contains(name);
-		public static bool GetKeyDown(KeyCode key) => down.Contains(Name(key));
-		public static bool GetKeyDown(string name) => down.Contains(name);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(Name(key));
 		public static bool GetKeyUp(string name) => up.Contains(name);
 		public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
-		public static bool GetMouseButtonDown(int button) => down.Contains("mouse" + button);
 		public static bool GetMouseButtonUp(int button) => up.Contains("mouse" + button);
 		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? scroll : 0;
 	}
@@ -130,16 +125,15 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
+		Vector3 angularVelocity;
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(Vector3 force, ForceMode mode) => velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
 		public void AddTorque(Vector3 torque, ForceMode mode) => angularVelocity += mode == ForceMode.Impulse ? torque : torque * Time.deltaTime;
-		public bool IsSleeping() => velocity.magnitude < 0.01f && angularVelocity.magnitude < 0.01f;
 
 		// Each frame the motion moves the body, then slows towards rest.
 		internal void Tick()
 		{
-			if (IsSleeping()) { velocity = angularVelocity = Vector3.zero; return; }
+			if (velocity.magnitude < 0.01f && angularVelocity.magnitude < 0.01f) { velocity = angularVelocity = Vector3.zero; return; }
 			transform.position += velocity * Time.deltaTime;
 			transform.Rotate(angularVelocity * (Time.deltaTime * 57.3f));
 			velocity *= 0.9f; angularVelocity *= 0.9f;

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (position, rotation and scale in a parent chain).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -26,9 +25,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root => _parent == null ? this : _parent.root;
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 position
@@ -41,12 +37,10 @@ namespace UnityEngine
 			get => _parent == null ? localRotation : _parent.rotation * localRotation;
 			set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		public Vector3 forward => rotation * new Vector3(0, 0, 1);
 		public Vector3 up => rotation * new Vector3(0, 1, 0);
 		public Vector3 right => rotation * new Vector3(1, 0, 0);
 
-		public void Translate(Vector3 translation) => position += rotation * translation;
 		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z);
 
 		public Transform Find(string name)

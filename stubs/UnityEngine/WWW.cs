@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: coroutine yields and WWW (real HTTP through HttpClient; the game's
 // server hosts, *.example, go to the address in the setting GAME_SERVER_URL).
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -23,13 +22,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WWWForm
-	{
-		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-	}
-
 	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -38,15 +30,13 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone => task.IsCompleted;
 
-		public WWW(string url) : this(url, (WWWForm)null) { }
-		public WWW(string url, WWWForm form)
+		public WWW(string url)
 		{
 			task = Task.Run(async () =>
 			{
 				try
 				{
-					var target = MapUrl(url);
-					using var r = form == null ? await client.GetAsync(target) : await client.PostAsync(target, new FormUrlEncodedContent(form.fields));
+					using var r = await client.GetAsync(MapUrl(url));
 					text = await r.Content.ReadAsStringAsync();
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
