@@ -52,7 +52,7 @@ namespace UnityEngine
 				cam.AddComponent<Camera>();
 				cam.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -10);
 				build?.Invoke();
-				foreach (var c in Engine.objects.SelectMany(g => g.components).OfType<MonoBehaviour>().ToList())
+				foreach (var c in Engine.objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(c => c.GetType().Assembly != typeof(StandIn).Assembly).ToList())
 					FillFields(c);
 			}
 			finally { Building = Engine.deferAwake = false; }
@@ -64,10 +64,10 @@ namespace UnityEngine
 			foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
 				var t = f.FieldType;
-				var et = t.IsArray ? t.GetElementType() : t;
-				if (!typeof(Object).IsAssignableFrom(et) || (et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) || et.IsAbstract) continue;
+				var et = t.IsSZArray ? t.GetElementType() : t;
+				if ((et != typeof(GameObject) && !typeof(Component).IsAssignableFrom(et)) || et.IsAbstract) continue;
 				var v = f.GetValue(c);
-				if (t.IsArray)
+				if (t.IsSZArray)
 				{
 					var arr = (Array)v;
 					if (arr != null && arr.Length > 0) continue;
@@ -150,6 +150,7 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			Input.BeginFrame();
+			invokes.RemoveAll(i => i.target.destroyed || i.target.gameObject.destroyed);
 			var all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
 			foreach (var b in all.Where(b => !b.started))
 			{

@@ -8,8 +8,14 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; }
+		string _name;
 		internal bool destroyed;
+		// A component's name is its GameObject's.
+		public string name
+		{
+			get => this is Component c && c.gameObject != null ? c.gameObject.name : _name;
+			set { if (this is Component c && c.gameObject != null) c.gameObject.name = value; else _name = value; }
+		}
 
 		public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || (a is null ? b.destroyed : b is null ? a.destroyed : false);
 		public static bool operator !=(Object a, Object b) => !(a == b);
@@ -89,6 +95,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName) => SendMessage(methodName, null);
 		public void SendMessage(string methodName, object value)
 		{
+			if (!activeInHierarchy) return;
 			bool any = false;
 			foreach (var c in components.OfType<MonoBehaviour>().ToList())
 			{
