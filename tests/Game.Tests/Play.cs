@@ -23,6 +23,8 @@ namespace Game.Tests
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 			Environment.SetEnvironmentVariable("GAME_SEED", "1");
+			TNManager.Disconnect();
+			TNServerInstance.Stop();
 			ResetStatics(typeof(GlobalData).Assembly, typeof(GameObject).Assembly);
 			StandIn.Reset();
 			StandIn.Sink = line => { lock (output) output.AppendLine(line); };
