@@ -166,9 +166,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 				SpellSelected.GetComponent<tk2dSprite>().spriteId = numberShowSpell[GlobalData.activePower - 1];
 			}
 			
-			// These actualRogueLevel values raise the boss warning and switch to the boss music.
-			if(GlobalData.actualRogueLevel == 31 || GlobalData.actualRogueLevel == 62 || GlobalData.actualRogueLevel == 93 || 
-				GlobalData.actualRogueLevel == 124 || GlobalData.actualRogueLevel == 125) 
+			// These actualRogueLevel values (the lairs named below) raise the boss warning and switch to the boss music.
+			if(GlobalData.actualRogueLevel == 30 || GlobalData.actualRogueLevel == 61 || GlobalData.actualRogueLevel == 92 || 
+				GlobalData.actualRogueLevel == 123 || GlobalData.actualRogueLevel == 124) 
 			{	
 				warningBoss.SetActive(true);
 				AudioController.PlayMusic("BossMusic");
