@@ -395,15 +395,13 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.statTotalReceive += playerdamages;
 		if (modif_healinfight) GlobalData.PLAYER_LIFE = Mathf.Min(GlobalData.PLAYER_LIFEMAX, GlobalData.PLAYER_LIFE + Mathf.RoundToInt(GlobalData.PLAYER_LIFEMAX * 0.25f));
 		if (playerdamages > 0) ModifLife(-playerdamages, GlobalData.MOB_TYPE + 1);
+		if (GlobalData.PLAYER_LIFE <= 0) GlobalData.KillType = 1;
 		UIManagerROGUE.Instance.ShowMobDamages(mobdamages);
 		UIManagerROGUE.Instance.ShowPlayerDamages(playerdamages);
 		UIManagerROGUE.Instance.UpdateMobStats();
 		UIManagerROGUE.Instance.UpdateCombatBar();
 		UIManagerROGUE.Instance.UpdatePlayerStats();
-		if (GlobalData.PLAYER_LIFE <= 0) {
-			GlobalData.KillType = 1;
-			EndFight();
-		}
+		if (GlobalData.PLAYER_LIFE <= 0) EndFight();
 		else if (GlobalData.MOB_LIFE <= 0) KillTheMob();
 		UIManagerROGUE.Instance.UpdateLife();
 		UIManagerROGUE.Instance.UpdateLifeBar();

@@ -43,8 +43,8 @@ public class UIManagerROGUE : UIManagerRPG
 
 	public new void UpdatePlayerStats()
 	{
+		if (GlobalData.PLAYER_LIFE <= 0) ShowDeath();
 		base.UpdatePlayerStats();
-		UpdateLife();
 	}
 
 	/// <summary>

@@ -1,5 +1,5 @@
-using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,16 +15,145 @@ namespace Game.Tests
 			return g;
 		}
 
-		// A click on the board cell (x,y) where the camera shows it (its centre on screen).
-		static string At(int x, int y) => string.Format(CultureInfo.InvariantCulture, "click {0} {1}",
-			x - GlobalData.BasePosX / 64f - 0.5f, y - GlobalData.BasePosY / 64f - 0.5f);
+		// Clicks board cells one after the other where the camera shows them (it follows the hero).
+		static string Click(Play g, params (int x, int y)[] cells) => string.Concat(cells.Select(c => g.Do(string.Format(CultureInfo.InvariantCulture,
+			"click {0} {1}", c.x - GlobalData.BasePosX / 64f - 0.5f, c.y - GlobalData.BasePosY / 64f - 0.5f))));
+
+		// From the start of floor 1 (seed 1) up to the basic monster at (5,3).
+		static readonly (int, int)[] ToFirstMob = { (2, 1), (3, 1), (4, 1), (4, 2), (4, 3) };
+
+		// Exchanges with the monster at (5,3) until it is dead.
+		static string Fight(Play g)
+		{
+			string o = "";
+			for (int i = 0; i < 20 && !o.Contains("MobDie") && GlobalData.PLAYER_LIFE > 0; i++) o += Click(g, (5, 3));
+			return o;
+		}
+
+		static string Board(string show) => string.Join("\n", show.Split('\n').Where(l => l.Contains(" #")));
 
 		[Fact]
-		public void Scratch()
+		public void NewRun()
+		{
+			var g = new Play("DungeonBoardROGUE");
+			Assert.Contains("StartInfos: A NEW RUN", g.Output);
+			Assert.Contains("NameAtStart: GUEST THE WARRIOR", g.Output);
+			Assert.Equal(125, GlobalData.levelsRogue.Count);
+			Assert.Equal(0, GlobalData.actualRogueLevel);
+			Assert.Equal("Level 1", GlobalData.rogueLevelToLoad);
+			string show = g.Do("show");
+			Assert.Contains("  1 #P.,,,", show);
+			Assert.Equal(5, GameManagerROGUE.listMonsters.Count);
+			Assert.Equal(5, Board(show).Count(c => c == 'm'));
+			Assert.Contains("stats: LIFE 100 LIFEMAX 100", show);
+			// the board waits for the start panels
+			Assert.DoesNotContain("BruitsdePas", Click(g, (2, 1)));
+			g.Do("send OffInfo");
+			Assert.Contains("BruitsdePas", Click(g, (2, 1)));
+		}
+
+		[Fact]
+		public void PlayAFloor()
 		{
 			var g = Run();
-			foreach (var c in new[]{(2,1),(3,1),(4,1),(4,2),(4,3),(5,3),(5,3),(5,3),(5,3),(5,3)}) g.Do(At(c.Item1,c.Item2)); g.Do("show"); g.Do("send ToNextLevel", "show", "send ToMainMenu", "load DungeonBoardROGUE", "show");
-			Console.WriteLine(g.Output);
+			string walk = Click(g, ToFirstMob);
+			Assert.Contains("sound: DiscoverDark", walk);
+			Assert.Equal((4, 3), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+			// a power first: the monster falls asleep
+			g.Do("send ShowPower 1");
+			Assert.Contains("sound: PowerSpell", Click(g, (5, 3)));
+			Assert.Equal(0, GameManagerROGUE.listMonsters.Find(m => m.locX == 5 && m.locY == 3).mobState);
+			string fight = Fight(g);
+			Assert.Contains("mobTxt: Poisonous LV 1 LIFE 14/14", fight);
+			Assert.Contains("mobDamageTxt: MOB -", fight);
+			Assert.Contains("sound: MobDie", fight);
+			Assert.Contains("levelTxt: LV 1 XP 10/30", fight);
+			Assert.Equal(4, GameManagerROGUE.listMonsters.Count);
+			// into the freed cell, then on to the chicken
+			Click(g, (5, 3), (4, 4));
+			Assert.Contains("popupTxt: +LIFE", Click(g, (3, 5)));
+			Assert.Equal(1, GlobalData.chikenTaken);
+		}
+
+		[Fact]
+		public void NextLevel()
+		{
+			var g = Run();
+			Click(g, ToFirstMob);
+			int gold = GlobalData.PLAYER_GOLD;
+			// the floor's other monsters are already slain
+			GameManagerROGUE.listMonsters.RemoveAll(m => m.locX != 5 || m.locY != 3);
+			Fight(g);
+			Assert.Contains("WinPanel: FLOOR 1 CLEARED", g.Do("show"));
+			int life = GlobalData.PLAYER_LIFE, xp = GlobalData.PLAYER_XP;
+			string next = g.Do("send WinPanel Press", "show");
+			Assert.Contains("LevelName: DUNGEON LEVEL 2", next);
+			Assert.Equal(1, GlobalData.actualRogueLevel);
+			Assert.Contains("stats: LIFE " + life + " LIFEMAX 100 MANA 22 GOLD " + GlobalData.PLAYER_GOLD + " XP " + xp, next);
+			Assert.True(GlobalData.PLAYER_GOLD >= gold);
+			Assert.DoesNotContain("  StartInfos", next);
+		}
+
+		[Fact]
+		public void SavePointAndResume()
+		{
+			var g = Run();
+			Click(g, ToFirstMob);
+			string before = g.Do("show");
+			string menu = g.Do("send ToMainMenu");
+			Assert.Contains("scene: Intro", menu);
+			Assert.True(GlobalData.loadbackRogue);
+			string resumed = g.Do("load DungeonBoardROGUE", "show");
+			Assert.DoesNotContain("  StartInfos", resumed);
+			Assert.Equal(Board(before), Board(resumed));
+			Assert.Equal((4, 3), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+			Assert.Equal(before.Split('\n').Last(l => l.StartsWith("stats:")), resumed.Split('\n').Last(l => l.StartsWith("stats:")));
+			Assert.Equal(5, GameManagerROGUE.listMonsters.Count);
+			// and the run goes on from there
+			Assert.Contains("sound: MobDie", Fight(g));
+		}
+
+		[Fact]
+		public void RestartAndDeath()
+		{
+			var g = Run();
+			Click(g, ToFirstMob);
+			string restart = g.Do("send ToRestart", "show");
+			Assert.Contains("StartInfos: A NEW RUN", restart);
+			Assert.Contains("  1 #P.,,,", restart);
+			g.Do("send OffInfo");
+			Click(g, ToFirstMob);
+			GlobalData.PLAYER_LIFE = 1;
+			Fight(g);
+			string death = g.Do("show");
+			Assert.Contains("DeathPanel: SLAIN BY A MONSTER ON FLOOR 1 | LV 1 KILLS 0", death);
+			Assert.True(GlobalData.newRogueGame);
+			Assert.Contains(GlobalData.RogueMark, GlobalData.ListScoreClassic);
+			// the run is over: the menu leaves it, and the next start is a new run
+			Assert.Contains("scene: Intro", g.Do("send GAMEMANAGER ToIntro"));
+			Assert.Contains("StartInfos: A NEW RUN", g.Do("load DungeonBoardROGUE"));
+		}
+
+		[Fact]
+		public void RunRules()
+		{
+			// the floor list: three floors in turn, the dragon lairs and the demon at the end
+			var g = Run();
+			Assert.Equal(new[] { 1, 2, 3, 1 }, GlobalData.levelsRogue.Take(4));
+			Assert.Equal(31, GlobalData.levelsRogue[30]);
+			Assert.Equal(125, GlobalData.levelsRogue[124]);
+			// carried stats: keys stay on their floor, the rest goes on
+			GlobalData.doorsKey[0] = 2;
+			GlobalData.PLAYER_GOLD = 120;
+			g.Do("send ToNextLevel");
+			Assert.Equal(0, GlobalData.doorsKey[0]);
+			Assert.Equal(120, GlobalData.PLAYER_GOLD);
+			// a lair floor warns of its boss
+			GlobalData.actualRogueLevel = 29;
+			string lair = g.Do("send ToNextLevel", "show");
+			Assert.Contains("LevelName: DRAGONS LAIR 01", lair);
+			Assert.Contains("WarningBoss: A LAIR", lair);
+			Assert.Contains("music: BossMusic", lair);
 		}
 	}
 }
