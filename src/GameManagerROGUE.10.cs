@@ -441,11 +441,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	}
 
 	void EndFight() {
-		inFight = false;
-		UIManagerRPG.inFight = false;
-		cantRun = false;
+		inFight = cantRun = attackClicked = UIManagerRPG.inFight = false;
 		firstHit = true;
-		attackClicked = false;
 		activeMob = null;
 		initFace();
 	}

@@ -579,11 +579,11 @@ public partial class GameManagerROGUE : MonoBehaviour
         SaveLevel.SavePoint();
         // actualRogueLevel counts from 0, and levelsRogue is indexed with the new value, so it
         // needs at least actualRogueLevel + 1 entries. For example, moving from index 1 to 2 loads
-        // levelsRogue[2] and the name "Level 3".
+        // levelsRogue[2] and the name "Level " + levelsRogue[2].
         GlobalData.actualRogueLevel++;
         int curl = GlobalData.actualRogueLevel + 1;
         GlobalData.rogueNumberLevelToLoad = GlobalData.levelsRogue[GlobalData.actualRogueLevel];
-        GlobalData.rogueLevelToLoad = "Level " + curl;
+        GlobalData.rogueLevelToLoad = "Level " + GlobalData.rogueNumberLevelToLoad;
         GlobalData.ExistSavePoint = false;
         PrepReload();
         GlobalData.newRogueGame = false;

@@ -17,10 +17,9 @@ namespace Player
 			GlobalData.DUNGEON_MODE = 3;
 			StandIn.PrefabShape = Shape;
 
-			GameObject manager = new GameObject("GAMEMANAGER");
-			GameManagerROGUE board = manager.AddComponent<GameManagerROGUE>();
-			manager.AddComponent<GameRPGData>();
-			UIManagerROGUE ui = manager.AddComponent<UIManagerROGUE>();
+			GameManagerROGUE board = new GameObject("GAMEMANAGER").AddComponent<GameManagerROGUE>();
+			board.gameObject.AddComponent<GameRPGData>();
+			UIManagerROGUE ui = board.gameObject.AddComponent<UIManagerROGUE>();
 			ui.winPanel = Panel("WinPanel", "");
 			ui.winPanel.AddComponent<tk2dButton>();
 			ui.deathPanel = Panel("DeathPanel", "");

@@ -148,6 +148,9 @@ namespace Game.Tests
 			g.Do("send ToNextLevel");
 			Assert.Equal(0, GlobalData.doorsKey[0]);
 			Assert.Equal(120, GlobalData.PLAYER_GOLD);
+			// each floor plays the level the list names for it
+			Assert.Contains("LevelName: DUNGEON LEVEL 4", g.Do("send ToNextLevel", "send ToNextLevel"));
+			Assert.Equal("Level 1", GlobalData.rogueLevelToLoad);
 			// a lair floor warns of its boss
 			GlobalData.actualRogueLevel = 29;
 			string lair = g.Do("send ToNextLevel", "show");
