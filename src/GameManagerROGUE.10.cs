@@ -140,7 +140,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			GameObject d = GameObject.Find(names[k]);
 			if (d == null) continue;
 			tk2dSprite s = d.GetComponent<tk2dSprite>();
-			d.SetActive(k < lv.Length);
+			s.color = new Color(1, 1, 1, k < lv.Length ? 1 : 0);
 			if (k < lv.Length) s.spriteId = s.GetSpriteIdByName("GreenNumber" + lv[k]);
 		}
 	}
@@ -221,14 +221,33 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			mainMenuIntro.SetActive(mainMenuOn);
 			AudioController.Play("Click");
 		}
-		if (mainMenuOn || !Input.GetMouseButtonDown(0)) return;
-		// During a fight every click plays the next exchange.
+		if (mainMenuOn) return;
+		// the arrows take one step (held keys wait for their release)
+		string[] arrows = { "right", "down", "left", "up" };
+		for (int k = 0; k < 4; k++)
+			if (Input.GetKey(arrows[k])) {
+				StartCoroutine(WaitForKeyUp(arrows[k]));
+				GlobalData.boardX = GlobalData.PlayerPosX + (k == 0 ? 1 : k == 2 ? -1 : 0);
+				GlobalData.boardY = GlobalData.PlayerPosY + (k == 3 ? 1 : k == 1 ? -1 : 0);
+				Act();
+				return;
+			}
+		if (!Input.GetMouseButtonDown(0)) return;
+		// the click's own cell (the hover of the frame before may be another cell)
+		if (!inFight) detectLocation();
+		Act();
+	}
+
+	/// <summary>
+	/// The hero acts on the cell (boardX, boardY): the next exchange of a fight; a power on a
+	/// monster; otherwise the traced path to a monster (then the fight), to a floor cell or an
+	/// item, or a neighbouring wall broken.
+	/// </summary>
+	void Act() {
 		if (inFight) {
 			if (GlobalData.MOB_LIFE > 0 && GlobalData.PLAYER_LIFE > 0) StartAttack(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY);
 			return;
 		}
-		// the click's own cell and path (the hover of the frame before may be another cell)
-		detectLocation();
 		DestroyTagObjects("path");
 		TracePath();
 		int x = GlobalData.boardX, y = GlobalData.boardY;

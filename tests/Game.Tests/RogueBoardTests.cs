@@ -49,7 +49,8 @@ namespace Game.Tests
 			// the board waits for the start panels
 			Assert.DoesNotContain("BruitsdePas", Click(g, (2, 1)));
 			g.Do("send OffInfo");
-			Assert.Contains("BruitsdePas", Click(g, (2, 1)));
+			Assert.Contains("BruitsdePas", g.Do("key RightArrow"));
+			Assert.Equal(2, GlobalData.PlayerPosX);
 		}
 
 		[Fact]
