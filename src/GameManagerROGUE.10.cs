@@ -518,7 +518,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	}
 
 	static bool FreeCell(int x, int y) {
-		return LevelData.dataObjectsLayer[x, y] == "0-0-0-1-0-0-0-0" && !LevelData.dataDarksLayer[x, y] && !LevelData.dataTilesLayer[x, y];
+		// an empty cell as the level file has it ("0-0-0-1") or as the board leaves it (8 fields)
+		return LevelData.dataObjectsLayer[x, y].StartsWith("0-") && !LevelData.dataDarksLayer[x, y] && !LevelData.dataTilesLayer[x, y];
 	}
 
 	/// <summary>Shield rush: the hero charges up to the monster in line and throws it back.</summary>

@@ -60,10 +60,14 @@ namespace Game.Tests
 			string walk = Click(g, ToFirstMob);
 			Assert.Contains("sound: DiscoverDark", walk);
 			Assert.Equal((4, 3), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
-			// a power first: the monster falls asleep
+			// powers first: the monster falls asleep, the hero tumbles over it
 			g.Do("send ShowPower 1");
 			Assert.Contains("sound: PowerSpell", Click(g, (5, 3)));
 			Assert.Equal(0, GameManagerROGUE.listMonsters.Find(m => m.locX == 5 && m.locY == 3).mobState);
+			Click(g, (5, 2));
+			g.Do("send ShowPower 10");
+			Click(g, (5, 3));
+			Assert.Equal((5, 4), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
 			string fight = Fight(g);
 			Assert.Contains("mobTxt: Poisonous LV 1 LIFE 14/14", fight);
 			Assert.Contains("mobDamageTxt: MOB -", fight);
