@@ -238,7 +238,7 @@ public partial class GameManager : MonoBehaviour
 	// path traced.
 	void detectLocation()
 	{
-		Vector3 world = camSprite.GetComponentInChildren<Camera>().ScreenToWorldPoint(Input.mousePosition);
+		Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		GlobalData.boardX = Mathf.Clamp(Mathf.FloorToInt(world.x / 64f), 0, GlobalData.COLUMNS - 1);
 		GlobalData.boardY = Mathf.Clamp(Mathf.FloorToInt(world.y / 64f), 0, GlobalData.ROWS - 1);
 		string here = GlobalData.boardX + "_" + GlobalData.boardY;

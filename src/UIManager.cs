@@ -10,7 +10,6 @@ public class UIManager : MonoBehaviour
 
 	public tk2dTextMesh lifeText, manaText, attackText, defenseText, goldText, pietyText, levelText, infoText, fightText;
 	public GameObject iceActivated, wallActivated, poisonIcon, winPanel, deathPanel;
-	public GameObject[] shopSlots = new GameObject[3];
 	public int iceCost = 10;
 	public int wallCost = 10;
 
@@ -26,7 +25,6 @@ public class UIManager : MonoBehaviour
 		poisonIcon.SetActive(false);
 		winPanel.SetActive(false);
 		deathPanel.SetActive(false);
-		foreach (GameObject slot in shopSlots) slot.SetActive(false);
 	}
 
 	static void Write(tk2dTextMesh mesh, string text)
@@ -141,19 +139,23 @@ public class UIManager : MonoBehaviour
 		UpdatePlayerStats();
 	}
 
-	// the item bought in shop slot 1 (weapon), 2 (armour) or 3 (class item)
-	public void ShowWeapon1() { shopSlots[0].SetActive(true); }
-	public void ShowArmor1() { shopSlots[1].SetActive(true); }
-	public void ShowArmor2() { shopSlots[2].SetActive(true); }
+	// the item bought in shop slot 1 (weapon), 2 (armour) or 3 (class item) in the inventory
+	public void ShowWeapon1() { Slot("ShopItem1"); }
+	public void ShowArmor1() { Slot("ShopItem2"); }
+	public void ShowArmor2() { Slot("ShopItem3"); }
+
+	GameObject Slot(string name)
+	{
+		GameObject slot = new GameObject(name);
+		slot.transform.parent = transform;
+		return slot;
+	}
 
 	// the potion in the inventory, with the button that drinks it
 	public void ShowPotion()
 	{
-		GameObject potion = new GameObject("ShopItem4" + GlobalData.PLAYER_CLASS);
-		potion.transform.parent = transform;
-		GameObject drink = new GameObject("buttonUI6");
-		drink.transform.parent = transform;
-		Buttons(drink, "DrinkHeal");
+		Slot("ShopItem4" + GlobalData.PLAYER_CLASS);
+		Buttons(Slot("buttonUI6"), "DrinkHeal");
 	}
 
 	// the level's title goes

@@ -18,6 +18,17 @@ namespace UnityEngine
 		/// <summary>Builds a scene by name (set by the player); called when a level load falls due.</summary>
 		public static Action<string> SceneBuilder = name => { };
 
+		/// <summary>Gives a prefab placeholder just loaded from PATH the parts its callers find in it (set by a scene).</summary>
+		public static Action<string, GameObject> Prefab = (path, prefab) => { };
+
+		/// <summary>A part (child) named NAME of the prefab placeholder PREFAB.</summary>
+		public static GameObject Part(GameObject prefab, string name)
+		{
+			var g = new GameObject(name, true) { placeholder = true };
+			g.transform.parent = prefab.transform;
+			return g;
+		}
+
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
 		public static bool Building { get; private set; }
 
