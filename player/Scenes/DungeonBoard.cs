@@ -31,6 +31,7 @@ namespace Player
 			for (int i = 0; i < 4; i++)
 			{
 				gm.infoSpot[i] = new GameObject("InfoSpot" + (i + 1));
+				gm.infoSpot[i].AddComponent<tk2dTextMesh>().text = "HELP " + (i + 1) + "/4";
 				gm.infoSpot[i].SetActive(false);
 			}
 			foreach (string name in new[] { "Selector", "FondNoir", "PlayerLifeBar", "PlayerManaBar" }) new GameObject(name);

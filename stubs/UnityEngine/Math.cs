@@ -97,6 +97,8 @@ namespace UnityEngine
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 		public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
+		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);

@@ -66,7 +66,9 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => held.Contains(Name(key));
 		public static bool GetKey(string name) => held.Contains(name);
+		public static bool GetKeyDown(KeyCode key) => down.Contains(Name(key));
 		public static bool GetKeyUp(string name) => up.Contains(name);
+		public static bool GetMouseButtonDown(int button) => down.Contains("mouse" + button);
 		public static bool GetMouseButton(int button) => held.Contains("mouse" + button);
 		public static bool GetMouseButtonUp(int button) => up.Contains("mouse" + button);
 		public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? scroll : 0;
