@@ -8,8 +8,8 @@ public class UIManager : MonoBehaviour
 	private static UIManager instance;
 	public static UIManager Instance { get { return instance; } }
 
-	public tk2dTextMesh lifeText, manaText, attackText, defenseText, goldText, pietyText, levelText, infoText, fightText;
-	public GameObject iceActivated, wallActivated, poisonIcon, winPanel, deathPanel;
+	public tk2dTextMesh lifeText, manaText, attackText, defenseText, goldText, pietyText, levelText, statusText, infoText, fightText;
+	public GameObject iceActivated, wallActivated, winPanel, deathPanel;
 	public int iceCost = 10;
 	public int wallCost = 10;
 
@@ -22,7 +22,6 @@ public class UIManager : MonoBehaviour
 		gameM = GameObject.Find("GAMEMANAGER");
 		iceActivated.SetActive(false);
 		wallActivated.SetActive(false);
-		poisonIcon.SetActive(false);
 		winPanel.SetActive(false);
 		deathPanel.SetActive(false);
 	}
@@ -84,6 +83,7 @@ public class UIManager : MonoBehaviour
 		GlobalData.questionAsk = true;
 		AudioController.Play("Death" + GlobalData.PLAYER_GENDER);
 		deathPanel.SetActive(true);
+		Write(deathPanel.GetComponentInChildren<tk2dTextMesh>(), "YOU DIED");
 		Buttons(deathPanel, "ToRestart", "ToMainMenu");
 	}
 
@@ -109,7 +109,8 @@ public class UIManager : MonoBehaviour
 		Write(goldText, "GOLD " + GlobalData.PLAYER_GOLD);
 		Write(pietyText, "PIETY " + GlobalData.PLAYER_PIETY);
 		Write(levelText, "LV " + GlobalData.PLAYER_LEVEL + " XP " + GlobalData.PLAYER_XP + "/" + GlobalData.PLAYER_XPTOLEVEL);
-		poisonIcon.SetActive(GlobalData.isPoisoned);
+		Write(statusText, (GlobalData.isPoisoned ? "POISON " + GlobalData.POISON_ROUND + " ROUNDS " : "") + (GlobalData.WEAKNESS_FORCE > 0 ? "WEAK " + GlobalData.WEAKNESS_FORCE : "")
+			+ (GlobalData.isOnFire != 0 ? " ON FIRE" : ""));
 	}
 
 	public void ShowPlayerDamages(int damage) { Write(fightText, "PLAYER -" + damage); }
@@ -119,7 +120,7 @@ public class UIManager : MonoBehaviour
 	public void TakeDefenseBoost() { Write(fightText, "DEFENSE UP"); UpdatePlayerStats(); }
 	public void ActiveSpell2() { Write(fightText, "CLEANSED"); }
 	public void ShowBenediction() { Write(fightText, "BENEDICTION " + GlobalData.BenedictionChosen + " OF DEITY " + GlobalData.religionChosen); }
-	public void RemovePoison() { poisonIcon.SetActive(false); }
+	public void RemovePoison() { UpdatePlayerStats(); }
 
 	// a chicken: 5 more life at most and all of it back
 	public void TakeChicken()
@@ -224,6 +225,7 @@ public class UIManager : MonoBehaviour
 		GlobalData.questionAsk = true;
 		AudioController.Play("Victory");
 		winPanel.SetActive(true);
+		Write(winPanel.GetComponentInChildren<tk2dTextMesh>(), "LEVEL CLEARED");
 		if (GlobalData.GameMode == "EDITOR") Buttons(winPanel, "ToRestart", "ToMainMenu");
 		else Buttons(winPanel, "ToNextLevel", "ToRestart", "ToMainMenu");
 	}

@@ -5,7 +5,7 @@ namespace Game.Tests
 	/// <summary>The puzzle board (DungeonBoard): levels drawn here are tried as the editor tries one.</summary>
 	public class PuzzleTests
 	{
-		// A 16x12 level, rows from the top (y 10) down to y 1 inside the border wall; one letter a cell:
+		// A 16x12 level, rows from the bottom (y 1) up inside the border wall; one letter a cell:
 		// # wall, . floor, P player, m mob (level 1), p poisonous mob, u undead mob, B boss (level 3),
 		// D a mob of level 20, g gold, S shop, T temple, o sword, c mana peach, x damage trap,
 		// F force wall, f fire wall, w water, A/a a teleporter pair.
@@ -18,7 +18,7 @@ namespace Game.Tests
 			for (int x = 0; x < 16; x++)
 				for (int y = 0; y < 12; y++)
 				{
-					char c = x == 0 || y == 0 || x == 15 || y == 11 ? '#' : x - 1 < rows[10 - y].Length ? rows[10 - y][x - 1] : '.';
+					char c = x == 0 || y == 0 || x == 15 || y == 11 ? '#' : y - 1 < rows.Length && x - 1 < rows[y - 1].Length ? rows[y - 1][x - 1] : '.';
 					LevelData.dataTilesLayer[x, y] = c == '#';
 					LevelData.dataSpecialTilesLayer[x, y] = c == 'F' ? 1 : c == 'f' ? 2 : c == 'w' ? 3 : 0;
 					int at = "PmpuBDgSTocxFfAa".IndexOf(c);
@@ -63,6 +63,124 @@ namespace Game.Tests
 			Assert.Contains("InfoSpot4: ", g.Do("send OffInfo", "send OffInfo", "send OffInfo", "show"));
 			g.Do("send OffInfo");
 			Assert.Contains("sound: BruitsdePas", Click(g, "2 1"));
+		}
+
+		[Fact]
+		public void ClickWalksRevealsAndHealsByHealTiles()
+		{
+			var g = Board("Px.");
+			Assert.Contains("lifeText: LIFE 30/40", Click(g, "2 1"));
+			var said = Click(g, "3 1");
+			Assert.Contains("sound: DiscoverDark", said);
+			Assert.Contains("lifeText: LIFE 33/40", said);
+			Assert.StartsWith("#..P.,", Row(g, 1));
+		}
+
+		[Fact]
+		public void FightExchangesBlowsUntilTheMobDies()
+		{
+			var g = Board("Pm");
+			var said = Click(g, "2 1");
+			Assert.Contains("fightText: MOB -8", said);
+			Assert.Contains("lifeText: LIFE 39/40", said);
+			said = Click(g, "2 1");
+			Assert.Contains("sound: Poof", said);
+			Assert.Contains("levelText: LV 1 XP 10/30", said);
+			Assert.StartsWith("#P.,", Row(g, 1));
+		}
+
+		[Fact]
+		public void ShopSellsForGold()
+		{
+			var g = Board("PgS");
+			Assert.Contains("goldText: GOLD 80", Click(g, "2 1"));
+			Assert.Contains("QuestionText: SHOP", Click(g, "3 1"));
+			var said = g.Do("send BuyWeapon1", "show");
+			Assert.Contains("sound: Cash", said);
+			Assert.Contains("attackText: ATT 11", said);
+			Assert.Contains("goldText: GOLD 10", said);
+			Assert.DoesNotContain("QuestionText", said.Substring(said.IndexOf("current scene")));
+		}
+
+		[Fact]
+		public void TempleGivesABenedictionOfTheChosenDeity()
+		{
+			var g = Board("PT");
+			Assert.Contains("QuestionText: TEMPLE: CHOOSE A DEITY", Click(g, "2 1"));
+			Assert.Contains("QuestionText: TEMPLE OF DEITY 1", g.Do("send ChooseDeity1"));
+			GlobalData.PLAYER_PIETY = 60;
+			var said = g.Do("send BuyIshtar1");
+			Assert.Contains("sound: Benediction", said);
+			Assert.Contains("lifeText: LIFE 44/44", said);
+			Assert.Contains("pietyText: PIETY 10", said);
+		}
+
+		[Fact]
+		public void IceSpellHitsAMobAndWallSpellTakesAnObject()
+		{
+			var g = Board("Pm", ".o", "..", "c.", "", "", "", "", "", ".............B");
+			Assert.Contains("manaText: MANA 0/10", g.Do("send UIMANAGER ActiveSpell1"));
+			var said = Click(g, "2 1");
+			Assert.Contains("sound: IceSpell", said);
+			Assert.Contains("fightText: MOB -10", said);
+			Click(g, "2 1", "1 2", "1 3", "1 4");
+			Assert.Contains("manaText: MANA 5/15", g.Do("send UIMANAGER ActiveSpell3"));
+			Assert.Contains("sound: DestroyWall", Click(g, "2 2"));
+			Assert.StartsWith("#..,", Row(g, 2));
+		}
+
+		[Fact]
+		public void FireBurnsWaterPutsItOutAndPadsTeleport()
+		{
+			var g = Board("Pfw", "A", "", "", "", "", "", "", "", ".........a");
+			Assert.Contains("sound: FireOn", Click(g, "2 1"));
+			var said = Click(g, "3 1");
+			Assert.Contains("sound: FireOff", said);
+			Assert.Contains("lifeText: LIFE 38/40", said);
+			Click(g, "2 1");
+			Assert.Contains("sound: Teleport", Click(g, "1 2"));
+			Assert.Equal((10, 10), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+		}
+
+		[Fact]
+		public void KillingTheBossWinsAndTheWinPanelGoesOn()
+		{
+			var g = Board("PB");
+			GlobalData.GameMode = "NORMAL";
+			string said = Click(g, "2 1", "2 1", "2 1", "2 1", "2 1");
+			Assert.Contains("winPanel: LEVEL CLEARED", said);
+			Assert.Contains("scene: DungeonBoard", g.Do("send ToRestart", "wait 1"));
+			Assert.Contains("LevelName: MY LEVEL", g.Output.Substring(g.Output.LastIndexOf("scene: ")));
+			Click(g, "2 1", "2 1", "2 1", "2 1", "2 1");
+			g.Do("send ToNextLevel", "wait 1");
+			Assert.Contains("LevelName: ", g.Output.Substring(g.Output.LastIndexOf("scene: ")));
+			Assert.Equal("Level 2", GlobalData.levelToLoad);
+			Assert.Contains("scene: Intro", g.Do("send ToMainMenu"));
+		}
+
+		[Fact]
+		public void DeathOpensThePanelWhoseButtonsRestartOrGoBackToTheEditor()
+		{
+			var g = Board("PD");
+			var said = Click(g, "2 1", "2 1");
+			Assert.Contains("deathPanel: YOU DIED", said);
+			Assert.DoesNotContain("sound: BruitsdePas", Click(g, "1 2"));
+			Assert.Contains("lifeText: LIFE 40/40", g.Do("send ToRestart", "wait 1"));
+			Click(g, "2 1", "2 1");
+			Assert.Contains("scene: Editor", g.Do("send ToMainMenu"));
+		}
+
+		[Fact]
+		public void StyleSwitchReloadsFromTheSavePointWhereThePlayerStood()
+		{
+			var g = Board("Px.");
+			Click(g, "2 1");
+			var said = g.Do("send ChangeStyle", "wait 1", "show");
+			Assert.Contains("scene: DungeonBoard", said);
+			Assert.Contains("txtStyle: BOARD STYLE", said);
+			Assert.Contains("lifeText: LIFE 30/40", said);
+			Assert.DoesNotContain("LevelName", said.Substring(said.IndexOf("current scene")));
+			Assert.StartsWith("#.P.,", Row(g, 1));
 		}
 	}
 }
