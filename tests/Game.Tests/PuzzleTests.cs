@@ -182,5 +182,58 @@ namespace Game.Tests
 			Assert.DoesNotContain("LevelName", said.Substring(said.IndexOf("current scene")));
 			Assert.StartsWith("#.P.,", Row(g, 1));
 		}
+
+		[Theory]
+		[InlineData("2 1")]
+		[InlineData("1 2")]
+		[InlineData("6 6")]
+		public void WallsForceWallsAndDarkCellsDoNotMove(string cell)
+		{
+			var g = Board("P#", "F");
+			Assert.Contains("sound: NotGood", Click(g, cell));
+			Assert.Equal((1, 1), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+		}
+
+		[Theory]
+		[InlineData("BuyWeapon1", 69, 0)]
+		[InlineData("BuyPotion", 99, 0)]
+		[InlineData("BuyIshtar1", 0, 49)]
+		[InlineData("BuyIshtar2", 0, 150)]
+		[InlineData("BuyCleansing", 0, 39)]
+		public void PurchasesWithoutTheirPriceChangeNothing(string button, int gold, int piety)
+		{
+			var g = Board("P");
+			GlobalData.PLAYER_GOLD = gold;
+			GlobalData.PLAYER_PIETY = piety;
+			var said = g.Do("send " + button, "show");
+			Assert.Contains("sound: NotGood", said);
+			Assert.Contains("LIFE 40 LIFEMAX 40 MANA 10 GOLD " + gold, said);
+			Assert.Equal((piety, 10, 6), (GlobalData.PLAYER_PIETY, GlobalData.PLAYER_ATTACK_TOTAL, GlobalData.PLAYER_DEFENSE_TOTAL));
+		}
+
+		[Fact]
+		public void ManaCharmsAreSoldUntilTwentyAreTaken()
+		{
+			var g = Board("P");
+			GlobalData.PLAYER_GOLD = 1000;
+			for (int i = 0; i < 20; i++) Assert.Contains("sound: Cash", g.Do("send BuyMana"));
+			Assert.Contains("manaText: MANA 110/110", g.Output);
+			Assert.Contains("sound: NotGood", g.Do("send BuyMana"));
+			Assert.Equal((20, 0), (GlobalData.manaTaken, GlobalData.chikenTaken));
+		}
+
+		[Fact]
+		public void PoisonTakesLifeEachRoundUntilItsRoundsRunOut()
+		{
+			var g = Board("Pp", "", "", "", "", "", "", "", "", ".............B");
+			Assert.Contains("statusText: POISON 11 ROUNDS", Click(g, "2 1", "2 1"));
+			for (int i = 0; i < 5; i++) Click(g, "2 1", "1 1");
+			Assert.Contains("lifeText: LIFE 30/40\nstatusText: POISON 1 ROUNDS", g.Output);
+			var said = Click(g, "2 1");
+			Assert.Contains("lifeText: LIFE 29/40", said);
+			Assert.DoesNotContain("POISON", said);
+			Assert.DoesNotContain("lifeText", Click(g, "1 1"));
+			Assert.False(GlobalData.isPoisoned);
+		}
 	}
 }
