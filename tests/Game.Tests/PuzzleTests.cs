@@ -132,12 +132,15 @@ namespace Game.Tests
 		[Fact]
 		public void FireBurnsWaterPutsItOutAndPadsTeleport()
 		{
-			var g = Board("Pfw", "A", "", "", "", "", "", "", "", ".........a");
+			var g = Board("Pfwf", "A", "", "", "", "", "", "", "", ".........a");
 			Assert.Contains("sound: FireOn", Click(g, "2 1"));
 			var said = Click(g, "3 1");
 			Assert.Contains("sound: FireOff", said);
 			Assert.Contains("lifeText: LIFE 38/40", said);
-			Click(g, "2 1");
+			Assert.StartsWith("#.WPW", Row(g, 1));
+			g.Do("send UIMANAGER ActiveSpell1");
+			Assert.Contains("sound: IceSpell", Click(g, "4 1"));
+			Assert.StartsWith("#.WP.", Row(g, 1));
 			Assert.Contains("sound: Teleport", Click(g, "1 2"));
 			Assert.Equal((10, 10), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
 		}
