@@ -38,7 +38,12 @@ public partial class GameManager : MonoBehaviour
 		}
 		else if (GlobalData.WallSpell)
 		{
-			if (indexValues[0] == "ITEM" && objectsLayer[x, y] != null) DestroyItem(x, y);
+			if (indexValues[0] == "ITEM" && objectsLayer[x, y] != null)
+			{
+				DestroyItem(x, y);
+				Effect(0, x, y, "WallEffect");
+				Invoke("DestroyEffectWall", 1f);
+			}
 			else AudioController.Play("NotGood");
 		}
 		else if (mob)
@@ -48,11 +53,13 @@ public partial class GameManager : MonoBehaviour
 			attackClicked = false;
 			if (GlobalData.IceSpell) ResolveIceSpell(x, y);
 			else Fight(x, y);
+			Invoke("DestroyEffectIce", 1f);
 		}
 		else if (GlobalData.IceSpell)
 		{
 			if (LevelData.dataSpecialTilesLayer[x, y] == 2) stopFire(x, y);
 			else AudioController.Play("NotGood");
+			Invoke("DestroyEffectIce", 1f);
 		}
 		else
 		{
@@ -69,6 +76,13 @@ public partial class GameManager : MonoBehaviour
 			if (LevelData.dataSpecialTilesLayer[x, y] == 2 && GlobalData.isOnFire == 0) putOnFirePlayer();
 			if (item >= 0 && GlobalData.PLAYER_LIFE > 0) TakeItem(x, y, item);
 		}
+	}
+
+	// an effect of GameData.effectsPrefabs on the cell (x,y)
+	void Effect(int effect, int x, int y, string name)
+	{
+		GameObject shown = Instantiate(GameData.effectsPrefabs[effect], new Vector3(x * 64, y * 64, -4f), transform.rotation) as GameObject;
+		shown.name = name;
 	}
 
 	// index in the traced path of the cell (x,y); the cell before the target if it is not on it

@@ -118,8 +118,13 @@ public class UIManager : MonoBehaviour
 	public void ShowOverLife(int heal) { Write(fightText, "LIFE +" + heal); UpdatePlayerStats(); }
 	public void TakeAttackBoost() { Write(fightText, "ATTACK UP"); UpdatePlayerStats(); }
 	public void TakeDefenseBoost() { Write(fightText, "DEFENSE UP"); UpdatePlayerStats(); }
-	public void ActiveSpell2() { Write(fightText, "CLEANSED"); }
-	public void ShowBenediction() { Write(fightText, "BENEDICTION " + GlobalData.BenedictionChosen + " OF DEITY " + GlobalData.religionChosen); }
+	// the cure shown on the player goes after a second
+	public void ActiveSpell2() { Write(fightText, "CLEANSED"); GameManager.Instance.Invoke("DestroyEffectCure", 1f); }
+	public void ShowBenediction()
+	{
+		Write(fightText, "BENEDICTION " + GlobalData.BenedictionChosen + " OF DEITY " + GlobalData.religionChosen);
+		GameManager.Instance.Invoke("DestroyEffectCure", 1f);
+	}
 	public void RemovePoison() { UpdatePlayerStats(); }
 
 	// a chicken: 5 more life at most and all of it back

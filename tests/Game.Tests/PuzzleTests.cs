@@ -238,5 +238,15 @@ namespace Game.Tests
 			Assert.DoesNotContain("lifeText", Click(g, "1 1"));
 			Assert.False(GlobalData.isPoisoned);
 		}
+
+		[Theory]
+		[InlineData("Pp", "statusText: POISON 12 ROUNDS", "attackText: ATT 10")]
+		[InlineData("Pu", "statusText: WEAK 1", "attackText: ATT 8")]
+		public void PoisonousAndUndeadMobsMarkThePlayerAtTheirFirstBlow(string map, string status, string attack)
+		{
+			var g = Board(map, "", "", "", "", "", "", "", "", ".............B");
+			Assert.Contains(status, Click(g, "2 1"));
+			Assert.Contains(attack, g.Do("show"));
+		}
 	}
 }
