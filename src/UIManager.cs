@@ -26,6 +26,12 @@ public class UIManager : MonoBehaviour
 		deathPanel.SetActive(false);
 	}
 
+	// the level's title stays a few seconds
+	void Start()
+	{
+		Invoke("FadePanel", 3f);
+	}
+
 	static void Write(tk2dTextMesh mesh, string text)
 	{
 		if (mesh.text == text) return;
