@@ -156,8 +156,7 @@ namespace Game.Tests
 			Assert.Contains("LevelName: MY LEVEL", g.Output.Substring(g.Output.LastIndexOf("scene: ")));
 			Click(g, "2 1", "2 1", "2 1", "2 1", "2 1");
 			g.Do("send ToNextLevel", "wait 1");
-			Assert.Contains("LevelName: ", g.Output.Substring(g.Output.LastIndexOf("scene: ")));
-			Assert.Equal("Level 2", GlobalData.levelToLoad);
+			Assert.Contains("LevelName: THE HALL", g.Output.Substring(g.Output.LastIndexOf("scene: ")));
 			Assert.Contains("scene: Intro", g.Do("send ToMainMenu"));
 		}
 
