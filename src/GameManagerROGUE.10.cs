@@ -1,9 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-// The path finder (Point3D, World, PathFinder) stands nested in GameManager (GameManager.7, the fullest
-// copy) and GameManagerRPG (.11/.12); the rogue board uses the copy that is in the build.
-using Paths = GameManagerRPG;
+// The path finder (Point3D, World, PathFinder) stands nested in GameManager (GameManager.7) and
+// GameManagerRPG (.11/.12); the rogue board uses GameManager's, the fullest copy.
+using Paths = GameManager;
 
 // The rogue board's state and the members its other parts call but none holds: board input,
 // the path preview, the fight, the cell readers, run set-up and the small board effects.
@@ -70,7 +70,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	// The rogue board names the path finder's types through these.
 	public class Point3D : Paths.Point3D { public Point3D(int x, int y, int z) : base(x, y, z) {} }
-	public class World : Paths.World { public World(int width, int height) : base(width, height, 1) {} }
+	public class World : Paths.World { public World(int width, int height) : base(width, height) {} }
 
 	void Awake() {
 		instance = this;

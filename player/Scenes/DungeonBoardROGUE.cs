@@ -15,7 +15,7 @@ namespace Player
 		{
 			GlobalData.GameState = "ROGUE";
 			GlobalData.DUNGEON_MODE = 3;
-			StandIn.PrefabShape = Shape;
+			StandIn.Prefab = Shape;
 
 			GameManagerROGUE board = new GameObject("GAMEMANAGER").AddComponent<GameManagerROGUE>();
 			board.gameObject.AddComponent<GameRPGData>();
@@ -68,7 +68,7 @@ namespace Player
 			if (digits) prefab.AddComponent<tk2dSprite>();
 			string[] parts = hero ? new[] { "OmbrePlayer", "AnimatedFlame", "PlayerLevel", "PlayerLevel2", "PlayerLevel3" }
 				: digits ? new[] { "Digit1", "Digit2", "Digit3", "Backing" } : new string[0];
-			foreach (string part in parts) StandIn.AddPart(prefab, part).AddComponent<tk2dSprite>();
+			foreach (string part in parts) StandIn.Part(prefab, part).AddComponent<tk2dSprite>();
 		}
 	}
 }

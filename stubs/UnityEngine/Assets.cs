@@ -73,7 +73,7 @@ namespace UnityEngine
 			if (file != null) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 			if (path.StartsWith("Textures/")) return new Texture2D(64, 64) { name = Path.GetFileName(path) };
 			var prefab = new GameObject(path.Split('/').Last(), true);
-			StandIn.PrefabShape(path, prefab);
+			StandIn.Prefab(path, prefab);
 			return prefab;
 		}
 		public static void UnloadAsset(Object assetToUnload) { }
