@@ -36,12 +36,12 @@ namespace Game.Tests
 		public void NewRun()
 		{
 			var g = new Play("DungeonBoardROGUE");
-			Assert.Contains("StartInfos: A NEW RUN", g.Output);
-			Assert.Contains("NameAtStart: GUEST THE WARRIOR", g.Output);
 			Assert.Equal(125, GlobalData.levelsRogue.Count);
 			Assert.Equal(0, GlobalData.actualRogueLevel);
 			Assert.Equal("Level 1", GlobalData.rogueLevelToLoad);
 			string show = g.Do("show");
+			Assert.Contains("  StartInfos: A NEW RUN", show);
+			Assert.Contains("  NameAtStart: GUEST THE WARRIOR", show);
 			Assert.Contains("  1 #P.,,,", show);
 			Assert.Equal(5, GameManagerROGUE.listMonsters.Count);
 			Assert.Equal(5, Board(show).Count(c => c == 'm'));
@@ -124,7 +124,7 @@ namespace Game.Tests
 			var g = Run();
 			Click(g, ToFirstMob);
 			string restart = g.Do("send ToRestart", "show");
-			Assert.Contains("StartInfos: A NEW RUN", restart);
+			Assert.Contains("  StartInfos: A NEW RUN", restart);
 			Assert.Contains("  1 #P.,,,", restart);
 			g.Do("send OffInfo");
 			Click(g, ToFirstMob);
@@ -136,7 +136,7 @@ namespace Game.Tests
 			Assert.Contains(GlobalData.RogueMark, GlobalData.ListScoreClassic);
 			// the run is over: the menu leaves it, and the next start is a new run
 			Assert.Contains("scene: Intro", g.Do("send GAMEMANAGER ToIntro"));
-			Assert.Contains("StartInfos: A NEW RUN", g.Do("load DungeonBoardROGUE"));
+			Assert.Contains("  StartInfos: A NEW RUN", g.Do("load DungeonBoardROGUE", "show"));
 		}
 
 		[Fact]
@@ -154,13 +154,15 @@ namespace Game.Tests
 			Assert.Equal(0, GlobalData.doorsKey[0]);
 			Assert.Equal(120, GlobalData.PLAYER_GOLD);
 			// each floor plays the level the list names for it
-			Assert.Contains("LevelName: DUNGEON LEVEL 4", g.Do("send ToNextLevel", "send ToNextLevel"));
+			string fourth = g.Do("send ToNextLevel", "send ToNextLevel", "show");
+			Assert.Contains("  LevelName: DUNGEON LEVEL 4", fourth);
+			Assert.DoesNotContain("  WarningBoss", fourth);
 			Assert.Equal("Level 1", GlobalData.rogueLevelToLoad);
 			// a lair floor warns of its boss
 			GlobalData.actualRogueLevel = 29;
 			string lair = g.Do("send ToNextLevel", "show");
 			Assert.Contains("LevelName: DRAGONS LAIR 01", lair);
-			Assert.Contains("WarningBoss: A LAIR", lair);
+			Assert.Contains("  WarningBoss: A LAIR", lair);
 			Assert.Contains("music: BossMusic", lair);
 		}
 	}
