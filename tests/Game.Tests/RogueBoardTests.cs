@@ -19,7 +19,7 @@ namespace Game.Tests
 		static string Click(Play g, params (int x, int y)[] cells) => string.Concat(cells.Select(c => g.Do(string.Format(CultureInfo.InvariantCulture,
 			"click {0} {1}", c.x - GlobalData.BasePosX / 64f - 0.5f, c.y - GlobalData.BasePosY / 64f - 0.5f))));
 
-		// From the start of floor 1 (seed 1) up to the basic monster at (5,3).
+		// From the start of floor 1 (seed 1) up to the monster at (5,3).
 		static readonly (int, int)[] ToFirstMob = { (2, 1), (3, 1), (4, 1), (4, 2), (4, 3) };
 
 		// Exchanges with the monster at (5,3) until it is dead.
@@ -108,6 +108,9 @@ namespace Game.Tests
 			string menu = g.Do("send ToMainMenu");
 			Assert.Contains("scene: Intro", menu);
 			Assert.True(GlobalData.loadbackRogue);
+			// the floor's stand comes back from the save point, not from memory
+			GlobalData.PLAYER_LIFE = 5;
+			GlobalData.PlayerPosX = GlobalData.PlayerPosY = 1;
 			string resumed = g.Do("load DungeonBoardROGUE", "show");
 			Assert.DoesNotContain("  StartInfos", resumed);
 			Assert.Equal(Board(before), Board(resumed));
