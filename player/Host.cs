@@ -20,6 +20,10 @@ namespace Player
 		static readonly string[] managers = { "GUIMANAGER", "GAMEMANAGER", "EDITORMANAGER" };
 		static GameServer.Server server;
 
+		/// <summary>Where board cell X,Y shows on the screen, for a scene whose board camera moves (set by the scene
+		/// when it is built; otherwise cell X,Y is at (X*64+32, Y*64+32)).</summary>
+		public static Func<float, float, Vector2> CellOnScreen;
+
 		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>
 		public int FramesPerCommand = 2;
 
@@ -50,6 +54,7 @@ namespace Player
 		{
 			scenes.TryGetValue(name, out var m);
 			if (m == null) StandIn.Print("(scene " + name + " is not in the player: an empty scene)");
+			CellOnScreen = null;
 			StandIn.Build(name, m == null ? null : () => m.Invoke(null, null));
 		}
 
@@ -74,7 +79,8 @@ namespace Player
 					case "hold": Input.Press(Key(a[1])); break;
 					case "release": Input.Release(Key(a[1])); break;
 					case "click": case "rclick":
-						Input.MoveMouse(F(1) * 64 + 32, F(2) * 64 + 32);
+						Vector2 cell = CellOnScreen?.Invoke(F(1), F(2)) ?? new Vector2(F(1) * 64 + 32, F(2) * 64 + 32);
+						Input.MoveMouse(cell.x, cell.y);
 						Input.Tap(a[0] == "click" ? "mouse0" : "mouse1");
 						break;
 					case "scroll": Input.Scroll(F(1)); break;

@@ -23,9 +23,17 @@ public class tk2dTextMesh : MonoBehaviour
 	}
 }
 
+// What is typed shows in its label (inputLabel), where the game may read it.
 public class tk2dUITextInput : MonoBehaviour
 {
-	public string Text = string.Empty;
+	public tk2dTextMesh inputLabel;
+	string typed = string.Empty;
+
+	public string Text
+	{
+		get { return typed; }
+		set { typed = value; if (inputLabel != null) inputLabel.text = value; }
+	}
 }
 
 public class tk2dUIToggleButton : MonoBehaviour
