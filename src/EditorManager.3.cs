@@ -5,10 +5,10 @@ public partial class EditorManager : MonoBehaviour {
 
 	/// <summary>
 	/// Rebuilds the scene objects and the XP and budget counters from LevelData.dataObjectsLayer.
-	/// It must run on a fresh editor, because the counters are reset here but the mobLevels and
-	/// objNumToPlace budgets are only decremented.
+	/// The mobLevels and objNumToPlace budgets are reset, then decremented for each object found.
 	/// </summary>
 	public void InitObjects(){
+		InitNumbers();
 		limitedItems = true;
 		randomItems = true;
 		lvlXpReached = 1;
@@ -382,7 +382,7 @@ public partial class EditorManager : MonoBehaviour {
 		}
 		else if (Input.GetKey ("7") && activeButton != 5  && !cantHitKey) {
 			Randomize();
-			StartCoroutine (WaitForKeyUp ("5"));
+			StartCoroutine (WaitForKeyUp ("7"));
 		}
 		//exit without saving
 		if(Input.GetKey(KeyCode.Escape)){
