@@ -801,7 +801,7 @@ public partial class EditorManager : MonoBehaviour
 			colorObjs[count] = Color.white;
 		}
 		
-		if (Screen.height > 768)
+		if (Screen.height >= 768)
 		{
 			// This expects the UI camera to have at least three resolution overrides. On tall
 			// screens auto-scaling is turned off so the UI keeps its pixel size.
