@@ -693,7 +693,7 @@ public partial class EditorManager : MonoBehaviour {
 	
 	void LoadMenu(int menuNumber){
 		myQuestion = Instantiate(EditorData.editorPrefabs[menuNumber], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
-		myQuestion.transform.name = "HoldGUI";
+		myQuestion.transform.name = "HoldSave";
 		myQuestion.transform.parent = emptyQuestion.transform;
 	}
 

@@ -130,6 +130,16 @@ namespace Game.Tests
 			Assert.Equal('#', At(said, 3, 3));
 		}
 
+		[Fact]
+		public void LoadDialogFromTheMenuClosesOnCancel()
+		{
+			var g = Editor();
+			g.Do("send CallFile", "send LoadMenu 22");
+			Assert.NotNull(GameObject.Find("HoldSave").GetComponent<FileManagerLoad>());
+			g.Do("send HoldSave ToCancelLoad");
+			Assert.Null(GameObject.Find("HoldSave"));
+		}
+
 		[Theory]
 		[InlineData("My$Cave", "", "No special characters allowed in name")]
 		[InlineData("", "", "Empty name")]
