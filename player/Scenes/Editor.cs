@@ -56,6 +56,11 @@ namespace Player
 			editor.fondNoir = Hidden("fondNoir");
 			editor.myLoading = Hidden("myLoading");
 			editor.mainMenuIntro = Hidden("mainMenuIntro");
+			GameObject[] options = Parts(editor.mainMenuIntro, "txtStyle icoStyle soundSlide musicSlide");
+			editor.txtStyle = options[0].AddComponent<tk2dTextMesh>();
+			editor.icoStyle = options[1].AddComponent<tk2dSprite>();
+			editor.soundSlide = options[2].AddComponent<tk2dUIScrollbar>();
+			editor.musicSlide = options[3].AddComponent<tk2dUIScrollbar>();
 			editor.mainMenuSave = Hidden("mainMenuSave");
 			editor.publishButton = Part("publishButton", editor.mainMenuSave);
 			editor.publishPanel = new GameObject("publishPanel");
