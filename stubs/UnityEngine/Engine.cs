@@ -18,16 +18,15 @@ namespace UnityEngine
 		/// <summary>Builds a scene by name (set by the player); called when a level load falls due.</summary>
 		public static Action<string> SceneBuilder = name => { };
 
-		/// <summary>Gives a prefab placeholder from Resources.Load (path, prefab) the parts its users look for
-		/// in it, as the real prefab holds them (set by the player for a scene).</summary>
-		public static Action<string, GameObject> PrefabShape = (path, prefab) => { };
+		/// <summary>Gives a prefab placeholder just loaded from PATH the parts its callers find in it (set by a scene).</summary>
+		public static Action<string, GameObject> Prefab = (path, prefab) => { };
 
-		/// <summary>Adds a named part (a child placeholder) to a prefab placeholder.</summary>
-		public static GameObject AddPart(GameObject prefab, string name)
+		/// <summary>A part (child) named NAME of the prefab placeholder PREFAB.</summary>
+		public static GameObject Part(GameObject prefab, string name)
 		{
-			var part = new GameObject(name, true);
-			part.transform.parent = prefab.transform;
-			return part;
+			var g = new GameObject(name, true) { placeholder = true };
+			g.transform.parent = prefab.transform;
+			return g;
 		}
 
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
