@@ -26,7 +26,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	public tk2dTextMesh[] percentPower = new tk2dTextMesh[3];
 	public tk2dSpriteCollectionData showmobi1, showmobi2, showmobi3, showmobi4;
 	public tk2dSprite playerFace;
-	public Texture[] cursorTextures = new Texture[6];
+	public Texture[] cursorTextures = new Texture[13];
 	public float smoothMove = 0.1f;
 
 	// sprite ids of the HUD art: damage faces 1..10, effect faces 0..50, the 20 class powers, the

@@ -70,6 +70,7 @@ public class UIManagerRPG : MonoBehaviour
 		string[] cell = LevelData.dataObjectsLayer[x, y].Split('-');
 		GlobalData.MOB_TYPE = int.Parse(cell[1]);
 		GlobalData.MOB_LEVEL = int.Parse(cell[2]);
+		GlobalData.MOB_REALLEVEL = GlobalData.MOB_LEVEL + (GlobalData.DUNGEON_ZONE - 1) * 20;
 		GlobalData.MOB_LIFE = GlobalData.MOB_LIFEMAX = LevelData.mobHP[GlobalData.MOB_TYPE, GlobalData.MOB_LEVEL - 1];
 		GlobalData.MOB_ATTACK = GlobalData.MOB_ATTACK_TOTAL = LevelData.mobATT[GlobalData.MOB_TYPE, GlobalData.MOB_LEVEL - 1];
 		GlobalData.MOB_DEFENSE = GlobalData.MOB_DEFENSE_TOTAL = LevelData.mobDEF[GlobalData.MOB_TYPE, GlobalData.MOB_LEVEL - 1];

@@ -70,5 +70,125 @@ namespace Game.Tests
 			Assert.Equal("Awake", Clip("mob_2_1"));
 			Assert.Equal("Sleeping", Clip("mob_10_1"));
 		}
+	
+		[Fact]
+		public void MoveRevealAndBreakAWall()
+		{
+			var g = Board(With("#P.#...........#"));
+			string moved = g.Do("click 2 1");
+			Assert.Contains("sound: BruitsdePas", moved);
+			Assert.Contains("sound: DiscoverDark", moved);
+			Assert.False(LevelData.dataDarksLayer[3, 2]);
+			string broke = g.Do("click 3 1");
+			Assert.Contains("sound: DestroyWall", broke);
+			Assert.Contains("PlayerDamage: YOU -5", broke);
+			Assert.Contains("  1 #..P", g.Do("show"));
+		}
+
+		[Fact]
+		public void PickUpItems()
+		{
+			var g = Board(With("#Pgsmkd9cnatb..#", "#o.............#", "#..............#", "#..............#", "#............u.#"),
+				"g=ITEM-5-0-0", "s=ITEM-3-0-0", "m=ITEM-4-0-0", "k=ITEM-12-0-0", "d=ITEM-11-0-0", "9=ITEM-9-0-0", "c=ITEM-1-0-0",
+				"n=ITEM-2-0-0", "a=ITEM-23-1-0", "t=ITEM-17-0-0", "u=ITEM-18-0-0", "o=ITEM-13-0-0", "b=MOB-0-1-0");
+			Assert.Contains("sound: DoorClosed", g.Do("click 1 2"));
+			string taken = g.Do("click 2 1", "click 3 1", "click 4 1", "click 5 1", "click 6 1", "click 7 1", "click 8 1", "click 9 1");
+			Assert.Contains("Gold: GOLD 80", taken);
+			Assert.Contains("Attack: ATT 13", taken);
+			Assert.Contains("Defense: DEF 10", taken);
+			Assert.Contains("Keys: KEYS 1 0 0", taken);
+			Assert.Contains("sound: OpenDoor", taken);
+			Assert.Contains("sound: MagicTrap", taken);
+			Assert.Contains("Popup: +LIFE", taken);
+			Assert.Contains("Popup: +MANA", taken);
+			Assert.Equal(9, GlobalData.PlayerPosX);
+			Assert.Contains("QUESTION: Beware of the rat", g.Do("click 10 1"));
+			g.Do("send ToCancel", "click 11 1", "wait 1");
+			Assert.Equal((13, 5), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+		}
+
+		[Fact]
+		public void DiceCombat()
+		{
+			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
+			string first = g.Do("click 2 1", "wait 1");
+			Assert.Contains("MobStats: Basic LV 1 LIFE 14/14 ATT 4 DEF 2", first);
+			Assert.Contains("MobStats: Basic LV 1 LIFE 5/14", first);
+			Assert.Contains("MobDamage: MOB -9", first);
+			Assert.Contains("PlayerDamage: YOU -2", first);
+			Assert.Equal(1, GameObject.Find("Die0").GetComponent<Renderer>().material.mainTexture == null ? 0 : 1);
+			string second = g.Do("send InvisibleClick", "wait 1.5");
+			Assert.Contains("sound: MobDeath", second);
+			Assert.Contains("Level: LV 1 XP 15/30", second);
+			Assert.Contains("Gold: GOLD 16", second);
+			Assert.Null(GameObject.Find("mob_2_1"));
+			Assert.Contains("  1 #P.", g.Do("show"));
+		}
+
+		[Fact]
+		public void Powers()
+		{
+			var g = Board(With("#Pr......s.....#", "#..............#"), "r=MOB-0-1-0", "s=MOB-0-2-0");
+			string slept = g.Do("send ShowPower 1", "send LaunchSpell", "click 2 1");
+			Assert.Contains("Mana: MANA 10/20", slept);
+			Assert.Equal("Sleeping", Clip("mob_2_1"));
+			Assert.Contains("sound: NotGood", g.Do("send ShowPower 1", "send LaunchSpell", "click 9 1"));
+			Assert.DoesNotContain("NotGood", g.Do("send ShowPower 17", "send LaunchSpell"));
+			Assert.Contains("Mana: MANA 0/20", g.Do("click 1 2", "wait 1"));
+			Assert.Equal((1, 2), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+			Assert.Contains("sound: NotGood", g.Do("send ShowPower 1", "send LaunchSpell", "click 2 1"));
+		}
+
+		[Fact]
+		public void AlternativePowerWhenCharged()
+		{
+			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
+			Assert.Contains("sound: NotGood", g.Do("send AltPower 1"));
+			GlobalData.AltPower[0] = 80;
+			g.Do("click 2 1", "wait 1", "send InvisibleClick", "wait 1.5");
+			Assert.Equal(100, GlobalData.AltPower[0]);
+			string used = g.Do("send AltPower 1");
+			Assert.Contains("sound: Spell", used);
+			Assert.Equal(0, GlobalData.AltPower[0]);
+		}
+
+		[Fact]
+		public void ChooseADiceSet()
+		{
+			var g = new Play("DungeonBoardRPG");
+			g.Do("wait 1", "send ChooseDice");
+			Assert.True(GameObject.Find("set2") != null && GlobalData.questionAsk);
+			g.Do("send ChooseDiceSet 2");
+			Assert.Equal(51, GameObject.Find("diceSetIcon").GetComponent<tk2dSprite>().spriteId);
+			Assert.Equal(GlobalData.playerDiceSet[1, 0], GlobalData.diceChosen);
+			GlobalData.setDiceChosen = 0;
+			LoadLevelo.LoadPlayerPrefs();
+			Assert.Equal(1, GlobalData.setDiceChosen);
+		}
+
+		[Fact]
+		public void WinThenTheNextLevelAndTheMenus()
+		{
+			var g = Board(With("#Pr............#"), "r=MOB-0-1-0");
+			string won = g.Do("click 2 1", "wait 1", "send InvisibleClick", "wait 1");
+			Assert.Contains("WinPanel: LEVEL CLEARED", won);
+			string next = g.Do("send ToNextLevel", "wait 1");
+			Assert.Contains("scene: DungeonBoardRPG", next);
+			Assert.Equal("Level 2", GlobalData.levelToLoad);
+			Assert.Contains("LevelName: " + GlobalData.DUNGEON_NAME, next);
+			Assert.Contains("scene: DungeonBoardRPG", g.Do("send ToRestart"));
+			Assert.Contains("scene: SelectLevelRPG1", g.Do("send ToMap"));
+			Assert.Contains("scene: DiceSelect", g.Do("load DungeonBoardRPG", "send ToDice"));
+			Assert.Contains("scene: Intro", g.Do("load DungeonBoardRPG", "send ToMainMenu"));
+		}
+
+		[Fact]
+		public void DeathShowsItsPanel()
+		{
+			var g = Board(With("#P#............#"));
+			GlobalData.PLAYER_LIFE = 1;
+			Assert.Contains("DeathPanel: YOU DIED", g.Do("click 2 1"));
+			Assert.True(GlobalData.questionAsk);
+		}
 	}
 }
