@@ -286,7 +286,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	/// </summary>
 	void KeysTest()
 	{
-		if (!Input.GetMouseButtonDown(0) || cantRun || isRolling) return;
+		if (!Input.GetMouseButtonUp(0) || cantRun || isRolling) return;
 		detectLocation();
 		int x = GlobalData.boardX, y = GlobalData.boardY;
 		if (GlobalData.PowerSpell || altActivated)
