@@ -190,5 +190,70 @@ namespace Game.Tests
 			Assert.Contains("DeathPanel: YOU DIED", g.Do("click 2 1"));
 			Assert.True(GlobalData.questionAsk);
 		}
+	
+		// The fight's rules, on a fight started against a rat with 1000 life: the board's own
+		// fields are set and its CalcDice / ResolveAttack run as an exchange runs them.
+		static Play Fight()
+		{
+			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
+			g.Do("click 2 1", "wait 1");
+			GlobalData.MOB_LIFE = 1000;
+			return g;
+		}
+
+		static object Get(string field) => typeof(GameManagerRPG).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameManagerRPG.Instance);
+		static void Set(string field, object value) => typeof(GameManagerRPG).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(GameManagerRPG.Instance, value);
+		static void Call(string method, params object[] args) => typeof(GameManagerRPG).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(GameManagerRPG.Instance, args);
+
+		// One exchange: the player's damage taken and the mob's.
+		static (int taken, int dealt) Exchange(int mobType = 0, int parade = 0, bool firstStrike = false)
+		{
+			GlobalData.MOB_TYPE = mobType;
+			GlobalData.MOB_ATTACK_TOTAL = 40; GlobalData.MOB_DEFENSE_TOTAL = 2;
+			GlobalData.PLAYER_ATTACK_TOTAL = 12; GlobalData.PLAYER_DEFENSE = 9; GlobalData.PLAYER_DEFENSE_TOTAL = 15;
+			GlobalData.FirstStrike = firstStrike;
+			Set("modif_PlayerDamages", 0); Set("modif_MobDamages", 0); Set("firstDamage", false);
+			Set("modif_PlayerParade", parade == 1); Set("modif_PlayerSuperParade", parade == 2);
+			Set("modif_MobParade", false); Set("modif_MobSuperParade", false);
+			Set("modif_MobVsType", new int[5]); Set("modif_PlayerVsType", new int[5]);
+			Call("ResolveAttack", 2, 1);
+			return ((int)Get("playerdamages"), (int)Get("mobdamages"));
+		}
+
+		[Fact]
+		public void CalcDiceReadsTheFacesOfBothSets()
+		{
+			var g = Fight();
+			GlobalData.diceChosen = 0;
+			Set("mobDiceChosen", 0);
+			Set("modif_PlayerAttack", 0);
+			Set("diceFaceUp", new[] {1, 6, 6, 1});
+			int at = g.Output.Length;
+			Call("CalcDice");
+			Assert.Equal(-80, Get("modif_PlayerDamages"));
+			Assert.Contains("sound: Fumble", g.Output.Substring(at));
+			Assert.Equal(1, Get("modif_PlayerAttack"));
+			Assert.Equal(12 + 1, GlobalData.PLAYER_ATTACK_TOTAL);
+			Assert.Equal(20, Get("modif_MobDamages"));
+			Set("diceFaceUp", new[] {6, 4, 1, 1});
+			at = g.Output.Length;
+			Call("CalcDice");
+			Assert.Contains("Gold: GOLD 10", g.Output.Substring(at));
+			Assert.Equal(20, Get("modif_PlayerDamages"));
+			Assert.Equal(-80, Get("modif_MobDamages"));
+		}
+
+		[Fact]
+		public void ResolveAttackBranches()
+		{
+			Fight();
+			Assert.Equal((40 - 15, 12 - 2), Exchange());
+			Assert.Equal((40 - 9, 10), Exchange(mobType: 3));
+			Assert.Equal((25 - 20, 10), Exchange(parade: 1));
+			Assert.Equal((2, 10), Exchange(parade: 2));
+			Assert.True((bool)Get("reUpMob"));
+			GlobalData.MOB_LIFE = 5;
+			Assert.Equal((0, 10), Exchange(firstStrike: true));
+		}
 	}
 }
