@@ -108,6 +108,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ShopAndTemple()
+		{
+			var g = Board(With("#Ph............#", "#t.............#"), "h=ITEM-7-0-0", "t=ITEM-6-0-0");
+			GlobalData.PLAYER_GOLD = 100;
+			GlobalData.PLAYER_PIETY = 50;
+			Assert.Contains("QUESTION: SHOP gold 100", g.Do("click 2 1"));
+			string bought = g.Do("send BuyWeapon");
+			Assert.Contains("sound: Cash", bought);
+			Assert.Contains("Attack: ATT 13", bought);
+			Assert.Contains("sound: NotGood", g.Do("click 1 1", "click 2 1", "send BuyWeapon"));
+			g.Do("send ToCancel", "click 1 1");
+			Assert.Contains("QUESTION: TEMPLE piety 50", g.Do("click 1 2"));
+			Assert.Contains("Life: LIFE 66/66", g.Do("send BuyBlessing"));
+			Assert.Null(GameObject.Find("QUESTION"));
+		}
+
+		[Fact]
 		public void DiceCombat()
 		{
 			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
@@ -116,7 +133,8 @@ namespace Game.Tests
 			Assert.Contains("MobStats: Basic LV 1 LIFE 5/14", first);
 			Assert.Contains("MobDamage: MOB -9", first);
 			Assert.Contains("PlayerDamage: YOU -2", first);
-			Assert.Equal(1, GameObject.Find("Die0").GetComponent<Renderer>().material.mainTexture == null ? 0 : 1);
+			Assert.Equal("DPlayer-Common1", GameObject.Find("Die0").GetComponent<Renderer>().material.mainTexture.name);
+			Assert.StartsWith("DMob-Common", GameObject.Find("Die2").GetComponent<Renderer>().material.mainTexture.name);
 			string second = g.Do("send InvisibleClick", "wait 1.5");
 			Assert.Contains("sound: MobDeath", second);
 			Assert.Contains("Level: LV 1 XP 15/30", second);
