@@ -544,39 +544,40 @@ public partial class GameManagerRPG : MonoBehaviour
 		playerFace.spriteId = playerFace.GetSpriteIdByName(GlobalData.PLAYER_CLASS + GlobalData.PLAYER_GENDER + mood);
 	}
 
+	/// <summary>A teleporter pad sends the player to its partner (teleportCoord[GOpoint]); the board waits a second.</summary>
 	void GoTeleport(int GOpoint)
 	{
+		int x = teleportCoord[GOpoint, 0], y = teleportCoord[GOpoint, 1];
 		player.animation.Play("teleport");
-		movePosition(teleportCoord[GOpoint, 0], teleportCoord[GOpoint, 1]);
-		CenterCamera(teleportCoord[GOpoint, 0], teleportCoord[GOpoint, 1]);
-		cantRun = true;
+		movePosition(x, y);
+		MoveCam();
 		PlaceEffect(10);
+		cantRun = true;
 		Invoke("EndTeleport", 1);
 	}
 
 	void EndTeleport()
 	{
-		cantRun = false;
-		inFight = false;
+		inFight = cantRun = false;
 		initFace();
 	}
 
+	/// <summary>An effect (GameData.effectsPrefabs) that follows the player.</summary>
 	void PlaceEffect(int numeffect)
 	{
-		GameObject effect = Instantiate(GameData.effectsPrefabs[numeffect], player.transform.position, player.transform.rotation) as GameObject;
-		effect.transform.parent = player.transform;
-		effect.transform.localPosition = new Vector3(0f, 0f, -6f);
+		Transform effect = (Instantiate(GameData.effectsPrefabs[numeffect], player.transform.position, player.transform.rotation) as GameObject).transform;
+		effect.parent = player.transform;
+		effect.localPosition = new Vector3(0, 0, -6);
 	}
 
+	/// <summary>Slides the camera to newPosition in time seconds; keys wait meanwhile.</summary>
 	IEnumerator MoveToPosition(Vector3 newPosition, float time)
 	{
 		cantHitKey = true;
-		float elapsedTime = 0;
-		Vector3 startingPos = camSprite.transform.position;
-		while (elapsedTime <= time)
+		Vector3 from = camSprite.transform.position;
+		for (float t = Time.deltaTime; t - Time.deltaTime <= time; t += Time.deltaTime)
 		{
-			elapsedTime += Time.deltaTime;
-			camSprite.transform.position = Vector3.Lerp(startingPos, newPosition, elapsedTime / time);
+			camSprite.transform.position = Vector3.Lerp(from, newPosition, t / time);
 			yield return null;
 		}
 		cantHitKey = false;
@@ -743,20 +744,14 @@ public partial class GameManagerRPG : MonoBehaviour
 		initFace();
 	}
 
+	/// <summary>Water puts the fire out (or is only walked through).</summary>
 	void fireOffPlayer()
 	{
-		if (GlobalData.isOnFire != 0)
-		{
-			AudioController.Play("FireOff");
-			animatedFlame.SetActive(false);
-			GlobalData.isOnFire = 0;
-			effectDragonFire.SetActive(false);
-			flameOn = false;
-		}
-		else
-		{
-			AudioController.Play("WaterFootsteps");
-		}
+		AudioController.Play(GlobalData.isOnFire != 0 ? "FireOff" : "WaterFootsteps");
+		GlobalData.isOnFire = 0;
+		flameOn = false;
+		animatedFlame.SetActive(false);
+		effectDragonFire.SetActive(false);
 	}
 
 	/// <summary>
