@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Player
 {
-	public static class DungeonBoardRPGScene
+	public static partial class Scenes
 	{
 		/// <summary>
 		/// The RPG board: GAMEMANAGER with the board, its dice tables and its HUD; the HUD's texts and
@@ -14,35 +14,35 @@ namespace Player
 		{
 			if (GlobalData.playerDiceSet[0, 0] == -1) GlobalData.playerDiceSet[0, 0] = 0;
 			GlobalData.DUNGEON_MODE = 2;
-			StandIn.PrefabShape = Shape;
+			StandIn.PrefabShape = RpgShape;
 
 			GameObject manager = new GameObject("GAMEMANAGER");
 			GameManagerRPG board = manager.AddComponent<GameManagerRPG>();
 			manager.AddComponent<GameRPGData>();
 			UIManagerRPG ui = manager.AddComponent<UIManagerRPG>();
 
-			ui.lifeTxt = Text("Life");
-			ui.manaTxt = Text("Mana");
-			ui.attackTxt = Text("Attack");
-			ui.defenseTxt = Text("Defense");
-			ui.goldTxt = Text("Gold");
-			ui.pietyTxt = Text("Piety");
-			ui.levelTxt = Text("Level");
-			ui.keysTxt = Text("Keys");
-			ui.statusTxt = Text("Status");
-			ui.infoTxt = Text("Info");
-			ui.mobTxt = Text("MobStats");
-			ui.combatTxt = Text("CombatBar");
-			ui.playerDamageTxt = Text("PlayerDamage");
-			ui.mobDamageTxt = Text("MobDamage");
-			ui.popupTxt = Text("Popup");
-			ui.shopPanel = Panel("ShopPanel");
-			ui.templePanel = Panel("TemplePanel");
-			ui.signPanel = Panel("SignPanel");
-			ui.winPanel = Panel("WinPanel");
-			ui.deathPanel = Panel("DeathPanel");
-			Text("LevelName");
-			Text("LevelDescription");
+			ui.lifeTxt = RpgText("Life");
+			ui.manaTxt = RpgText("Mana");
+			ui.attackTxt = RpgText("Attack");
+			ui.defenseTxt = RpgText("Defense");
+			ui.goldTxt = RpgText("Gold");
+			ui.pietyTxt = RpgText("Piety");
+			ui.levelTxt = RpgText("Level");
+			ui.keysTxt = RpgText("Keys");
+			ui.statusTxt = RpgText("Status");
+			ui.infoTxt = RpgText("Info");
+			ui.mobTxt = RpgText("MobStats");
+			ui.combatTxt = RpgText("CombatBar");
+			ui.playerDamageTxt = RpgText("PlayerDamage");
+			ui.mobDamageTxt = RpgText("MobDamage");
+			ui.popupTxt = RpgText("Popup");
+			ui.shopPanel = RpgPanel("ShopPanel");
+			ui.templePanel = RpgPanel("TemplePanel");
+			ui.signPanel = RpgPanel("SignPanel");
+			ui.winPanel = RpgPanel("WinPanel");
+			ui.deathPanel = RpgPanel("DeathPanel");
+			RpgText("LevelName");
+			RpgText("LevelDescription");
 
 			for (int i = 0; i < 9; i++)
 			{
@@ -53,7 +53,7 @@ namespace Player
 			for (int i = 0; i < 3; i++)
 			{
 				board.cadreP[i] = new GameObject("PowerFrame" + i);
-				board.percentPower[i] = Text("PowerCharge" + i);
+				board.percentPower[i] = RpgText("PowerCharge" + i);
 			}
 			for (int i = 0; i < 5; i++)
 			{
@@ -64,12 +64,12 @@ namespace Player
 			new GameObject("BoardCamera").AddComponent<AlignedCamera>().transform.parent = board.camSprite.transform;
 		}
 
-		static tk2dTextMesh Text(string name)
+		static tk2dTextMesh RpgText(string name)
 		{
 			return new GameObject(name).AddComponent<tk2dTextMesh>();
 		}
 
-		static GameObject Panel(string name)
+		static GameObject RpgPanel(string name)
 		{
 			GameObject panel = new GameObject(name);
 			panel.AddComponent<tk2dTextMesh>();
@@ -81,7 +81,7 @@ namespace Player
 		/// The parts the board finds in its prefabs: the player's shadow, flame and level digits; a
 		/// mob's sprites (shadow, three level digits, backing); a floating number's three digits.
 		/// </summary>
-		static void Shape(string path, GameObject prefab)
+		static void RpgShape(string path, GameObject prefab)
 		{
 			if (path.StartsWith("Prefabs/Player/") && !path.Contains("/Hit") && !path.EndsWith("/Status"))
 			{

@@ -128,7 +128,10 @@ namespace Game.Tests
 		public void DiceCombat()
 		{
 			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
+			GlobalData.showFightDetails = true;
 			string first = g.Do("click 2 1", "wait 1");
+			Assert.Contains("playerDetailStart: ", first);
+			Assert.Contains("mobDetailStart: 4-9=", first);
 			Assert.Contains("MobStats: Basic LV 1 LIFE 14/14 ATT 4 DEF 2", first);
 			Assert.Contains("MobStats: Basic LV 1 LIFE 5/14", first);
 			Assert.Contains("MobDamage: MOB -9", first);
