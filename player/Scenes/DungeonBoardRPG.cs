@@ -21,26 +21,7 @@ namespace Player
 			manager.AddComponent<GameRPGData>();
 			UIManagerRPG ui = manager.AddComponent<UIManagerRPG>();
 
-			ui.lifeTxt = RpgText("Life");
-			ui.manaTxt = RpgText("Mana");
-			ui.attackTxt = RpgText("Attack");
-			ui.defenseTxt = RpgText("Defense");
-			ui.goldTxt = RpgText("Gold");
-			ui.pietyTxt = RpgText("Piety");
-			ui.levelTxt = RpgText("Level");
-			ui.keysTxt = RpgText("Keys");
-			ui.statusTxt = RpgText("Status");
-			ui.infoTxt = RpgText("Info");
-			ui.mobTxt = RpgText("MobStats");
-			ui.combatTxt = RpgText("CombatBar");
-			ui.playerDamageTxt = RpgText("PlayerDamage");
-			ui.mobDamageTxt = RpgText("MobDamage");
-			ui.popupTxt = RpgText("Popup");
-			ui.shopPanel = RpgPanel("ShopPanel");
-			ui.templePanel = RpgPanel("TemplePanel");
-			ui.signPanel = RpgPanel("SignPanel");
-			ui.winPanel = RpgPanel("WinPanel");
-			ui.deathPanel = RpgPanel("DeathPanel");
+			RpgHud(ui);
 			RpgText("LevelName");
 			RpgText("LevelDescription");
 
@@ -64,6 +45,31 @@ namespace Player
 			new GameObject("BoardCamera").AddComponent<AlignedCamera>().transform.parent = board.camSprite.transform;
 		}
 
+		/// <summary>The HUD's texts and panels (also the rogue board's, whose HUD derives from this one).</summary>
+		internal static void RpgHud(UIManagerRPG ui)
+		{
+			ui.lifeTxt = RpgText("Life");
+			ui.manaTxt = RpgText("Mana");
+			ui.attackTxt = RpgText("Attack");
+			ui.defenseTxt = RpgText("Defense");
+			ui.goldTxt = RpgText("Gold");
+			ui.pietyTxt = RpgText("Piety");
+			ui.levelTxt = RpgText("Level");
+			ui.keysTxt = RpgText("Keys");
+			ui.statusTxt = RpgText("Status");
+			ui.infoTxt = RpgText("Info");
+			ui.mobTxt = RpgText("MobStats");
+			ui.combatTxt = RpgText("CombatBar");
+			ui.playerDamageTxt = RpgText("PlayerDamage");
+			ui.mobDamageTxt = RpgText("MobDamage");
+			ui.popupTxt = RpgText("Popup");
+			ui.shopPanel = RpgPanel("ShopPanel");
+			ui.templePanel = RpgPanel("TemplePanel");
+			ui.signPanel = RpgPanel("SignPanel");
+			ui.winPanel = RpgPanel("WinPanel");
+			ui.deathPanel = RpgPanel("DeathPanel");
+		}
+
 		static tk2dTextMesh RpgText(string name)
 		{
 			return new GameObject(name).AddComponent<tk2dTextMesh>();
@@ -81,7 +87,7 @@ namespace Player
 		/// The parts the board finds in its prefabs: the player's shadow, flame and level digits; a
 		/// mob's sprites (shadow, three level digits, backing); a floating number's three digits.
 		/// </summary>
-		static void RpgShape(string path, GameObject prefab)
+		internal static void RpgShape(string path, GameObject prefab)
 		{
 			if (path.StartsWith("Prefabs/Player/") && !path.Contains("/Hit") && !path.EndsWith("/Status"))
 			{
