@@ -280,9 +280,9 @@ public partial class GameManagerRPG : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Board input: a click on a cell. With a power armed, the click is its target; otherwise a mob
-	/// is attacked (after walking into range), a wall next to the player is broken, and any other
-	/// reachable cell is walked to.
+	/// Board input: a click on a lit cell. With a power armed, the click is its target; otherwise a
+	/// mob is attacked (after walking into range), a wall next to the player is broken, and any
+	/// other reachable cell is walked to.
 	/// </summary>
 	void KeysTest()
 	{
@@ -301,8 +301,9 @@ public partial class GameManagerRPG : MonoBehaviour
 		}
 		testValues(x, y);
 		bool next = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY) == 1;
-		if (indexValues[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null)
+		if (indexValues[0] == "MOB")
 		{
+			// Hidden mobs too: the fight reveals them (StartAttack's surprise).
 			if (aPathX.Count == 0) TracePath();
 			int steps = StepsTo(GlobalData.PlayerMoveX, GlobalData.PlayerMoveY);
 			if (aPathX.Count == 0 || (steps > 0 && !Walk(steps))) return;
