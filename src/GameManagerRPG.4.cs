@@ -171,6 +171,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 			testIndex(GlobalData.PlayerPosX,GlobalData.PlayerPosY);
 		}else{
 			AudioController.Play("DoorClosed"); 
+			LevelData.dataObjectsLayer[GlobalData.PlayerPosX,GlobalData.PlayerPosY]=string.Join("-",indexTest);
 		}
 			
 

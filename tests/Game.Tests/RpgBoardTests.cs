@@ -92,6 +92,7 @@ namespace Game.Tests
 				"g=ITEM-5-0-0", "s=ITEM-3-0-0", "m=ITEM-4-0-0", "k=ITEM-12-0-0", "d=ITEM-11-0-0", "9=ITEM-9-0-0", "c=ITEM-1-0-0",
 				"n=ITEM-2-0-0", "a=ITEM-23-1-0", "t=ITEM-17-0-0", "u=ITEM-18-0-0", "o=ITEM-13-0-0", "b=MOB-0-1-0");
 			Assert.Contains("sound: DoorClosed", g.Do("click 1 2"));
+			Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[1, 1]);
 			string taken = g.Do("click 2 1", "click 3 1", "click 4 1", "click 5 1", "click 6 1", "click 7 1", "click 8 1", "click 9 1");
 			Assert.Contains("Gold: GOLD 80", taken);
 			Assert.Contains("Attack: ATT 13", taken);
