@@ -281,8 +281,9 @@ public partial class GameManagerRPG : MonoBehaviour
 
 	/// <summary>
 	/// Board input: a click on a lit cell. With a power armed, the click is its target; otherwise a
-	/// mob is attacked (after walking into range), a wall next to the player is broken, and any
-	/// other reachable cell is walked to.
+	/// mob is attacked (after walking into range, or at once by an armed ice spell), a wall next to
+	/// the player (or anywhere with the wall spell) is broken, and any other reachable cell is
+	/// walked to.
 	/// </summary>
 	void KeysTest()
 	{
@@ -301,7 +302,13 @@ public partial class GameManagerRPG : MonoBehaviour
 		}
 		testValues(x, y);
 		bool next = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY) == 1;
-		if (indexValues[0] == "MOB")
+		bool inside = x > 0 && y > 0 && x < GlobalData.COLUMNS - 1 && y < GlobalData.ROWS - 1;
+		if (indexValues[0] == "MOB" && GlobalData.IceSpell)
+		{
+			firstHit = true;
+			StartAttack(x, y);
+		}
+		else if (indexValues[0] == "MOB")
 		{
 			// Hidden mobs too: the fight reveals them (StartAttack's surprise).
 			if (aPathX.Count == 0) TracePath();
@@ -311,7 +318,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			firstHit = true;
 			StartAttack(x, y);
 		}
-		else if (LevelData.dataTilesLayer[x, y] && next && x > 0 && y > 0 && x < GlobalData.COLUMNS - 1 && y < GlobalData.ROWS - 1)
+		else if (LevelData.dataTilesLayer[x, y] && inside && (next || GlobalData.WallSpell))
 		{
 			destroyWall(x, y);
 			MoveMonsters();

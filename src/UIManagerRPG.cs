@@ -25,6 +25,10 @@ public class UIManagerRPG : MonoBehaviour
 	{
 		Instance = this;
 		inFight = false;
+		poisonIcon.SetActive(false);
+		weaknessIcon.SetActive(false);
+		iceActivated.SetActive(false);
+		wallActivated.SetActive(false);
 	}
 
 	/// <summary>Sets a text mesh, printing only real changes (refreshInfo runs every frame).</summary>
@@ -160,6 +164,42 @@ public class UIManagerRPG : MonoBehaviour
 		GlobalData.spellTaken++;
 		SetText(popupTxt, "+1 SPELL");
 		ShowStatus();
+	}
+
+	/// <summary>A seer's spell armed: a wall broken from afar (its flame shows it is ready).</summary>
+	public void CastWallSpell()
+	{
+		if (ArmSpell())
+		{
+			GlobalData.WallSpell = true;
+			wallActivated.SetActive(true);
+			new GameObject("WallFlame");
+		}
+	}
+
+	/// <summary>A seer's spell armed: a frozen blast on the next mob clicked.</summary>
+	public void CastIceSpell()
+	{
+		if (ArmSpell())
+		{
+			GlobalData.IceSpell = true;
+			iceActivated.SetActive(true);
+			new GameObject("IceFlame");
+		}
+	}
+
+	/// <summary>Spends a spell charge, when one is left and no spell or power is armed.</summary>
+	public bool ArmSpell()
+	{
+		if (GlobalData.spellTaken == 0 || GlobalData.WallSpell || GlobalData.IceSpell || GlobalData.PowerSpell)
+		{
+			AudioController.Play("NotGood");
+			return false;
+		}
+		GlobalData.spellTaken--;
+		AudioController.Play("CastSpell");
+		ShowStatus();
+		return true;
 	}
 
 	/// <summary>A chicken gives back a third of the life, a peach a third of the mana.</summary>

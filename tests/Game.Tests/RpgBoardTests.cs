@@ -109,6 +109,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheSeersSpells()
+		{
+			var g = Board(With("#Ps#...........#", "#..r...........#"), "s=ITEM-0-0-0", "r=MOB-0-1-0");
+			Assert.Contains("sound: NotGood", g.Do("send CastWallSpell"));
+			Assert.Contains("Status: SPELLS 1", g.Do("click 2 1"));
+			Assert.Contains("sound: WallSpell", g.Do("send CastWallSpell", "click 3 1"));
+			Assert.False(LevelData.dataTilesLayer[3, 1]);
+			Assert.Equal((2, 1), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+			GlobalData.spellTaken = 1;
+			string blast = g.Do("send CastIceSpell", "click 3 2");
+			Assert.Contains("sound: IceSpell", blast);
+			Assert.Contains("MobDamage: MOB -10", blast);
+		}
+
+		[Fact]
 		public void ShopAndTemple()
 		{
 			var g = Board(With("#Ph............#", "#t.............#"), "h=ITEM-7-0-0", "t=ITEM-6-0-0");
