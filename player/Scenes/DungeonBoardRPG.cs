@@ -14,7 +14,7 @@ namespace Player
 		{
 			if (GlobalData.playerDiceSet[0, 0] == -1) GlobalData.playerDiceSet[0, 0] = 0;
 			GlobalData.DUNGEON_MODE = 2;
-			StandIn.PrefabShape = RpgShape;
+			StandIn.Prefab = RpgShape;
 
 			GameObject manager = new GameObject("GAMEMANAGER");
 			GameManagerRPG board = manager.AddComponent<GameManagerRPG>();
@@ -92,14 +92,14 @@ namespace Player
 			if (path.StartsWith("Prefabs/Player/") && !path.Contains("/Hit") && !path.EndsWith("/Status"))
 			{
 				foreach (string part in new[] {"OmbrePlayer", "AnimatedFlame", "PlayerLevel", "PlayerLevel2", "PlayerLevel3"})
-					StandIn.AddPart(prefab, part).AddComponent<tk2dSprite>();
+					StandIn.Part(prefab, part).AddComponent<tk2dSprite>();
 			}
 			else if (path.StartsWith("Prefabs/Mobs/Zone") || path.StartsWith("Prefabs/Numbers/"))
 			{
 				prefab.AddComponent<tk2dSprite>();
 				int parts = path.StartsWith("Prefabs/Mobs/") ? 4 : 3;
 				for (int i = 1; i <= parts; i++)
-					StandIn.AddPart(prefab, "Sprite" + i).AddComponent<tk2dSprite>();
+					StandIn.Part(prefab, "Sprite" + i).AddComponent<tk2dSprite>();
 			}
 		}
 	}
