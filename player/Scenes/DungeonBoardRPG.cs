@@ -14,7 +14,7 @@ namespace Player
 		{
 			if (GlobalData.playerDiceSet[0, 0] == -1) GlobalData.playerDiceSet[0, 0] = 0;
 			GlobalData.DUNGEON_MODE = 2;
-			StandIn.Prefab = RpgShape;
+			StandIn.Prefab = BoardPrefab;
 
 			GameObject manager = new GameObject("GAMEMANAGER");
 			GameManagerRPG board = manager.AddComponent<GameManagerRPG>();
@@ -81,26 +81,6 @@ namespace Player
 			panel.AddComponent<tk2dTextMesh>();
 			panel.SetActive(false);
 			return panel;
-		}
-
-		/// <summary>
-		/// The parts the board finds in its prefabs: the player's shadow, flame and level digits; a
-		/// mob's sprites (shadow, three level digits, backing); a floating number's three digits.
-		/// </summary>
-		internal static void RpgShape(string path, GameObject prefab)
-		{
-			if (path.StartsWith("Prefabs/Player/") && !path.Contains("/Hit") && !path.EndsWith("/Status"))
-			{
-				foreach (string part in new[] {"OmbrePlayer", "AnimatedFlame", "PlayerLevel", "PlayerLevel2", "PlayerLevel3"})
-					StandIn.Part(prefab, part).AddComponent<tk2dSprite>();
-			}
-			else if (path.StartsWith("Prefabs/Mobs/Zone") || path.StartsWith("Prefabs/Numbers/"))
-			{
-				prefab.AddComponent<tk2dSprite>();
-				int parts = path.StartsWith("Prefabs/Mobs/") ? 4 : 3;
-				for (int i = 1; i <= parts; i++)
-					StandIn.Part(prefab, "Sprite" + i).AddComponent<tk2dSprite>();
-			}
 		}
 	}
 }
