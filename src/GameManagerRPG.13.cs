@@ -342,7 +342,8 @@ public partial class GameManagerRPG : MonoBehaviour
 
 	/// <summary>
 	/// Walks the first steps of the path, picking up what lies on it. Stops early at a locked
-	/// door, when the player dies or when a fight starts. Fire burns and water quenches on the way.
+	/// door, at a mob come onto the path, when the player dies or when a fight starts. Fire burns
+	/// and water quenches on the way.
 	/// </summary>
 	bool Walk(int steps)
 	{
@@ -351,6 +352,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		for (int i = 1; i <= steps && !cantRun && GlobalData.PLAYER_LIFE > 0; i++)
 		{
 			testValues(pathX[i], pathY[i]);
+			if (indexValues[0] == "MOB") break;
 			if (indexValues[0] == "ITEM") takeItem(pathX[i], pathY[i]);
 			else movePosition(pathX[i], pathY[i]);
 			if (GlobalData.PlayerPosX != pathX[i] || GlobalData.PlayerPosY != pathY[i]) break;
