@@ -26,7 +26,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	public tk2dTextMesh[] percentPower = new tk2dTextMesh[3];
 	public tk2dSpriteCollectionData showmobi1, showmobi2, showmobi3, showmobi4;
 	public tk2dSprite playerFace;
-	public Texture[] cursorTextures = new Texture[13];
+	public Texture[] cursorTextures = new Texture[22];
 	public float smoothMove = 0.1f;
 
 	// sprite ids of the HUD art: damage faces 1..10, effect faces 0..50, the 20 class powers, the
@@ -290,7 +290,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		if (!Input.GetMouseButtonUp(0) || cantRun || isRolling) return;
 		detectLocation();
 		int x = GlobalData.boardX, y = GlobalData.boardY;
-		if (GlobalData.PowerSpell || altActivated)
+		if (GlobalData.PowerSpell)
 		{
 			TargetPower(x, y);
 			return;
@@ -376,7 +376,8 @@ public partial class GameManagerRPG : MonoBehaviour
 	/// <summary>
 	/// The target of an armed power or alternative power, within four cells of the player: wizard
 	/// eye looks at any cell, teleport needs a free lit cell, the others a mob in sight. A power
-	/// costs 10 mana; without it, or out of reach, it is refused.
+	/// costs 10 mana (an alternative power was paid by its charge); without it, or out of reach,
+	/// it is refused.
 	/// </summary>
 	void TargetPower(int x, int y)
 	{
@@ -385,12 +386,13 @@ public partial class GameManagerRPG : MonoBehaviour
 		bool lit = !LevelData.dataDarksLayer[x, y];
 		bool mob = lit && indexValues2[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null;
 		bool fits = GlobalData.POWER_WizardEye || (GlobalData.POWER_Teleport ? lit && !Blocks(x, y) : mob);
-		if (distance > powerReach || distance == 0 || !fits || GlobalData.PLAYER_MANA < powerManaCost)
+		int cost = altActivated ? 0 : powerManaCost;
+		if (distance > powerReach || distance == 0 || !fits || GlobalData.PLAYER_MANA < cost)
 		{
 			AudioController.Play("NotGood");
 			return;
 		}
-		GlobalData.PLAYER_MANA -= powerManaCost;
+		GlobalData.PLAYER_MANA -= cost;
 		if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 		else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 		else GoActivePower(x, y);
