@@ -26,7 +26,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	public tk2dTextMesh[] percentPower = new tk2dTextMesh[3];
 	public tk2dSpriteCollectionData showmobi1, showmobi2, showmobi3, showmobi4;
 	public tk2dSprite playerFace;
-	public Texture[] cursorTextures = new Texture[6];
+	public Texture[] cursorTextures = new Texture[22];
 	public float smoothMove = 0.1f;
 
 	// sprite ids of the HUD art: damage faces 1..10, effect faces 0..50, the 20 class powers, the
@@ -280,16 +280,17 @@ public partial class GameManagerRPG : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Board input: a click on a cell. With a power armed, the click is its target; otherwise a mob
-	/// is attacked (after walking into range), a wall next to the player is broken, and any other
-	/// reachable cell is walked to.
+	/// Board input: a click on a lit cell. With a power armed, the click is its target; otherwise a
+	/// mob is attacked (after walking into range, or at once by an armed ice spell), a wall next to
+	/// the player (or anywhere with the wall spell) is broken, and any other reachable cell is
+	/// walked to.
 	/// </summary>
 	void KeysTest()
 	{
-		if (!Input.GetMouseButtonDown(0) || cantRun || isRolling) return;
+		if (!Input.GetMouseButtonUp(0) || cantRun || isRolling) return;
 		detectLocation();
 		int x = GlobalData.boardX, y = GlobalData.boardY;
-		if (GlobalData.PowerSpell || altActivated)
+		if (GlobalData.PowerSpell)
 		{
 			TargetPower(x, y);
 			return;
@@ -301,8 +302,15 @@ public partial class GameManagerRPG : MonoBehaviour
 		}
 		testValues(x, y);
 		bool next = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY) == 1;
-		if (indexValues[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null)
+		bool inside = x > 0 && y > 0 && x < GlobalData.COLUMNS - 1 && y < GlobalData.ROWS - 1;
+		if (indexValues[0] == "MOB" && GlobalData.IceSpell)
 		{
+			firstHit = true;
+			StartAttack(x, y);
+		}
+		else if (indexValues[0] == "MOB")
+		{
+			// Hidden mobs too: the fight reveals them (StartAttack's surprise).
 			if (aPathX.Count == 0) TracePath();
 			int steps = StepsTo(GlobalData.PlayerMoveX, GlobalData.PlayerMoveY);
 			if (aPathX.Count == 0 || (steps > 0 && !Walk(steps))) return;
@@ -310,7 +318,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			firstHit = true;
 			StartAttack(x, y);
 		}
-		else if (LevelData.dataTilesLayer[x, y] && next && x > 0 && y > 0 && x < GlobalData.COLUMNS - 1 && y < GlobalData.ROWS - 1)
+		else if (LevelData.dataTilesLayer[x, y] && inside && (next || GlobalData.WallSpell))
 		{
 			destroyWall(x, y);
 			MoveMonsters();
@@ -334,7 +342,8 @@ public partial class GameManagerRPG : MonoBehaviour
 
 	/// <summary>
 	/// Walks the first steps of the path, picking up what lies on it. Stops early at a locked
-	/// door, when the player dies or when a fight starts. Fire burns and water quenches on the way.
+	/// door, at a mob come onto the path, when the player dies or when a fight starts. Fire burns
+	/// and water quenches on the way.
 	/// </summary>
 	bool Walk(int steps)
 	{
@@ -343,6 +352,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		for (int i = 1; i <= steps && !cantRun && GlobalData.PLAYER_LIFE > 0; i++)
 		{
 			testValues(pathX[i], pathY[i]);
+			if (indexValues[0] == "MOB") break;
 			if (indexValues[0] == "ITEM") takeItem(pathX[i], pathY[i]);
 			else movePosition(pathX[i], pathY[i]);
 			if (GlobalData.PlayerPosX != pathX[i] || GlobalData.PlayerPosY != pathY[i]) break;
@@ -366,7 +376,8 @@ public partial class GameManagerRPG : MonoBehaviour
 	/// <summary>
 	/// The target of an armed power or alternative power, within four cells of the player: wizard
 	/// eye looks at any cell, teleport needs a free lit cell, the others a mob in sight. A power
-	/// costs 10 mana; without it, or out of reach, it is refused.
+	/// costs 10 mana (an alternative power was paid by its charge); without it, or out of reach,
+	/// it is refused.
 	/// </summary>
 	void TargetPower(int x, int y)
 	{
@@ -375,12 +386,13 @@ public partial class GameManagerRPG : MonoBehaviour
 		bool lit = !LevelData.dataDarksLayer[x, y];
 		bool mob = lit && indexValues2[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null;
 		bool fits = GlobalData.POWER_WizardEye || (GlobalData.POWER_Teleport ? lit && !Blocks(x, y) : mob);
-		if (distance > powerReach || distance == 0 || !fits || GlobalData.PLAYER_MANA < powerManaCost)
+		int cost = altActivated ? 0 : powerManaCost;
+		if (distance > powerReach || distance == 0 || !fits || GlobalData.PLAYER_MANA < cost)
 		{
 			AudioController.Play("NotGood");
 			return;
 		}
-		GlobalData.PLAYER_MANA -= powerManaCost;
+		GlobalData.PLAYER_MANA -= cost;
 		if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 		else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 		else GoActivePower(x, y);
@@ -544,39 +556,40 @@ public partial class GameManagerRPG : MonoBehaviour
 		playerFace.spriteId = playerFace.GetSpriteIdByName(GlobalData.PLAYER_CLASS + GlobalData.PLAYER_GENDER + mood);
 	}
 
+	/// <summary>A teleporter pad sends the player to its partner (teleportCoord[GOpoint]); the board waits a second.</summary>
 	void GoTeleport(int GOpoint)
 	{
+		int x = teleportCoord[GOpoint, 0], y = teleportCoord[GOpoint, 1];
 		player.animation.Play("teleport");
-		movePosition(teleportCoord[GOpoint, 0], teleportCoord[GOpoint, 1]);
-		CenterCamera(teleportCoord[GOpoint, 0], teleportCoord[GOpoint, 1]);
-		cantRun = true;
+		movePosition(x, y);
+		MoveCam();
 		PlaceEffect(10);
+		cantRun = true;
 		Invoke("EndTeleport", 1);
 	}
 
 	void EndTeleport()
 	{
-		cantRun = false;
-		inFight = false;
+		inFight = cantRun = false;
 		initFace();
 	}
 
+	/// <summary>An effect (GameData.effectsPrefabs) that follows the player.</summary>
 	void PlaceEffect(int numeffect)
 	{
-		GameObject effect = Instantiate(GameData.effectsPrefabs[numeffect], player.transform.position, player.transform.rotation) as GameObject;
-		effect.transform.parent = player.transform;
-		effect.transform.localPosition = new Vector3(0f, 0f, -6f);
+		Transform effect = (Instantiate(GameData.effectsPrefabs[numeffect], player.transform.position, player.transform.rotation) as GameObject).transform;
+		effect.parent = player.transform;
+		effect.localPosition = new Vector3(0, 0, -6);
 	}
 
+	/// <summary>Slides the camera to newPosition in time seconds; keys wait meanwhile.</summary>
 	IEnumerator MoveToPosition(Vector3 newPosition, float time)
 	{
 		cantHitKey = true;
-		float elapsedTime = 0;
-		Vector3 startingPos = camSprite.transform.position;
-		while (elapsedTime <= time)
+		Vector3 from = camSprite.transform.position;
+		for (float t = Time.deltaTime; t - Time.deltaTime <= time; t += Time.deltaTime)
 		{
-			elapsedTime += Time.deltaTime;
-			camSprite.transform.position = Vector3.Lerp(startingPos, newPosition, elapsedTime / time);
+			camSprite.transform.position = Vector3.Lerp(from, newPosition, t / time);
 			yield return null;
 		}
 		cantHitKey = false;
@@ -743,20 +756,14 @@ public partial class GameManagerRPG : MonoBehaviour
 		initFace();
 	}
 
+	/// <summary>Water puts the fire out (or is only walked through).</summary>
 	void fireOffPlayer()
 	{
-		if (GlobalData.isOnFire != 0)
-		{
-			AudioController.Play("FireOff");
-			animatedFlame.SetActive(false);
-			GlobalData.isOnFire = 0;
-			effectDragonFire.SetActive(false);
-			flameOn = false;
-		}
-		else
-		{
-			AudioController.Play("WaterFootsteps");
-		}
+		AudioController.Play(GlobalData.isOnFire != 0 ? "FireOff" : "WaterFootsteps");
+		GlobalData.isOnFire = 0;
+		flameOn = false;
+		animatedFlame.SetActive(false);
+		effectDragonFire.SetActive(false);
 	}
 
 	/// <summary>

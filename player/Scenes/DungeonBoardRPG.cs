@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Player
 {
-	public static class DungeonBoardRPGScene
+	public static partial class Scenes
 	{
 		/// <summary>
 		/// The RPG board: GAMEMANAGER with the board, its dice tables and its HUD; the HUD's texts and
@@ -14,35 +14,16 @@ namespace Player
 		{
 			if (GlobalData.playerDiceSet[0, 0] == -1) GlobalData.playerDiceSet[0, 0] = 0;
 			GlobalData.DUNGEON_MODE = 2;
-			StandIn.PrefabShape = Shape;
+			StandIn.Prefab = BoardPrefab;
 
 			GameObject manager = new GameObject("GAMEMANAGER");
 			GameManagerRPG board = manager.AddComponent<GameManagerRPG>();
 			manager.AddComponent<GameRPGData>();
 			UIManagerRPG ui = manager.AddComponent<UIManagerRPG>();
 
-			ui.lifeTxt = Text("Life");
-			ui.manaTxt = Text("Mana");
-			ui.attackTxt = Text("Attack");
-			ui.defenseTxt = Text("Defense");
-			ui.goldTxt = Text("Gold");
-			ui.pietyTxt = Text("Piety");
-			ui.levelTxt = Text("Level");
-			ui.keysTxt = Text("Keys");
-			ui.statusTxt = Text("Status");
-			ui.infoTxt = Text("Info");
-			ui.mobTxt = Text("MobStats");
-			ui.combatTxt = Text("CombatBar");
-			ui.playerDamageTxt = Text("PlayerDamage");
-			ui.mobDamageTxt = Text("MobDamage");
-			ui.popupTxt = Text("Popup");
-			ui.shopPanel = Panel("ShopPanel");
-			ui.templePanel = Panel("TemplePanel");
-			ui.signPanel = Panel("SignPanel");
-			ui.winPanel = Panel("WinPanel");
-			ui.deathPanel = Panel("DeathPanel");
-			Text("LevelName");
-			Text("LevelDescription");
+			RpgHud(ui);
+			RpgText("LevelName");
+			RpgText("LevelDescription");
 
 			for (int i = 0; i < 9; i++)
 			{
@@ -53,7 +34,7 @@ namespace Player
 			for (int i = 0; i < 3; i++)
 			{
 				board.cadreP[i] = new GameObject("PowerFrame" + i);
-				board.percentPower[i] = Text("PowerCharge" + i);
+				board.percentPower[i] = RpgText("PowerCharge" + i);
 			}
 			for (int i = 0; i < 5; i++)
 			{
@@ -64,37 +45,42 @@ namespace Player
 			new GameObject("BoardCamera").AddComponent<AlignedCamera>().transform.parent = board.camSprite.transform;
 		}
 
-		static tk2dTextMesh Text(string name)
+		/// <summary>The HUD's texts and panels (also the rogue board's, whose HUD derives from this one).</summary>
+		internal static void RpgHud(UIManagerRPG ui)
+		{
+			ui.lifeTxt = RpgText("Life");
+			ui.manaTxt = RpgText("Mana");
+			ui.attackTxt = RpgText("Attack");
+			ui.defenseTxt = RpgText("Defense");
+			ui.goldTxt = RpgText("Gold");
+			ui.pietyTxt = RpgText("Piety");
+			ui.levelTxt = RpgText("Level");
+			ui.keysTxt = RpgText("Keys");
+			ui.statusTxt = RpgText("Status");
+			ui.infoTxt = RpgText("Info");
+			ui.mobTxt = RpgText("MobStats");
+			ui.combatTxt = RpgText("CombatBar");
+			ui.playerDamageTxt = RpgText("PlayerDamage");
+			ui.mobDamageTxt = RpgText("MobDamage");
+			ui.popupTxt = RpgText("Popup");
+			ui.shopPanel = RpgPanel("ShopPanel");
+			ui.templePanel = RpgPanel("TemplePanel");
+			ui.signPanel = RpgPanel("SignPanel");
+			ui.winPanel = RpgPanel("WinPanel");
+			ui.deathPanel = RpgPanel("DeathPanel");
+		}
+
+		static tk2dTextMesh RpgText(string name)
 		{
 			return new GameObject(name).AddComponent<tk2dTextMesh>();
 		}
 
-		static GameObject Panel(string name)
+		static GameObject RpgPanel(string name)
 		{
 			GameObject panel = new GameObject(name);
 			panel.AddComponent<tk2dTextMesh>();
 			panel.SetActive(false);
 			return panel;
-		}
-
-		/// <summary>
-		/// The parts the board finds in its prefabs: the player's shadow, flame and level digits; a
-		/// mob's sprites (shadow, three level digits, backing); a floating number's three digits.
-		/// </summary>
-		static void Shape(string path, GameObject prefab)
-		{
-			if (path.StartsWith("Prefabs/Player/") && !path.Contains("/Hit") && !path.EndsWith("/Status"))
-			{
-				foreach (string part in new[] {"OmbrePlayer", "AnimatedFlame", "PlayerLevel", "PlayerLevel2", "PlayerLevel3"})
-					StandIn.AddPart(prefab, part).AddComponent<tk2dSprite>();
-			}
-			else if (path.StartsWith("Prefabs/Mobs/Zone") || path.StartsWith("Prefabs/Numbers/"))
-			{
-				prefab.AddComponent<tk2dSprite>();
-				int parts = path.StartsWith("Prefabs/Mobs/") ? 4 : 3;
-				for (int i = 1; i <= parts; i++)
-					StandIn.AddPart(prefab, "Sprite" + i).AddComponent<tk2dSprite>();
-			}
 		}
 	}
 }

@@ -29,13 +29,6 @@ namespace UnityEngine
 			return g;
 		}
 
-		// The RPG board's scene names them so.
-		public static Action<string, GameObject> PrefabShape { get => Prefab; set => Prefab = value; }
-		public static GameObject AddPart(GameObject prefab, string name)
-		{
-			return Part(prefab, name);
-		}
-
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
 		public static bool Building { get; private set; }
 
