@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -8,9 +7,10 @@ namespace Game.Tests
 	public class RogueBoardTests
 	{
 		// A new run as the Intro's StartRogueLike leaves it (a fresh profile), start panels closed.
-		static Play Run()
+		static Play Run() => Started(new Play("DungeonBoardROGUE"));
+
+		static Play Started(Play g)
 		{
-			var g = new Play("DungeonBoardROGUE");
 			g.Do("send OffInfo");
 			return g;
 		}
