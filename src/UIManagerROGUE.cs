@@ -18,9 +18,6 @@ public class UIManagerROGUE : UIManagerRPG
 	{
 		base.Awake();
 		Instance = this;
-		// the panels stand hidden in the scene until the floor ends
-		winPanel.SetActive(false);
-		deathPanel.SetActive(false);
 	}
 
 	/// <summary>The floor is cleared: the win panel, whose button takes the run to the next floor.</summary>

@@ -69,14 +69,14 @@ namespace Game.Tests
 			Click(g, (5, 3));
 			Assert.Equal((5, 4), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
 			string fight = Fight(g);
-			Assert.Contains("mobTxt: Poisonous LV 1 LIFE 14/14", fight);
-			Assert.Contains("mobDamageTxt: MOB -", fight);
+			Assert.Contains("MobStats: Poisonous LV 1 LIFE 14/14", fight);
+			Assert.Contains("MobDamage: MOB -", fight);
 			Assert.Contains("sound: MobDie", fight);
-			Assert.Contains("levelTxt: LV 1 XP 10/30", fight);
+			Assert.Contains("Level: LV 1 XP 10/30", fight);
 			Assert.Equal(4, GameManagerROGUE.listMonsters.Count);
 			// into the freed cell, then on to the chicken
 			Click(g, (5, 3), (4, 4));
-			Assert.Contains("popupTxt: +LIFE", Click(g, (3, 5)));
+			Assert.Contains("Popup: +LIFE", Click(g, (3, 5)));
 			Assert.Equal(1, GlobalData.chikenTaken);
 		}
 
