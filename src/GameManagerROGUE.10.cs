@@ -82,8 +82,11 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	void testValues2(int x, int y) { indexValues2 = ReadCell(x, y, values2); }
 	void testIndex(int x, int y) { indexTest = LevelData.dataObjectsLayer[x, y].Split('-'); }
 
-	// Splits a cell "TAG-a-b-c[-zone-stairs-rarity-boss]" into its fields; absent numbers read 0.
+	// Splits a cell "TAG-a-b-c[-zone-stairs-rarity-boss]" into its fields; absent numbers read 0. A
+	// level file's empty cell ("0-0-0-1") takes the board's own form, the one its line-of-sight
+	// tests look for.
 	static string[] ReadCell(int x, int y, int[] into) {
+		if (LevelData.dataObjectsLayer[x, y] == "0-0-0-1") LevelData.dataObjectsLayer[x, y] = "0-0-0-1-0-0-0-0";
 		string[] f = LevelData.dataObjectsLayer[x, y].Split('-');
 		for (int k = 1; k < into.Length; k++) into[k] = k < f.Length ? int.Parse(f[k]) : 0;
 		return f;
