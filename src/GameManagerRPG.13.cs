@@ -101,8 +101,8 @@ public partial class GameManagerRPG : MonoBehaviour
 
 	void Start()
 	{
-		cantClick = true;
-		cantHitKey = true;
+		// Input waits a second (CanGO).
+		cantClick = cantHitKey = true;
 		cantRun = false;
 		Invoke("CanGO", 1);
 		AudioController.PlayMusic("MusicLevel");

@@ -4,16 +4,9 @@ using UnityEngine;
 /// A mob or trap the player's class cannot see (RPG and rogue boards): its deactivated scene
 /// object and its cell, shown again by a revealing power.
 /// </summary>
-public class Hidden
+public class Hidden : Item
 {
-	public GameObject obj;
-	public int locX;
-	public int locY;
-
-	public Hidden(GameObject objH, int locXH, int locYH)
+	public Hidden(GameObject objH, int locXH, int locYH) : base(objH, locXH, locYH)
 	{
-		obj = objH;
-		locX = locXH;
-		locY = locYH;
 	}
 }

@@ -113,11 +113,11 @@ public class UIManagerRPG : MonoBehaviour
 		SetText(manaTxt, "MANA " + GlobalData.PLAYER_MANA + "/" + GlobalData.PLAYER_MANAMAX);
 		SetText(attackTxt, "ATT " + GlobalData.PLAYER_ATTACK_TOTAL);
 		SetText(defenseTxt, "DEF " + GlobalData.PLAYER_DEFENSE_TOTAL);
+		UpdateLifeBar();
 		SetText(goldTxt, "GOLD " + GlobalData.PLAYER_GOLD);
 		SetText(pietyTxt, "PIETY " + GlobalData.PLAYER_PIETY);
 		SetText(levelTxt, "LV " + GlobalData.PLAYER_LEVEL + " XP " + GlobalData.PLAYER_XP + "/" + GlobalData.PLAYER_XPTOLEVEL);
 		UpdateLife();
-		UpdateLifeBar();
 	}
 
 	public void UpdateMobStats()
@@ -328,8 +328,7 @@ public class UIManagerRPG : MonoBehaviour
 		if (Pay(ref GlobalData.PLAYER_GOLD, 70, !GlobalData.buyItem1))
 		{
 			GlobalData.buyItem1 = true;
-			GlobalData.PLAYER_ATTACK_BONUS++;
-			GlobalData.PLAYER_ATTACK_TOTAL = WithBonus(GlobalData.PLAYER_ATTACK, GlobalData.PLAYER_ATTACK_BONUS);
+			GlobalData.PLAYER_ATTACK_TOTAL = WithBonus(GlobalData.PLAYER_ATTACK, ++GlobalData.PLAYER_ATTACK_BONUS);
 			TakeAttackBoost();
 		}
 	}
@@ -339,8 +338,7 @@ public class UIManagerRPG : MonoBehaviour
 		if (Pay(ref GlobalData.PLAYER_GOLD, 70, !GlobalData.buyItem2))
 		{
 			GlobalData.buyItem2 = true;
-			GlobalData.PLAYER_DEFENSE_BONUS++;
-			GlobalData.PLAYER_DEFENSE_TOTAL = WithBonus(GlobalData.PLAYER_DEFENSE, GlobalData.PLAYER_DEFENSE_BONUS);
+			GlobalData.PLAYER_DEFENSE_TOTAL = WithBonus(GlobalData.PLAYER_DEFENSE, ++GlobalData.PLAYER_DEFENSE_BONUS);
 			TakeDefenseBoost();
 		}
 	}

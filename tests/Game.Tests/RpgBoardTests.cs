@@ -94,14 +94,8 @@ namespace Game.Tests
 			Assert.Contains("sound: DoorClosed", g.Do("click 1 2"));
 			Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[1, 1]);
 			string taken = g.Do("click 2 1", "click 3 1", "click 4 1", "click 5 1", "click 6 1", "click 7 1", "click 8 1", "click 9 1");
-			Assert.Contains("Gold: GOLD 80", taken);
-			Assert.Contains("Attack: ATT 13", taken);
-			Assert.Contains("Defense: DEF 10", taken);
-			Assert.Contains("Keys: KEYS 1 0 0", taken);
-			Assert.Contains("sound: OpenDoor", taken);
-			Assert.Contains("sound: MagicTrap", taken);
-			Assert.Contains("Popup: +LIFE", taken);
-			Assert.Contains("Popup: +MANA", taken);
+			foreach (string said in new[] {"Gold: GOLD 80", "Attack: ATT 13", "Defense: DEF 10", "Keys: KEYS 1 0 0", "sound: OpenDoor", "sound: MagicTrap", "Popup: +LIFE", "Popup: +MANA"})
+				Assert.Contains(said, taken);
 			Assert.Equal(9, GlobalData.PlayerPosX);
 			Assert.Contains("QUESTION: Beware of the rat", g.Do("click 10 1"));
 			g.Do("send ToCancel", "click 11 1", "wait 1");
@@ -146,12 +140,8 @@ namespace Game.Tests
 			var g = Board(With("#Pr............#", "#..............#", "#..............#", "#.............B#"), "r=MOB-0-1-0", "B=MOB-0-3-0");
 			GlobalData.showFightDetails = true;
 			string first = g.Do("click 2 1", "wait 1");
-			Assert.Contains("playerDetailStart: ", first);
-			Assert.Contains("mobDetailStart: 4-9=", first);
-			Assert.Contains("MobStats: Basic LV 1 LIFE 14/14 ATT 4 DEF 2", first);
-			Assert.Contains("MobStats: Basic LV 1 LIFE 5/14", first);
-			Assert.Contains("MobDamage: MOB -9", first);
-			Assert.Contains("PlayerDamage: YOU -2", first);
+			foreach (string said in new[] {"playerDetailStart: ", "mobDetailStart: 4-9=", "MobStats: Basic LV 1 LIFE 14/14 ATT 4 DEF 2", "MobStats: Basic LV 1 LIFE 5/14", "MobDamage: MOB -9", "PlayerDamage: YOU -2"})
+				Assert.Contains(said, first);
 			Assert.Equal("DPlayer-Common1", GameObject.Find("Die0").GetComponent<Renderer>().material.mainTexture.name);
 			Assert.StartsWith("DMob-Common", GameObject.Find("Die2").GetComponent<Renderer>().material.mainTexture.name);
 			string second = g.Do("send InvisibleClick", "wait 1.5");
