@@ -9,7 +9,6 @@ using System.Collections.Generic;
 /// </summary>
 public partial class GameManagerRPG : MonoBehaviour
 {
-	static GameManagerRPG instance;
 	public static bool cantRun;
 
 	// scene objects (filled in by the scene)
@@ -44,7 +43,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	int[,] numPower = {{7, 6, 8}, {11, 10, 9}, {12, 14, 13}, {15, 17, 16}, {18, 19, 20}};
 
 	// the board
-	World world = new World(GlobalData.COLUMNS, GlobalData.ROWS, 1);
+	World world;
 	GameObject[,] tilesLayer, objectsLayer, darksLayer, fireLayer, hiddenObjectsLayer;
 	bool[,] testLayer;
 	GameObject player, gameM, animatedFlame, mobLifeBar, activeMob, hitPlayer, actualDetail2;
@@ -88,14 +87,8 @@ public partial class GameManagerRPG : MonoBehaviour
 	static int[] baseLife = {60, 50, 55, 45, 50}, baseAttack = {12, 11, 9, 10, 11}, baseDefense = {9, 7, 8, 6, 7}, baseMana = {20, 25, 35, 45, 25};
 	const int powerManaCost = 10, powerReach = 4;
 
-	public static GameManagerRPG Instance
-	{
-		get { return instance; }
-	}
-
 	public void Awake()
 	{
-		instance = this;
 		GlobalData.GameState = "RPG";
 	}
 
@@ -177,7 +170,6 @@ public partial class GameManagerRPG : MonoBehaviour
 		GlobalData.BasePosX = GlobalData.BasePosY = -32;
 		camSprite.transform.position = new Vector3(-32, -32, -500);
 		MoveCam();
-		ColorRarityPlayer();
 		UIManagerRPG.Instance.UpdatePlayerStats();
 		UIManagerRPG.Instance.ShowKey(1);
 		UIManagerRPG.Instance.ShowStatus();

@@ -228,9 +228,11 @@ namespace Game.Tests
 			return g;
 		}
 
-		static object Get(string field) => typeof(GameManagerRPG).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameManagerRPG.Instance);
-		static void Set(string field, object value) => typeof(GameManagerRPG).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(GameManagerRPG.Instance, value);
-		static void Call(string method, params object[] args) => typeof(GameManagerRPG).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(GameManagerRPG.Instance, args);
+		const System.Reflection.BindingFlags Own = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+		static GameManagerRPG Manager() => GameObject.Find("GAMEMANAGER").GetComponent<GameManagerRPG>();
+		static object Get(string field) => typeof(GameManagerRPG).GetField(field, Own).GetValue(Manager());
+		static void Set(string field, object value) => typeof(GameManagerRPG).GetField(field, Own).SetValue(Manager(), value);
+		static void Call(string method, params object[] args) => typeof(GameManagerRPG).GetMethod(method, Own).Invoke(Manager(), args);
 
 		// One exchange: the player's damage taken and the mob's.
 		static (int taken, int dealt) Exchange(int mobType = 0, int parade = 0, bool firstStrike = false)
