@@ -260,7 +260,12 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		bool reached = aPathX.Count > 1 && aPathX[aPathX.Count - 1] == x && aPathY[aPathY.Count - 1] == y;
 		if (indexValues[0] == "MOB") {
 			int p = GlobalData.activePower;
-			if (p == 1 || p == 4 || p == 6 || p == 10 || p == 12) { GoActivePower(x, y); return; }
+			if (p == 1 || p == 4 || p == 6 || p == 10 || p == 12) {
+				GoActivePower(x, y);
+				// the run counts the spells it casts: [0] walls, [2] powers
+				if (GlobalData.activePower != p) GlobalData.statSpells[2]++;
+				return;
+			}
 			if (!reached || (!near && !WalkPath(aPathX.Count - 2))) return;
 			attackClicked = true;
 			firstHit = true;
@@ -268,7 +273,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			StartAttack(x, y);
 		}
 		else if (LevelData.dataTilesLayer[x, y]) {
-			if (near) destroyWall(x, y);
+			// an armed wall spell breaks a wall from afar
+			if (GlobalData.WallSpell) GlobalData.statSpells[0]++;
+			if (near || GlobalData.WallSpell) destroyWall(x, y);
 		}
 		else if (reached) WalkPath(aPathX.Count - 1);
 	}
@@ -386,6 +393,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		GlobalData.MOB_LOCX = movex;
 		GlobalData.MOB_LOCY = movey;
+		// a burning hero burns at every exchange
+		if (GlobalData.isOnFire > 0 && !firstFireDamages) TestFire(1);
 
 		modif_FirstStrike = modif_healinfight = modif_MobParade = modif_PlayerParade = modif_MobSuperParade = modif_PlayerSuperParade = false;
 		modif_PlayerDamages = modif_MobDamages = modif_PlayerAttack = modif_MobAttack = modif_PlayerDefense = modif_MobDefense = 0;
