@@ -74,6 +74,7 @@ namespace Player
 						var target = a.Count > 2 ? GameObject.Find(a[1]) : null;
 						int at = target == null ? 1 : 2;
 						(target ?? Manager())?.SendMessage(a[at], a.Count > at + 1 ? Rest(at + 1) : null);
+						StandIn.LoadDueLevel();
 						break;
 					case "key": Input.Tap(Key(a[1])); break;
 					case "hold": Input.Press(Key(a[1])); break;

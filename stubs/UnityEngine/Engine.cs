@@ -38,6 +38,10 @@ namespace UnityEngine
 		/// <summary>Runs one frame.</summary>
 		public static void Frame() => Engine.Frame();
 
+		/// <summary>Ends the frame now if a level load is due: a button press is handled during a frame and the
+		/// load it asks for comes at that frame's end, before any other Update.</summary>
+		public static void LoadDueLevel() { if (Engine.pendingLevel != null) Engine.LoadLevel(); }
+
 		/// <summary>Drops every object, timer, key and setting of the engine (a fresh start).</summary>
 		public static void Reset()
 		{
@@ -184,7 +188,7 @@ namespace UnityEngine
 			if (pendingLevel != null) LoadLevel();
 		}
 
-		static void LoadLevel()
+		internal static void LoadLevel()
 		{
 			var name = pendingLevel;
 			pendingLevel = null;

@@ -188,5 +188,16 @@ namespace Game.Tests
 			Assert.Equal(0, GlobalData.zoomState);
 			Assert.Equal(1f, GameObject.Find("AlignedCamera").GetComponent<AlignedCamera>().scale);
 		}
+
+		[Theory]
+		[InlineData("GoReload")]
+		[InlineData("ToVisualize")]
+		public void ReloadedEditorKeepsTheBoard(string button)
+		{
+			var g = Editor();
+			string said = g.Do("click 3 3", "send " + button, "show");
+			Assert.Contains("scene: Editor", said);
+			Assert.Equal('#', At(said, 3, 3));
+		}
 	}
 }
