@@ -125,7 +125,7 @@ namespace Player
 			/// <summary>
 			/// Shapes the prefabs: the player and the mobs as on the board; the dialogs' buttons; the save
 			/// and load dialogs holding their script with its fields on parts, the name and description
-			/// typed into their labels.
+			/// typed into their labels; the sign's text panel with its text input.
 			/// </summary>
 			static void Shape(string path, GameObject prefab)
 			{
@@ -141,7 +141,9 @@ namespace Player
 					}
 					return;
 				}
-				if (prefabParts.TryGetValue(name, out string parts))
+				if (name == "BigPanel")
+					prefab.AddComponent<SignPanel>().textInput = StandIn.Part(prefab, "SignText").AddComponent<tk2dUITextInput>();
+				else if (prefabParts.TryGetValue(name, out string parts))
 					foreach (string part in parts.Split(' ')) StandIn.Part(prefab, part);
 				else
 					BoardPrefab(path, prefab);

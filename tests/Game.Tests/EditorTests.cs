@@ -199,5 +199,27 @@ namespace Game.Tests
 			Assert.Contains("scene: Editor", said);
 			Assert.Equal('#', At(said, 3, 3));
 		}
+
+		// key 4 and two steps down from the first object: the sign (object 23).
+		const string Sign = "send ObjDown";
+
+		[Fact]
+		public void SignTextTypedInTheEditorShowsOnTheRpgBoard()
+		{
+			var g = Editor();
+			g.Do("key 4", Sign, Sign, "click 3 3", "type SignText Beware the rat", "send BigPanel OK", "send TryLevel", "wait 1", "click 2 2", "wait 1");
+			Assert.Contains("QUESTION: Beware the rat", g.Do("click 3 3"));
+		}
+
+		[Fact]
+		public void SignLeftWithoutTextIsMovedAndWrittenLater()
+		{
+			var g = Editor();
+			g.Do("key 4", Sign, Sign, "click 3 3", "send BigPanel Cancel", "click 3 3");
+			string said = g.Do("click 6 6", "type SignText Keep out", "send BigPanel OK");
+			Assert.DoesNotContain("exception", said);
+			Assert.Equal("ITEM-23-1-0", LevelData.dataObjectsLayer[6, 6]);
+			Assert.Equal("Keep out", GlobalData.panelContent[1]);
+		}
 	}
 }
