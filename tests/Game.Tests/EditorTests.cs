@@ -221,5 +221,15 @@ namespace Game.Tests
 			Assert.Equal("ITEM-23-1-0", LevelData.dataObjectsLayer[6, 6]);
 			Assert.Equal("Keep out", GlobalData.panelContent[1]);
 		}
+
+		[Fact]
+		public void PuzzleBoardGoesBackToTheEditorWithTheTriedLevel()
+		{
+			var g = Editor();
+			g.Do("send SelectDungeonMode", "send ModeSelected 2", "click 3 3", "send TryLevel");
+			string said = g.Do("send ToMainMenu", "show");
+			Assert.Contains("scene: Editor", said);
+			Assert.Equal('#', At(said, 3, 3));
+		}
 	}
 }
