@@ -366,7 +366,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			GlobalData.MOB_LIFE = GlobalData.MOB_LIFEMAX = LevelData.mobHP[mob.mobType, lv];
 			GlobalData.MOB_ATTACK = GlobalData.MOB_ATTACK_TOTAL = LevelData.mobATT[mob.mobType, lv];
 			GlobalData.MOB_DEFENSE = GlobalData.MOB_DEFENSE_TOTAL = LevelData.mobDEF[mob.mobType, lv];
-			GlobalData.MOB_ATTACK_BONUS = GlobalData.MOB_DEFENSE_BONUS = 0;
+			// a malus bought or blessed takes one 10% step off the monster's attack or defense
+			GlobalData.MOB_ATTACK_BONUS = -GlobalData.MOB_ATTACK_MALUS;
+			GlobalData.MOB_DEFENSE_BONUS = -GlobalData.MOB_DEFENSE_MALUS;
 			int rar = Mathf.Clamp(mob.mobRarity, 0, 3);
 			mobDiceChosen = rar * 7 + Random.Range(0, rar == 3 ? 5 : 7);
 			activeMob = mob.mob;
@@ -381,7 +383,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			DestroyTagObjects("path");
 			InitDicePlayer();
 			initFace();
-			UIManagerROGUE.Instance.RefreshInfoFight(movex, movey);
+			UIManagerROGUE.Instance.UpdateMobStats();
 			if (GlobalData.MOB_TYPE == 8 && GlobalData.isOnFire == 0) {
 				// a dragon sets the hero on fire
 				GlobalData.isOnFire = 4;
