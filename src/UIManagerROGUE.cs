@@ -20,6 +20,23 @@ public class UIManagerROGUE : UIManagerRPG
 		Instance = this;
 	}
 
+	/// <summary>
+	/// The hovered cell's info; a monster's stats by its level inside the zone (its own level runs
+	/// 20 higher each minizone, past the zone's tables).
+	/// </summary>
+	public new void refreshInfo()
+	{
+		MonsterR m = GameManagerROGUE.listMonsters.Find(o => o.locX == GlobalData.boardX && o.locY == GlobalData.boardY && o.mob != null && o.mob.activeSelf);
+		if (m == null || LevelData.dataDarksLayer[m.locX, m.locY])
+		{
+			base.refreshInfo();
+			return;
+		}
+		int lv = Mathf.Clamp(m.mobRelLevel, 1, LevelData.mobHP.GetLength(1)) - 1;
+		SetText(infoTxt, mobNames[m.mobType] + " LV " + m.mobLevel + " HP " + LevelData.mobHP[m.mobType, lv] + " ATT " + LevelData.mobATT[m.mobType, lv]
+			+ " DEF " + LevelData.mobDEF[m.mobType, lv]);
+	}
+
 	/// <summary>The floor is cleared: the win panel, whose button takes the run to the next floor.</summary>
 	public new void WinLevel()
 	{
