@@ -1286,7 +1286,7 @@ public class IntroManager : MonoBehaviour {
 			GlobalData.GameState = "ROGUE";	
 			GlobalData.DUNGEON_MODE = 3;
 			LoadLevelo.LoadPlayerPrefs();
-			Application.LoadLevel("DungeonBoardRogue");
+			Application.LoadLevel("DungeonBoardROGUE");
 		}
 		else
 		{

@@ -72,7 +72,9 @@ namespace UnityEngine
 			var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 			if (file != null) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 			if (path.StartsWith("Textures/")) return new Texture2D(64, 64) { name = Path.GetFileName(path) };
-			return new GameObject(path.Split('/').Last(), true);
+			var prefab = new GameObject(path.Split('/').Last(), true);
+			StandIn.PrefabShape(path, prefab);
+			return prefab;
 		}
 		public static void UnloadAsset(Object assetToUnload) { }
 	}

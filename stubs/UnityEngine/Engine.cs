@@ -18,6 +18,18 @@ namespace UnityEngine
 		/// <summary>Builds a scene by name (set by the player); called when a level load falls due.</summary>
 		public static Action<string> SceneBuilder = name => { };
 
+		/// <summary>Gives a prefab placeholder from Resources.Load (path, prefab) the parts its users look for
+		/// in it, as the real prefab holds them (set by the player for a scene).</summary>
+		public static Action<string, GameObject> PrefabShape = (path, prefab) => { };
+
+		/// <summary>Adds a named part (a child placeholder) to a prefab placeholder.</summary>
+		public static GameObject AddPart(GameObject prefab, string name)
+		{
+			var part = new GameObject(name, true);
+			part.transform.parent = prefab.transform;
+			return part;
+		}
+
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
 		public static bool Building { get; private set; }
 

@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		internal static void Reset() { Shown = new List<string>(); lines.Clear(); pressed = pressNow = null; typed.Clear(); _skin = null; }
 		internal static void BeginFrame() { lines.Clear(); pressNow = pressed; pressed = null; fieldIndex = 0; lastLabel = null; }
-		internal static void EndFrame() { if (lines.Count > 0 || pressNow != null) Shown = new List<string>(lines); pressNow = null; }
+		internal static void EndFrame() { Shown = new List<string>(lines); pressNow = null; }
 		internal static void Record(string line) => lines.Add(line);
 
 		public static GUISkin skin { get => _skin ??= new GUISkin(); set => _skin = value; }

@@ -19,9 +19,10 @@ namespace Game.Tests
 		readonly StringBuilder output = new StringBuilder();
 		public string Output { get { lock (output) return output.ToString(); } }
 
-		public Play(string scene)
+		/// <summary>DATADIR: a data folder an earlier Play left (a restart), or none for a fresh one.</summary>
+		public Play(string scene, string dataDir = null)
 		{
-			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 			Environment.SetEnvironmentVariable("GAME_SEED", "1");
 			ResetStatics(typeof(GlobalData).Assembly, typeof(GameObject).Assembly);
 			StandIn.Reset();
