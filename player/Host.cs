@@ -129,10 +129,11 @@ namespace Player
 
 		static void Set(string objectName, string typeName, string member, object value)
 		{
-			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == typeName || (typeName == "tk2dUIToggleButton" && x.GetType().Name == "tk2dUIToggleControl"));
+			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == typeName || (typeName == "tk2dUIToggleButton" && x.GetType().Name == "tk2dUIToggleControl")
+				|| (typeName == "tk2dUITextInput" && x is tk2dTextMesh));	// a text mesh is typed into as the label of its input
 			if (c == null) { StandIn.Print("no " + typeName + " on " + objectName); return; }
 			var t = c.GetType();
-			var p = t.GetProperty(member);
+			var p = t.GetProperty(member) ?? t.GetProperty(member.ToLowerInvariant());
 			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
 		}
 

@@ -1543,7 +1543,7 @@ public class IntroManager : MonoBehaviour {
 	IEnumerator PostUsers(string email, string password, string username, int accounttype) {
 		
 		string hash = GlobalData.Md5Sum(email+password+username+accounttype+secretKey);
-		addUserURL = "http://www.game-server.example/paperdungeonsdatabase/adduser.php?";
+		string addUserURL = "http://www.game-server.example/paperdungeonsdatabase/adduser.php?";
         string post_url = addUserURL + "email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(password) + "&username=" + WWW.EscapeURL(username) + "&accounttype=" + accounttype + "&hash=" + hash;
 
         WWW hs_post = new WWW(post_url);

@@ -237,7 +237,8 @@ namespace UnityEngine
 			switch (c.routine.Current)
 			{
 				case WaitForSeconds w: var due = Time.time + w.seconds - 1e-4f; c.wait = () => Time.time >= due; break;
-				case WWW w: c.wait = () => w.isDone; break;
+				// frames run faster than real time: the frame after the request waits for the reply
+				case WWW w: c.wait = () => System.Threading.SpinWait.SpinUntil(() => w.isDone, 15000) || true; break;
 				case Coroutine inner: c.wait = () => inner.done; break;
 				case IEnumerator e: var n = Start(c.owner, e); c.wait = () => n.done; break;
 				case null: break;
