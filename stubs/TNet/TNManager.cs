@@ -74,7 +74,8 @@ public class TNManager : MonoBehaviour
 
 	public static string playerName { get; set; }
 
-	public static bool isConnected { get { return client != null && client.Connected; } }
+	// Frames run faster than real time: a connection being made is waited for (loopback answers at once).
+	public static bool isConnected { get { connecting.Wait(3000); return client != null && client.Connected; } }
 
 	public static bool isHosting { get { return TNServerInstance.isActive; } }
 
