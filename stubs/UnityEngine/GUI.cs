@@ -19,10 +19,30 @@ namespace UnityEngine
 		/// <summary>Player hook: the field after the label (or the field number "#n") returns this text once.</summary>
 		public static void Type(string label, string text) => typed[label] = text;
 
-		internal static void Reset() { Shown = new List<string>(); lines.Clear(); pressed = pressNow = null; typed.Clear(); _skin = null; }
-		internal static void BeginFrame() { lines.Clear(); pressNow = pressed; pressed = null; fieldIndex = 0; lastLabel = null; }
+		internal static void Reset() { Shown = new List<string>(); lines.Clear(); pressed = pressNow = upNow = upNext = lastRow = null; typed.Clear(); _skin = null; }
+		internal static void BeginFrame()
+		{
+			lines.Clear(); pressNow = pressed; pressed = null; fieldIndex = 0; lastLabel = null;
+			upNow = upNext; upNext = null; Event.current = new Event(); GUILayoutUtility.row = 0;
+		}
 		internal static void EndFrame() { Shown = new List<string>(lines); pressNow = null; }
 		internal static void Record(string line) => lines.Add(line);
+
+		// A pressed row of a list gets the mouse down in that frame and up in the next; pressed twice within
+		// half a second, it is a double click.
+		static string upNow, upNext, lastRow;
+		static float lastPress;
+		static int clicks;
+		internal static void Row(string text, Rect r)
+		{
+			if (pressNow == text)
+			{
+				clicks = text == lastRow && Time.time - lastPress < 0.5f ? 2 : 1;
+				lastRow = text; lastPress = Time.time; upNext = text;
+			}
+			else if (upNow != text) return;
+			Event.current = new Event { type = pressNow == text ? EventType.MouseDown : EventType.MouseUp, mousePosition = new Vector2(r.x + 1, r.y + 1), clickCount = clicks };
+		}
 
 		public static GUISkin skin { get => _skin ??= new GUISkin(); set => _skin = value; }
 
@@ -47,7 +67,15 @@ namespace UnityEngine
 
 	public class GUILayoutUtility
 	{
-		public static Rect GetRect(GUIContent content, GUIStyle style) => new Rect(0, 0, 0, 0);
+		internal static int row;
+		// Rows stack 20 pixels apart; each is recorded, and pressed by its text.
+		public static Rect GetRect(GUIContent content, GUIStyle style)
+		{
+			var r = new Rect(0, 20 * row++, 300, 20);
+			GUI.Record("row: " + content.text);
+			GUI.Row(content.text, r);
+			return r;
+		}
 	}
 
 	public class GUIContent

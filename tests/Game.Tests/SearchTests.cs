@@ -1,0 +1,66 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SearchTests
+	{
+		// The intro with a logged-in player and the online browser opened.
+		static Play Online(out string said)
+		{
+			var g = new Play("Intro");
+			GlobalData.PLAYER_ID = GlobalData.PLAYER_NAME = "anna";
+			said = g.Do("load Intro", "send StartOnline", "show");
+			return g;
+		}
+
+		[Fact]
+		public void OkHandsTheThreeFieldsToTheBrowser()
+		{
+			var g = Online(out string said);
+			Assert.Contains("gui window: Specific Search", said);
+			Assert.False(GameObject.Find("buttonPlayAdventure"));
+			said = g.Do("field \"Map ID\" 12", "field \"Map Name\" castle", "field \"Map Creator\" bob", "gui OK", "show");
+			Assert.Contains("sound: Click", said);
+			Assert.DoesNotContain("Specific Search", said);
+			Assert.Equal(("12", "castle", "bob"), (SearchOnline.MapCode, SearchOnline.MapName, SearchOnline.MapCreator));
+			Assert.True(SearchOnline.SpecificSearchFilled && GlobalData.SearchSpecific);
+		}
+
+		[Fact]
+		public void CancelClosesTheDialog()
+		{
+			var said = Online(out _).Do("field \"Map Name\" castle", "gui Cancel", "show");
+			Assert.Contains("sound: SubClick", said);
+			Assert.DoesNotContain("Specific Search", said);
+			Assert.True(SearchOnline.endOfLoading);
+			Assert.False(SearchOnline.SpecificSearchFilled || GlobalData.SearchSpecific);
+		}
+
+		[Fact]
+		public void GuestIsAskedToLogInFirst()
+		{
+			var said = new Play("Intro").Do("send StartOnline", "show");
+			Assert.Contains("sound: NotGood", said);
+			Assert.Contains("infoLogin: Log in to use the online", said);
+			Assert.DoesNotContain("Specific Search", said);
+		}
+
+		class LevelList : MonoBehaviour
+		{
+			public int selected = -1, opened = -1;
+			void OnGUI() => selected = GUILayoutx.SelectionList(selected, new[] { "Level 1", "Level 2", "Level 3" }, i => opened = i);
+		}
+
+		[Fact]
+		public void SelectionListSelectsOnAPressAndOpensOnADoublePress()
+		{
+			var g = new Play("ThrowDice");
+			var list = new GameObject("List").AddComponent<LevelList>();
+			Assert.Contains("gui row: Level 3", g.Do("gui \"Level 2\"", "show"));
+			Assert.Equal((1, -1), (list.selected, list.opened));
+			g.Do("gui \"Level 2\"");
+			Assert.Equal((1, 1), (list.selected, list.opened));
+		}
+	}
+}
