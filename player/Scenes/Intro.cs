@@ -41,6 +41,8 @@ namespace Player
 				"priest priestSelected priestf priestfSelected priestUnselect mage mageSelected magef magefSelected mageUnselect " +
 				"thief thiefSelected thieff thieffSelected thiefUnselect onMale onFemale", null, false);
 			F("fondSquare classicbutton voidbutton dicebutton buttonPlayAdventure buttonPlayPuzzle buttonPlayRogue buttonEditor middleAnchor myRef myRef2 myRef3");
+			m.PuzzleButton = m.buttonPlayPuzzle.GetComponent<tk2dSprite>();
+			m.RogueButton = m.buttonPlayRogue.GetComponent<tk2dSprite>();
 			StandIn.PrefabShape = (path, prefab) =>
 			{
 				int n = path.StartsWith("Prefabs/Intro/Help") ? path[^1] - '0' : 0;
