@@ -43,10 +43,10 @@ namespace Player
 			F("fondSquare classicbutton voidbutton dicebutton buttonPlayAdventure buttonPlayPuzzle buttonPlayRogue buttonEditor middleAnchor myRef myRef2 myRef3");
 			m.PuzzleButton = m.buttonPlayPuzzle.GetComponent<tk2dSprite>();
 			m.RogueButton = m.buttonPlayRogue.GetComponent<tk2dSprite>();
-			StandIn.PrefabShape = (path, prefab) =>
+			StandIn.Prefab = (path, prefab) =>
 			{
 				int n = path.StartsWith("Prefabs/Intro/Help") ? path[^1] - '0' : 0;
-				if (n > 0) foreach (var part in new[] { "ToCancel", "More", "Less" }) StandIn.AddPart(prefab, part + n);
+				if (n > 0) foreach (var part in new[] { "ToCancel", "More", "Less" }) StandIn.Part(prefab, part + n);
 				if (path == "Prefabs/Online/SearchOnlineManager")
 				{
 					prefab.AddComponent<SearchOnline>();
