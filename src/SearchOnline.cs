@@ -20,4 +20,10 @@ public class SearchOnline : MonoBehaviour {
 		questionAsk = false;
 		GlobalData.questionAsk = false;
 	}
+
+	// The browser's close button: the intro brings its buttons back and removes the browser (IntroManager.ResetLogMenu).
+	void ToCancel() {
+		AudioController.Play("SubClick");
+		GlobalData.ResetSearchOnline = true;
+	}
 }

@@ -38,6 +38,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ClosingTheBrowserGivesTheIntroItsButtonsBack()
+		{
+			var g = Online(out _);
+			g.Do("gui Cancel", "send HoldGUI ToCancel");
+			Assert.True(GameObject.Find("buttonPlayAdventure"));
+			Assert.False(GameObject.Find("HoldGUI"));
+		}
+
+		[Fact]
 		public void GuestIsAskedToLogInFirst()
 		{
 			var said = new Play("Intro").Do("send StartOnline", "show");
