@@ -103,15 +103,14 @@ namespace Game.Tests
 		public void SavePointAndResume()
 		{
 			var g = Run();
+			GlobalData.LevelReached[1] = 9;	// a profile the rogue-like is open to
 			Click(g, ToFirstMob);
 			string before = g.Do("show");
-			string menu = g.Do("send ToMainMenu");
-			Assert.Contains("scene: Intro", menu);
-			Assert.True(GlobalData.loadbackRogue);
-			// the floor's stand comes back from the save point, not from memory
-			GlobalData.PLAYER_LIFE = 5;
-			GlobalData.PlayerPosX = GlobalData.PlayerPosY = 1;
-			string resumed = g.Do("load DungeonBoardROGUE", "show");
+			Assert.Contains("scene: Intro", g.Do("send ToMainMenu"));
+			// the game starts again on the same profile, and the intro's rogue-like button resumes the run
+			g = new Play("Intro", System.Environment.GetEnvironmentVariable("GAME_DATA_DIR"));
+			string resumed = g.Do("send StartRogueLike", "show");
+			Assert.Contains("scene: DungeonBoardROGUE", resumed);
 			Assert.DoesNotContain("  StartInfos", resumed);
 			Assert.Equal(Board(before), Board(resumed));
 			Assert.Equal((4, 3), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
@@ -125,6 +124,7 @@ namespace Game.Tests
 		public void RestartAndDeath()
 		{
 			var g = Run();
+			GlobalData.LevelReached[1] = 9;
 			Click(g, ToFirstMob);
 			string restart = g.Do("send ToRestart", "show");
 			Assert.Contains("  StartInfos: A NEW RUN", restart);
@@ -139,7 +139,7 @@ namespace Game.Tests
 			Assert.Contains(GlobalData.RogueMark, GlobalData.ListScoreClassic);
 			// the run is over: the menu leaves it, and the next start is a new run
 			Assert.Contains("scene: Intro", g.Do("send GAMEMANAGER ToIntro"));
-			Assert.Contains("  StartInfos: A NEW RUN", g.Do("load DungeonBoardROGUE", "show"));
+			Assert.Contains("  StartInfos: A NEW RUN", g.Do("send StartRogueLike", "show"));
 		}
 
 		[Fact]
