@@ -24,6 +24,14 @@ namespace Player
 		/// when it is built; otherwise cell X,Y is at (X*64+32, Y*64+32)).</summary>
 		public static Func<float, float, Vector2> CellOnScreen;
 
+		/// <summary>Cell X,Y on the screen where the camera's corner is at (BasePosX, BasePosY), zoomed out by 4/3 or 2
+		/// (the editor and the RPG and rogue boards: cells centred on (64X, 64Y)).</summary>
+		public static Vector2 ThroughBasePos(float x, float y)
+		{
+			float zoom = new[] { 1f, 1.333f, 2f }[GlobalData.zoomState];
+			return new Vector2((x * 64 - GlobalData.BasePosX) / zoom, (y * 64 - GlobalData.BasePosY) / zoom);
+		}
+
 		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>
 		public int FramesPerCommand = 2;
 

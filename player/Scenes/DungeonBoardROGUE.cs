@@ -15,6 +15,7 @@ namespace Player
 		{
 			GlobalData.GameState = "ROGUE";
 			GlobalData.DUNGEON_MODE = 3;
+			Host.CellOnScreen = Host.ThroughBasePos;
 			// the board's prefab parts; creatures have a mob's
 			StandIn.Prefab = (path, prefab) => BoardPrefab(path.Replace("Prefabs/CreaturesZone", "Prefabs/Mobs/Zone"), prefab);
 

@@ -15,6 +15,7 @@ namespace Player
 			if (GlobalData.playerDiceSet[0, 0] == -1) GlobalData.playerDiceSet[0, 0] = 0;
 			GlobalData.DUNGEON_MODE = 2;
 			StandIn.Prefab = BoardPrefab;
+			Host.CellOnScreen = Host.ThroughBasePos;
 
 			GameObject manager = new GameObject("GAMEMANAGER");
 			GameManagerRPG board = manager.AddComponent<GameManagerRPG>();

@@ -17,12 +17,7 @@ namespace Player
 			public static void Editor()
 			{
 				StandIn.Prefab = Shape;
-				// Cells are centred on (64X, 64Y); the camera's corner is at (BasePosX, BasePosY), zoomed out by 4/3 or 2.
-				Host.CellOnScreen = (x, y) =>
-				{
-					float zoom = new[] { 1f, 1.333f, 2f }[GlobalData.zoomState];
-					return new Vector2((x * 64 - GlobalData.BasePosX) / zoom, (y * 64 - GlobalData.BasePosY) / zoom);
-				};
+				Host.CellOnScreen = Host.ThroughBasePos;
 				EditorManager editor = new GameObject("EDITORMANAGER").AddComponent<EditorManager>();
 				Parts(null, "Selector Trash Try Type Size Floor Mode Zone FONDEraser1 FONDEraser4 FondPencilSelected FondPencilSelectedOff FondEraserSelected FondEraserSelectedOff");
 				Parts(new GameObject("AnchorUR"), "DungeonType DungeonSize DungeonFloor DungeonMode DungeonZone");

@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -15,9 +14,8 @@ namespace Game.Tests
 			return g;
 		}
 
-		// Clicks board cells one after the other where the camera shows them (it follows the hero).
-		static string Click(Play g, params (int x, int y)[] cells) => string.Concat(cells.Select(c => g.Do(string.Format(CultureInfo.InvariantCulture,
-			"click {0} {1}", c.x - GlobalData.BasePosX / 64f - 0.5f, c.y - GlobalData.BasePosY / 64f - 0.5f))));
+		// Clicks board cells one after the other (the player aims through the camera, which follows the hero).
+		static string Click(Play g, params (int x, int y)[] cells) => string.Concat(cells.Select(c => g.Do("click " + c.x + " " + c.y)));
 
 		// From the start of floor 1 (seed 1) up to the monster at (5,3).
 		static readonly (int, int)[] ToFirstMob = { (2, 1), (3, 1), (4, 1), (4, 2), (4, 3) };
