@@ -19,83 +19,37 @@ namespace Player
 				StandIn.Prefab = Shape;
 				Host.CellOnScreen = Host.ThroughBasePos;
 				EditorManager editor = new GameObject("EDITORMANAGER").AddComponent<EditorManager>();
-				Parts(null, "Selector Trash Try Type Size Floor Mode Zone FONDEraser1 FONDEraser4 FondPencilSelected FondPencilSelectedOff FondEraserSelected FondEraserSelectedOff");
-				Parts(new GameObject("AnchorUR"), "DungeonType DungeonSize DungeonFloor DungeonMode DungeonZone");
-				Parts(Part("PencilPos", new GameObject("PencilPosition")), "Pencil");
-				Parts(Part("EraserPos", new GameObject("EraserPosition")), "Eraser");
+				GameObject[] F(string names, GameObject parent = null, bool active = true) => Fields(editor, names, parent, active);
+				void Texts(GameObject parent, string names) { foreach (GameObject g in F(names, parent)) g.AddComponent<tk2dTextMesh>(); }
+				F("Selector Trash Try Type Size Floor Mode Zone FONDEraser1 FONDEraser4 FondPencilSelected FondPencilSelectedOff FondEraserSelected FondEraserSelectedOff");
+				F("DungeonType DungeonSize DungeonFloor DungeonMode DungeonZone", new GameObject("AnchorUR"));
+				F("Pencil", F("PencilPos", new GameObject("PencilPosition"))[0]);
+				F("Eraser", F("EraserPos", new GameObject("EraserPosition"))[0]);
 
-				GameObject pencils = new GameObject("FondPencilDropDown");
-				editor.pencilPos = Parts(pencils, "PencilAPos PencilBPos PencilCPos PencilDPos FondPencilSelector", 4);
-				GameObject erasers = new GameObject("FondEraserDropDown");
-				editor.eraserPos = Parts(erasers, "EraserAPos EraserBPos FondEraserSelector", 2);
+				editor.pencilPos = F("PencilAPos PencilBPos PencilCPos PencilDPos FondPencilSelector", new GameObject("FondPencilDropDown"))[..4];
+				editor.eraserPos = F("EraserAPos EraserBPos FondEraserSelector", new GameObject("FondEraserDropDown"))[..2];
 
-				GameObject[] tiles = Parts(new GameObject("FONDPencil1"), "tile1 tile2 tile3 tile4");
-				editor.tile1 = tiles[0]; editor.tile2 = tiles[1]; editor.tile3 = tiles[2]; editor.tile4 = tiles[3];
-				tiles = Parts(new GameObject("FONDPencil4"), "bigtile1 bigtile2 bigtile3 bigtile4");
-				editor.bigtile1 = tiles[0]; editor.bigtile2 = tiles[1]; editor.bigtile3 = tiles[2]; editor.bigtile4 = tiles[3];
+				F("tile1 tile2 tile3 tile4", new GameObject("FONDPencil1"));
+				F("bigtile1 bigtile2 bigtile3 bigtile4", new GameObject("FONDPencil4"));
 
 				GameObject mobs = new GameObject("FONDMob");
-				GameObject[] m = Parts(mobs, "mob1Loc mob2Loc mob3Loc but1 PlaceMobInfo RandomOff LimitedOff NoRandomShow OnClick LevelNum1 LevelNum2 LevelNum3");
-				editor.mob1Loc = m[0]; editor.mob2Loc = m[1]; editor.mob3Loc = m[2]; editor.but1 = m[3];
-				editor.mob1 = Part("mob1", m[0]); editor.mob2 = Part("mob2", m[1]); editor.mob3 = Part("mob3", m[2]);
+				F("mob1Loc mob2Loc mob3Loc but1 PlaceMobInfo RandomOff LimitedOff NoRandomShow OnClick LevelNum1 LevelNum2 LevelNum3", mobs);
+				F("mob1", editor.mob1Loc); F("mob2", editor.mob2Loc); F("mob3", editor.mob3Loc);
 				Texts(mobs, "TextLevelMobs TextToPlaceMobs MobCurrentHP MobCurrentATT MobCurrentDEF DrainLife PoisonEfect");
 				GameObject items = new GameObject("FONDItem");
-				m = Parts(items, "obj1 obj2 obj3 but2 PlaceItemInfo RandomOffItem LimitedOffItem NoRandomShowItem");
-				editor.obj1 = m[0]; editor.obj2 = m[1]; editor.obj3 = m[2]; editor.but2 = m[3];
+				F("obj1 obj2 obj3 but2 PlaceItemInfo RandomOffItem LimitedOffItem NoRandomShowItem", items);
 				Texts(items, "TextToPlaceObjs");
 
-				editor.camSprite = new GameObject("camSprite");
-				Part("AlignedCamera", editor.camSprite).AddComponent<AlignedCamera>();
-				editor.camUI = new GameObject("camUI");
-				editor.camUI.AddComponent<tk2dCamera>();
+				F("AlignedCamera", F("camSprite")[0])[0].AddComponent<AlignedCamera>();
+				F("camUI")[0].AddComponent<tk2dCamera>();
 
 				// Menus and panels hidden until opened.
-				editor.fondNoir = Hidden("fondNoir");
-				editor.myLoading = Hidden("myLoading");
-				editor.mainMenuIntro = Hidden("mainMenuIntro");
-				GameObject[] options = Parts(editor.mainMenuIntro, "txtStyle icoStyle soundSlide musicSlide");
-				editor.txtStyle = options[0].AddComponent<tk2dTextMesh>();
-				editor.icoStyle = options[1].AddComponent<tk2dSprite>();
-				editor.soundSlide = options[2].AddComponent<tk2dUIScrollbar>();
-				editor.musicSlide = options[3].AddComponent<tk2dUIScrollbar>();
-				editor.mainMenuSave = Hidden("mainMenuSave");
-				editor.publishButton = Part("publishButton", editor.mainMenuSave);
-				editor.publishPanel = new GameObject("publishPanel");
-				tk2dTextMesh[] t = Texts(editor.publishPanel, "infoPublish textPublishMapName textPublishMapDescription");
-				editor.infoPublish = t[0]; editor.textPublishMapName = t[1]; editor.textPublishMapDescription = t[2];
-				Typed(t[1]);
-				editor.publishInput = Part("publishInput", editor.publishPanel).AddComponent<tk2dUITextInput>();
-				editor.publishInput.inputLabel = t[2];
-				editor.publishPanel.SetActive(false);
-			}
-
-			static GameObject Part(string name, GameObject parent)
-			{
-				GameObject part = new GameObject(name);
-				if (parent != null) part.transform.parent = parent.transform;
-				return part;
-			}
-
-			// The first COUNT of them are returned (all by default).
-			static GameObject[] Parts(GameObject parent, string names, int count = -1)
-			{
-				var made = new List<GameObject>();
-				foreach (string name in names.Split(' ')) made.Add(Part(name, parent));
-				return made.GetRange(0, count < 0 ? made.Count : count).ToArray();
-			}
-
-			static tk2dTextMesh[] Texts(GameObject parent, string names)
-			{
-				var texts = new List<tk2dTextMesh>();
-				foreach (GameObject g in Parts(parent, names)) texts.Add(g.AddComponent<tk2dTextMesh>());
-				return texts.ToArray();
-			}
-
-			static GameObject Hidden(string name)
-			{
-				GameObject g = new GameObject(name);
-				g.SetActive(false);
-				return g;
+				F("fondNoir myLoading", null, false);
+				F("txtStyle icoStyle soundSlide musicSlide", F("mainMenuIntro", null, false)[0]);
+				F("publishButton", F("mainMenuSave", null, false)[0]);
+				F("infoPublish textPublishMapName textPublishMapDescription publishInput", F("publishPanel", null, false)[0]);
+				Typed(editor.textPublishMapName);
+				editor.publishInput.inputLabel = editor.textPublishMapDescription;
 			}
 
 			// A text field: what is typed into it shows in its own label.

@@ -11,12 +11,7 @@ namespace Player
 		public static void Intro()
 		{
 			var m = new GameObject("GUIMANAGER").AddComponent<IntroManager>();
-			GameObject F(string names, GameObject parent = null, bool active = true)
-			{
-				GameObject g = null;
-				foreach (var n in names.Split(' ')) g = Field(m, n, parent, active);
-				return g;
-			}
+			GameObject F(string names, GameObject parent = null, bool active = true) => Fields(m, names, parent, active)[^1];
 			m.version = new GameObject("NumVersion");
 			m.buttonOnline = new GameObject("ONLINE");
 			m.mainMenuButton = new GameObject("Menu");
@@ -54,6 +49,14 @@ namespace Player
 				}
 				if (path == "Prefabs/Intro/NetworkManager") prefab.AddComponent<GameOnLan>();
 			};
+		}
+
+		/// <summary>Field for each of the space-separated NAMES, in order.</summary>
+		static GameObject[] Fields(MonoBehaviour owner, string names, GameObject parent = null, bool active = true)
+		{
+			var made = new System.Collections.Generic.List<GameObject>();
+			foreach (var n in names.Split(' ')) made.Add(Field(owner, n, parent, active));
+			return made.ToArray();
 		}
 
 		/// <summary>Makes an object named NAME (under PARENT, active or not) and points OWNER's public field NAME at it,
