@@ -36,7 +36,7 @@ public class LoadLevelo {
 	}
 
 	public static void LoadGameLevelToFile(string name) {
-		UseLevel(File.ReadAllText(Application.persistentDataPath + "/Saves/" + (GlobalData.LOAD_MODE == 1 ? "Puzzle" : "Rpg") + "/" + name + ".txt"));
+		UseLevel(File.ReadAllText(SaveLevel.SavesFolder(GlobalData.LOAD_MODE) + "/" + name + ".txt"));
 	}
 
 	public static void LoadGameLevelToPrefs(string key) {

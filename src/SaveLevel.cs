@@ -52,8 +52,13 @@ public class SaveLevel {
 		PlayerPrefs.Save();
 	}
 
+	// the saved levels of a mode: 1 puzzle, any other RPG
+	public static string SavesFolder(int mode) {
+		return Application.persistentDataPath + "/Saves/" + (mode == 1 ? "Puzzle" : "Rpg");
+	}
+
 	public static void SaveLevelToFile(string name) {
-		string folder = Application.persistentDataPath + "/Saves/" + (GlobalData.DUNGEON_MODE == 1 ? "Puzzle" : "Rpg");
+		string folder = SavesFolder(GlobalData.DUNGEON_MODE);
 		Directory.CreateDirectory(folder);
 		File.WriteAllText(folder + "/" + name + ".txt", GlobalData.dungeonLayersTXT);
 	}
