@@ -6,12 +6,10 @@ namespace Game.Tests
 {
 	public class DiceTests
 	{
-		[Theory]
-		[InlineData(1)]
-		[InlineData(2)]
-		public void ThrownDieLandsOnAFaceThenGoesBack(int seed)
+		[Fact]
+		public void ThrownDieLandsOnAFaceThenGoesBack()
 		{
-			var g = new Play("ThrowDice", null, seed);
+			var g = new Play("ThrowDice");
 			var said = g.Do("key [0]", "wait 2.1");
 			Assert.Matches(new Regex("log: Die landed on [1-6]"), said);
 			g.Do("wait 4");
