@@ -150,8 +150,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>Totals from the base values and the bonus steps (10% each), then the HUD.</summary>
 	void ShowUpgradePlayer() {
-		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * GlobalData.PLAYER_ATTACK_BONUS * 10f / 100f);
-		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE * GlobalData.PLAYER_DEFENSE_BONUS * 10f / 100f);
+		GlobalData.PLAYER_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_ATTACK, GlobalData.PLAYER_ATTACK_BONUS);
+		GlobalData.PLAYER_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_DEFENSE, GlobalData.PLAYER_DEFENSE_BONUS);
 		UIManagerROGUE.Instance.UpdatePlayerStats();
 	}
 
