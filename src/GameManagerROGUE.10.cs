@@ -436,8 +436,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		UIManagerROGUE.Instance.UpdatePlayerStats();
 		if (GlobalData.PLAYER_LIFE <= 0) EndFight();
 		else if (GlobalData.MOB_LIFE <= 0) KillTheMob();
-		UIManagerROGUE.Instance.UpdateLife();
-		UIManagerROGUE.Instance.UpdateLifeBar();
 	}
 
 	/// <summary>
