@@ -510,10 +510,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		ShowUpgradePlayer();
 		EndFight();
-		if (mob.isBoss || listMonsters.Count == 0) {
-			GlobalData.questionAsk = true;
-			UIManagerROGUE.Instance.WinLevel();
-		}
+		if (mob.isBoss || listMonsters.Count == 0) UIManagerROGUE.Instance.WinLevel();
 	}
 	#endregion
 
