@@ -218,6 +218,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.questionAsk = cantRun = cantHitKey = cantClick = false;
 	}
 
+	static readonly string[] arrows = { "right", "down", "left", "up" };
+
 	void KeysTest() {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			mainMenuOn = !mainMenuOn;
@@ -226,7 +228,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		if (mainMenuOn) return;
 		// the arrows take one step (held keys wait for their release)
-		string[] arrows = { "right", "down", "left", "up" };
 		for (int k = 0; k < 4; k++)
 			if (Input.GetKey(arrows[k])) {
 				StartCoroutine(WaitForKeyUp(arrows[k]));
