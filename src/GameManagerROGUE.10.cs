@@ -358,7 +358,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			numMob = listMonsters.FindIndex(m => m.locX == movex && m.locY == movey);
 			if (numMob < 0) { cantRun = false; return; }
 			MonsterR mob = listMonsters[numMob];
-			int lv = Mathf.Clamp(mob.mobRelLevel, 1, LevelData.mobHP.GetLength(1)) - 1;
+			int lv = mob.TableRow;
 			GlobalData.MOB_TYPE = mob.mobType;
 			GlobalData.MOB_LEVEL = lv + 1;
 			GlobalData.MOB_REALLEVEL = mob.mobLevel;

@@ -16,6 +16,9 @@ public class MonsterR
 	public int mobRarity;
 	public bool isBoss;
 
+	/// <summary>The row of the monster tables (mobHP, mobATT, mobDEF) for its level inside the minizone.</summary>
+	public int TableRow { get { return Mathf.Clamp(mobRelLevel, 1, LevelData.mobHP.GetLength(1)) - 1; } }
+
 	public MonsterR(GameObject mobM, int locXM, int locYM, int mobTypeM, int stairsM, int rarityM, int mobLevelM, int mobRelLevelM,
 	                int mobZoneM, int mobStateM, GameObject mobStatusM, int mobRoundM, bool mobAttackM, int mobRarityM, bool isBossM)
 	{

@@ -32,7 +32,7 @@ public class UIManagerROGUE : UIManagerRPG
 			base.refreshInfo();
 			return;
 		}
-		int lv = Mathf.Clamp(m.mobRelLevel, 1, LevelData.mobHP.GetLength(1)) - 1;
+		int lv = m.TableRow;
 		SetText(infoTxt, mobNames[m.mobType] + " LV " + m.mobLevel + " HP " + LevelData.mobHP[m.mobType, lv] + " ATT " + LevelData.mobATT[m.mobType, lv]
 			+ " DEF " + LevelData.mobDEF[m.mobType, lv]);
 	}
