@@ -113,7 +113,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// </summary>
 	void MiniInit() {
 		int lv = GlobalData.PLAYER_LEVEL;
-		GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (lv - 1) / 20, 1, LevelData.DamageTiles.Length);
+		SetMinizone();
 		GlobalData.PLAYER_LIFEMAX = GlobalData.PLAYER_LIFE = 90 + 10 * lv;
 		GlobalData.PLAYER_MANAMAX = GlobalData.PLAYER_MANA = 20 + 2 * lv;
 		GlobalData.PLAYER_ATTACK = GlobalData.PLAYER_ATTACK_TOTAL = 8 + 2 * lv;
@@ -122,6 +122,11 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.isOnFire = 0;
 		GlobalData.doorsKey = new int[3];
 		miniActive = 0;
+	}
+
+	// one minizone every 20 hero levels, as far as the zone tables go
+	static void SetMinizone() {
+		GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (GlobalData.PLAYER_LEVEL - 1) / 20, 1, LevelData.DamageTiles.Length);
 	}
 
 	/// <summary>
@@ -505,7 +510,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 			GlobalData.PLAYER_ATTACK += 2;
 			GlobalData.PLAYER_DEFENSE++;
-			GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (GlobalData.PLAYER_LEVEL - 1) / 20, 1, LevelData.DamageTiles.Length);
+			SetMinizone();
 			AudioController.Play("LevelUp");
 			InitLevelPlayer();
 		}
