@@ -618,9 +618,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	}
 
 	void PlaceEffect(int effect) {
-		GameObject e = Instantiate(GameData.effectsPrefabs[effect], player.transform.position, transform.rotation) as GameObject;
-		e.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, -6f);
-		Destroy(e, 1f);
+		Vector3 at = player.transform.position;
+		Destroy(Instantiate(GameData.effectsPrefabs[effect], new Vector3(at.x, at.y, -6f), transform.rotation), 1f);
 	}
 
 	void GoTeleport(int pad) {
