@@ -292,10 +292,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// the steps were made.
 	/// </summary>
 	bool WalkPath(int steps) {
-		int[] px = aPathX.ToArray(), py = aPathY.ToArray();
 		int done = 0;
 		while (done < steps && GlobalData.PLAYER_LIFE > 0 && !inFight && !GlobalData.questionAsk) {
-			int cx = px[done + 1], cy = py[done + 1];
+			int cx = aPathX[done + 1], cy = aPathY[done + 1];
 			testIndex(cx, cy);
 			if (indexTest[0] == "ITEM" && objectsLayer[cx, cy] != null) takeItem(cx, cy);
 			else movePosition(cx, cy);
@@ -303,7 +302,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			done++;
 			MoveMonsters();
 		}
-		aPathX = new List<int>(px); aPathY = new List<int>(py);
 		TestClickWater(GlobalData.PlayerPosX, GlobalData.PlayerPosY, done);
 		return done == steps;
 	}
