@@ -113,7 +113,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// </summary>
 	void MiniInit() {
 		int lv = GlobalData.PLAYER_LEVEL;
-		GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (lv - 1) / 20, 1, LevelData.DamageTiles.Length);
+		SetMinizone();
 		GlobalData.PLAYER_LIFEMAX = GlobalData.PLAYER_LIFE = 90 + 10 * lv;
 		GlobalData.PLAYER_MANAMAX = GlobalData.PLAYER_MANA = 20 + 2 * lv;
 		GlobalData.PLAYER_ATTACK = GlobalData.PLAYER_ATTACK_TOTAL = 8 + 2 * lv;
@@ -122,6 +122,11 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.isOnFire = 0;
 		GlobalData.doorsKey = new int[3];
 		miniActive = 0;
+	}
+
+	// one minizone every 20 hero levels, as far as the zone tables go
+	static void SetMinizone() {
+		GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (GlobalData.PLAYER_LEVEL - 1) / 20, 1, LevelData.DamageTiles.Length);
 	}
 
 	/// <summary>
@@ -150,8 +155,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>Totals from the base values and the bonus steps (10% each), then the HUD.</summary>
 	void ShowUpgradePlayer() {
-		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * GlobalData.PLAYER_ATTACK_BONUS * 10f / 100f);
-		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE * GlobalData.PLAYER_DEFENSE_BONUS * 10f / 100f);
+		GlobalData.PLAYER_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_ATTACK, GlobalData.PLAYER_ATTACK_BONUS);
+		GlobalData.PLAYER_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_DEFENSE, GlobalData.PLAYER_DEFENSE_BONUS);
 		UIManagerROGUE.Instance.UpdatePlayerStats();
 	}
 
@@ -218,6 +223,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.questionAsk = cantRun = cantHitKey = cantClick = false;
 	}
 
+	static readonly string[] arrows = { "right", "down", "left", "up" };
+
 	void KeysTest() {
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			mainMenuOn = !mainMenuOn;
@@ -226,7 +233,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		if (mainMenuOn) return;
 		// the arrows take one step (held keys wait for their release)
-		string[] arrows = { "right", "down", "left", "up" };
 		for (int k = 0; k < 4; k++)
 			if (Input.GetKey(arrows[k])) {
 				StartCoroutine(WaitForKeyUp(arrows[k]));
@@ -286,10 +292,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// the steps were made.
 	/// </summary>
 	bool WalkPath(int steps) {
-		int[] px = aPathX.ToArray(), py = aPathY.ToArray();
 		int done = 0;
 		while (done < steps && GlobalData.PLAYER_LIFE > 0 && !inFight && !GlobalData.questionAsk) {
-			int cx = px[done + 1], cy = py[done + 1];
+			int cx = aPathX[done + 1], cy = aPathY[done + 1];
 			testIndex(cx, cy);
 			if (indexTest[0] == "ITEM" && objectsLayer[cx, cy] != null) takeItem(cx, cy);
 			else movePosition(cx, cy);
@@ -297,7 +302,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			done++;
 			MoveMonsters();
 		}
-		aPathX = new List<int>(px); aPathY = new List<int>(py);
 		TestClickWater(GlobalData.PlayerPosX, GlobalData.PlayerPosY, done);
 		return done == steps;
 	}
@@ -357,7 +361,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			numMob = listMonsters.FindIndex(m => m.locX == movex && m.locY == movey);
 			if (numMob < 0) { cantRun = false; return; }
 			MonsterR mob = listMonsters[numMob];
-			int lv = Mathf.Clamp(mob.mobRelLevel, 1, LevelData.mobHP.GetLength(1)) - 1;
+			int lv = mob.TableRow;
 			GlobalData.MOB_TYPE = mob.mobType;
 			GlobalData.MOB_LEVEL = lv + 1;
 			GlobalData.MOB_REALLEVEL = mob.mobLevel;
@@ -436,8 +440,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		UIManagerROGUE.Instance.UpdatePlayerStats();
 		if (GlobalData.PLAYER_LIFE <= 0) EndFight();
 		else if (GlobalData.MOB_LIFE <= 0) KillTheMob();
-		UIManagerROGUE.Instance.UpdateLife();
-		UIManagerROGUE.Instance.UpdateLifeBar();
 	}
 
 	/// <summary>
@@ -506,16 +508,13 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 			GlobalData.PLAYER_ATTACK += 2;
 			GlobalData.PLAYER_DEFENSE++;
-			GlobalData.DUNGEON_MINIZONE = Mathf.Clamp(1 + (GlobalData.PLAYER_LEVEL - 1) / 20, 1, LevelData.DamageTiles.Length);
+			SetMinizone();
 			AudioController.Play("LevelUp");
 			InitLevelPlayer();
 		}
 		ShowUpgradePlayer();
 		EndFight();
-		if (mob.isBoss || listMonsters.Count == 0) {
-			GlobalData.questionAsk = true;
-			UIManagerROGUE.Instance.WinLevel();
-		}
+		if (mob.isBoss || listMonsters.Count == 0) UIManagerROGUE.Instance.WinLevel();
 	}
 	#endregion
 
@@ -617,9 +616,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	}
 
 	void PlaceEffect(int effect) {
-		GameObject e = Instantiate(GameData.effectsPrefabs[effect], player.transform.position, transform.rotation) as GameObject;
-		e.transform.position = new Vector3(player.transform.position.x, player.transform.position.y, -6f);
-		Destroy(e, 1f);
+		Vector3 at = player.transform.position;
+		Destroy(Instantiate(GameData.effectsPrefabs[effect], new Vector3(at.x, at.y, -6f), transform.rotation), 1f);
 	}
 
 	void GoTeleport(int pad) {
