@@ -49,23 +49,11 @@ public class UIManagerROGUE : UIManagerRPG
 		SetText(winPanel.GetComponent<tk2dTextMesh>(), "FLOOR " + (GlobalData.actualRogueLevel + 1) + " CLEARED: ToNextLevel | ToMainMenu");
 	}
 
-	public new void UpdateLife()
-	{
-		SetText(lifeTxt, "LIFE " + GlobalData.PLAYER_LIFE + "/" + GlobalData.PLAYER_LIFEMAX);
-		if (GlobalData.PLAYER_LIFE <= 0) ShowDeath();
-	}
-
-	public new void UpdatePlayerStats()
-	{
-		if (GlobalData.PLAYER_LIFE <= 0) ShowDeath();
-		base.UpdatePlayerStats();
-	}
-
 	/// <summary>
 	/// Death ends the run: the next start is a new run, the score (floors reached x 100 plus the
 	/// kills) joins the hall of fame, and the panel tells how the hero died and what the run did.
 	/// </summary>
-	public new void ShowDeath()
+	public override void ShowDeath()
 	{
 		if (runOver) return;
 		runOver = true;

@@ -422,7 +422,7 @@ public class UIManagerRPG : MonoBehaviour
 		SetText(winPanel.GetComponent<tk2dTextMesh>(), "LEVEL CLEARED: ToNextLevel | ToMap | ToDice | ToRestart | ToMainMenu");
 	}
 
-	public void ShowDeath()
+	public virtual void ShowDeath()
 	{
 		if (!deathPanel.activeSelf)
 		{
