@@ -32,9 +32,7 @@ public class UIManagerROGUE : UIManagerRPG
 			base.refreshInfo();
 			return;
 		}
-		int lv = m.TableRow;
-		SetText(infoTxt, mobNames[m.mobType] + " LV " + m.mobLevel + " HP " + LevelData.mobHP[m.mobType, lv] + " ATT " + LevelData.mobATT[m.mobType, lv]
-			+ " DEF " + LevelData.mobDEF[m.mobType, lv]);
+		SetText(infoTxt, MobInfo(m.mobType, m.mobLevel, m.TableRow));
 	}
 
 	/// <summary>The floor is cleared: the win panel, whose button takes the run to the next floor.</summary>

@@ -57,8 +57,7 @@ public class UIManagerRPG : MonoBehaviour
 			if (cell[0] == "MOB" && GameObject.Find("mob_" + x + "_" + y) != null)
 			{
 				int level = int.Parse(cell[2]);
-				info = mobNames[type] + " LV " + (level + (GlobalData.DUNGEON_ZONE - 1) * 20) + " HP " + LevelData.mobHP[type, level - 1]
-					+ " ATT " + LevelData.mobATT[type, level - 1] + " DEF " + LevelData.mobDEF[type, level - 1];
+				info = MobInfo(type, level + (GlobalData.DUNGEON_ZONE - 1) * 20, level - 1);
 			}
 			else if (cell[0] == "ITEM" && type < itemNames.Length && GameObject.Find("item_" + x + "_" + y) != null)
 			{
@@ -66,6 +65,12 @@ public class UIManagerRPG : MonoBehaviour
 			}
 		}
 		SetText(infoTxt, info);
+	}
+
+	// a mob's info line: its name and level, and the stats of its row in the zone's tables
+	protected string MobInfo(int type, int level, int row)
+	{
+		return mobNames[type] + " LV " + level + " HP " + LevelData.mobHP[type, row] + " ATT " + LevelData.mobATT[type, row] + " DEF " + LevelData.mobDEF[type, row];
 	}
 
 	/// <summary>Takes the stats of the mob at (x,y) into GlobalData at the first hit of a fight.</summary>
