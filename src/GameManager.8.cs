@@ -314,8 +314,6 @@ public partial class GameManager : MonoBehaviour
 	void ModifLife(int life, int type)
 	{
 		DrinkMe(life, type);
-		UIManager.Instance.UpdateLife();
-		UIManager.Instance.UpdateLifeBar();
 		UIManager.Instance.UpdatePlayerStats();
 	}
 
