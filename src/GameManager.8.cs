@@ -164,23 +164,28 @@ public partial class GameManager : MonoBehaviour
 	{
 		firstDamage = false;
 		int t = GlobalData.MOB_TYPE;
-		if (t == 4 || t == 9)
-		{
-			int poison = LevelData.DamagePoison[LevelData.rapportLevel[GlobalData.MOB_LEVEL] + 3 * (GlobalData.DUNGEON_ZONE - 1) - 1];
-			if (poison > GlobalData.POISON_POWER) GlobalData.POISON_POWER = poison;
-			GlobalData.isPoisoned = true;
-			GlobalData.POISON_FORCE++;
-			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
-		}
-		if (t == 5 || t == 9)
-		{
-			GlobalData.WEAKNESS_FORCE++;
-			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
-			GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f);
-		}
+		if (t == 4 || t == 9) Poison(LevelData.DamagePoison[LevelData.rapportLevel[GlobalData.MOB_LEVEL] + 3 * (GlobalData.DUNGEON_ZONE - 1) - 1]);
+		if (t == 5 || t == 9) Weaken();
 		if (t == 8 && GlobalData.isOnFire == 0) putOnFirePlayer();
 		ColorRarityPlayer();
 		UIManager.Instance.UpdatePlayerStats();
+	}
+
+	// poisoned once more: one more force, the strongest power so far, the rounds counted afresh
+	void Poison(int power)
+	{
+		GlobalData.isPoisoned = true;
+		GlobalData.POISON_FORCE++;
+		GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, power);
+		GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+	}
+
+	// weakened once more: a point of attack bonus lost (two without ResistWeakness)
+	void Weaken()
+	{
+		GlobalData.WEAKNESS_FORCE++;
+		GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
+		ShowUpgradePlayer();
 	}
 
 	// The pick-up at the end of a walk onto an item cell.
@@ -206,20 +211,13 @@ public partial class GameManager : MonoBehaviour
 		case 5: GlobalData.PLAYER_GOLD = Mathf.Min(999, GlobalData.PLAYER_GOLD + 80); break;
 		case 6: GlobalData.questionAsk = true; AudioController.Play("Temple"); UIManager.Instance.ShowTemple(); break;
 		case 7: GlobalData.questionAsk = true; AudioController.Play("Shop"); UIManager.Instance.ShowShop(); break;
-		case 8:
-			GlobalData.WEAKNESS_FORCE++;
-			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
-			ShowUpgradePlayer();
-			break;
+		case 8: Weaken(); break;
 		case 9:
 			GlobalData.PLAYER_LIFE -= LevelData.DamageTraps[zone];
 			ModifLife(-LevelData.DamageTraps[zone], -1);
 			break;
 		case 10:
-			GlobalData.isPoisoned = true;
-			GlobalData.POISON_FORCE++;
-			GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, LevelData.DamagePoison[3 * zone]);
-			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+			Poison(LevelData.DamagePoison[3 * zone]);
 			GlobalData.PLAYER_LIFE -= LevelData.DamageTrapsPoison[zone];
 			ModifLife(-LevelData.DamageTrapsPoison[zone], -1);
 			break;
