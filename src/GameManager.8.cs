@@ -439,12 +439,9 @@ public partial class GameManager : MonoBehaviour
 	void ToNextLevel()
 	{
 		if (GlobalData.GameMode == "EDITOR") { ToMainMenu(); return; }
-		AudioController.Play("Click");
-		EndLevel();
 		GlobalData.numberLevelToLoad++;
 		GlobalData.levelToLoad = "Level " + GlobalData.numberLevelToLoad;
-		PrepReload();
-		Application.LoadLevel("DungeonBoard");
+		ToRestart();
 	}
 
 	// the main menu, or the editor for a level tried from it
