@@ -12,8 +12,8 @@ public partial class GameManager : MonoBehaviour
 		{36, 8, 6, 20, 5, 1, 1, 2},
 		{30, 9, 3, 30, 4, 2, 1, 3},
 		{32, 11, 5, 10, 5, 2, 1, 1}};
-	// level the stats were last worked out for (0: not yet on this board)
-	private int statsLevel;
+	// the stats were set up on this board (at the first ShowUpgradePlayer)
+	private bool statsSet;
 
 	// Mouse click on a cell (walk, fight, cast, pick up) and the Escape key (options menu).
 	void KeysTest()
@@ -355,9 +355,9 @@ public partial class GameManager : MonoBehaviour
 	void ShowUpgradePlayer()
 	{
 		int c = GlobalData.PLAYER_CLASSNUM;
-		if (statsLevel == 0)
+		if (!statsSet)
 		{
-			statsLevel = GlobalData.PLAYER_LEVEL;
+			statsSet = true;
 			if (!GlobalData.ReloadSavePoint)
 			{
 				int up = GlobalData.PLAYER_LEVEL - 1;
@@ -378,7 +378,6 @@ public partial class GameManager : MonoBehaviour
 			GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX += classStats[c, 7];
 			AudioController.Play("LevelUp");
 		}
-		statsLevel = GlobalData.PLAYER_LEVEL;
 		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f);
 		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE * (GlobalData.PLAYER_DEFENSE_BONUS * 10f) / 100f);
 		InitLevelPlayer();
