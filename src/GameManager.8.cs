@@ -99,7 +99,6 @@ public partial class GameManager : MonoBehaviour
 	{
 		if (n <= 0) return;
 		for (int i = 1; i <= n; i++) movePosition(aPathX[i], aPathY[i]);
-		playerdamages = 0;
 		TestPoison(n);
 		ShowDamages();
 		TestClickWater(GlobalData.PlayerPosX, GlobalData.PlayerPosY, n);
@@ -126,7 +125,6 @@ public partial class GameManager : MonoBehaviour
 			mobLifeBar.name = "mobLifeBar";
 			initFace();
 		}
-		playerdamages = 0;
 		TestPoison(1);
 		TestFire(1);
 		ShowDamages();
