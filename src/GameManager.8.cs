@@ -376,8 +376,8 @@ public partial class GameManager : MonoBehaviour
 			GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX += classStats[c, 7];
 			AudioController.Play("LevelUp");
 		}
-		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f);
-		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE * (GlobalData.PLAYER_DEFENSE_BONUS * 10f) / 100f);
+		GlobalData.PLAYER_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_ATTACK, GlobalData.PLAYER_ATTACK_BONUS);
+		GlobalData.PLAYER_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_DEFENSE, GlobalData.PLAYER_DEFENSE_BONUS);
 		InitLevelPlayer();
 		UIManager.Instance.UpdatePlayerStats();
 	}

@@ -75,9 +75,9 @@ public class UIManager : MonoBehaviour
 		GlobalData.MOB_LIFE = GlobalData.MOB_LIFEMAX = LevelData.mobHP[type, level - 1];
 		GlobalData.MOB_ATTACK = LevelData.mobATT[type, level - 1];
 		GlobalData.MOB_DEFENSE = LevelData.mobDEF[type, level - 1];
-		// each bonus or malus point is 10 percent of the base value
-		GlobalData.MOB_ATTACK_TOTAL = GlobalData.MOB_ATTACK + Mathf.RoundToInt(GlobalData.MOB_ATTACK * (GlobalData.MOB_ATTACK_BONUS - GlobalData.MOB_ATTACK_MALUS) * 10f / 100f);
-		GlobalData.MOB_DEFENSE_TOTAL = GlobalData.MOB_DEFENSE + Mathf.RoundToInt(GlobalData.MOB_DEFENSE * (GlobalData.MOB_DEFENSE_BONUS - GlobalData.MOB_DEFENSE_MALUS) * 10f / 100f);
+		// a malus point takes off what a bonus point adds
+		GlobalData.MOB_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.MOB_ATTACK, GlobalData.MOB_ATTACK_BONUS - GlobalData.MOB_ATTACK_MALUS);
+		GlobalData.MOB_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.MOB_DEFENSE, GlobalData.MOB_DEFENSE_BONUS - GlobalData.MOB_DEFENSE_MALUS);
 	}
 
 	// The life text; at no life left the death panel opens and the board stops.
