@@ -51,17 +51,13 @@ public class UIManager : MonoBehaviour
 		{
 			if (!GameManager.cantRun) LoadMob(x, y, int.Parse(cell[1]), int.Parse(cell[2]));
 			if (x == GlobalData.MOB_LOCX && y == GlobalData.MOB_LOCY)
-				info = "MOB " + mobNames[GlobalData.MOB_TYPE] + " LV " + GlobalData.MOB_REALLEVEL + " LIFE " + GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX
+				info = "MOB " + UIManagerRPG.mobNames[GlobalData.MOB_TYPE] + " LV " + GlobalData.MOB_REALLEVEL + " LIFE " + GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX
 					+ " ATT " + GlobalData.MOB_ATTACK_TOTAL + " DEF " + GlobalData.MOB_DEFENSE_TOTAL;
 		}
-		else if (cell[0] == "ITEM" && int.Parse(cell[1]) < itemNames.Length) info = itemNames[int.Parse(cell[1])];
-		Write(infoText, info);
+		else if (cell[0] == "ITEM" && int.Parse(cell[1]) < UIManagerRPG.itemNames.Length) info = UIManagerRPG.itemNames[int.Parse(cell[1])];
+		// the names of the RPG HUD, in this HUD's capitals
+		Write(infoText, info.ToUpperInvariant());
 	}
-
-	static string[] mobNames = { "BASIC", "ELEMENTAL", "VAMPIRIC", "MAGICAL", "POISONOUS", "UNDEAD", "HIDDEN", "HIDDEN", "DRAGON", "DEMON" };
-	static string[] itemNames = { "SEER", "CHICKEN", "MANA PEACH", "SWORD", "MEDAL", "GOLD", "TEMPLE", "SHOP", "TRAP", "TRAP", "TRAP",
-		"GOLD DOOR", "GOLD KEY", "SILVER DOOR", "SILVER KEY", "DIAMOND DOOR", "DIAMOND KEY",
-		"TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "SIGN" };
 
 	// the mob on (x,y) of the given type and base level, with its stats from the level tables
 	static void LoadMob(int x, int y, int type, int level)
