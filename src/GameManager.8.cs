@@ -12,8 +12,8 @@ public partial class GameManager : MonoBehaviour
 		{36, 8, 6, 20, 5, 1, 1, 2},
 		{30, 9, 3, 30, 4, 2, 1, 3},
 		{32, 11, 5, 10, 5, 2, 1, 1}};
-	// level the stats were last worked out for (0: not yet on this board)
-	private int statsLevel;
+	// the stats were set up on this board (at the first ShowUpgradePlayer)
+	private bool statsSet;
 
 	// Mouse click on a cell (walk, fight, cast, pick up) and the Escape key (options menu).
 	void KeysTest()
@@ -99,7 +99,6 @@ public partial class GameManager : MonoBehaviour
 	{
 		if (n <= 0) return;
 		for (int i = 1; i <= n; i++) movePosition(aPathX[i], aPathY[i]);
-		playerdamages = 0;
 		TestPoison(n);
 		ShowDamages();
 		TestClickWater(GlobalData.PlayerPosX, GlobalData.PlayerPosY, n);
@@ -126,7 +125,6 @@ public partial class GameManager : MonoBehaviour
 			mobLifeBar.name = "mobLifeBar";
 			initFace();
 		}
-		playerdamages = 0;
 		TestPoison(1);
 		TestFire(1);
 		ShowDamages();
@@ -164,23 +162,28 @@ public partial class GameManager : MonoBehaviour
 	{
 		firstDamage = false;
 		int t = GlobalData.MOB_TYPE;
-		if (t == 4 || t == 9)
-		{
-			int poison = LevelData.DamagePoison[LevelData.rapportLevel[GlobalData.MOB_LEVEL] + 3 * (GlobalData.DUNGEON_ZONE - 1) - 1];
-			if (poison > GlobalData.POISON_POWER) GlobalData.POISON_POWER = poison;
-			GlobalData.isPoisoned = true;
-			GlobalData.POISON_FORCE++;
-			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
-		}
-		if (t == 5 || t == 9)
-		{
-			GlobalData.WEAKNESS_FORCE++;
-			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
-			GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f);
-		}
+		if (t == 4 || t == 9) Poison(LevelData.DamagePoison[LevelData.rapportLevel[GlobalData.MOB_LEVEL] + 3 * (GlobalData.DUNGEON_ZONE - 1) - 1]);
+		if (t == 5 || t == 9) Weaken();
 		if (t == 8 && GlobalData.isOnFire == 0) putOnFirePlayer();
 		ColorRarityPlayer();
 		UIManager.Instance.UpdatePlayerStats();
+	}
+
+	// poisoned once more: one more force, the strongest power so far, the rounds counted afresh
+	void Poison(int power)
+	{
+		GlobalData.isPoisoned = true;
+		GlobalData.POISON_FORCE++;
+		GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, power);
+		GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+	}
+
+	// weakened once more: a point of attack bonus lost (two without ResistWeakness)
+	void Weaken()
+	{
+		GlobalData.WEAKNESS_FORCE++;
+		GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
+		ShowUpgradePlayer();
 	}
 
 	// The pick-up at the end of a walk onto an item cell.
@@ -206,20 +209,13 @@ public partial class GameManager : MonoBehaviour
 		case 5: GlobalData.PLAYER_GOLD = Mathf.Min(999, GlobalData.PLAYER_GOLD + 80); break;
 		case 6: GlobalData.questionAsk = true; AudioController.Play("Temple"); UIManager.Instance.ShowTemple(); break;
 		case 7: GlobalData.questionAsk = true; AudioController.Play("Shop"); UIManager.Instance.ShowShop(); break;
-		case 8:
-			GlobalData.WEAKNESS_FORCE++;
-			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
-			ShowUpgradePlayer();
-			break;
+		case 8: Weaken(); break;
 		case 9:
 			GlobalData.PLAYER_LIFE -= LevelData.DamageTraps[zone];
 			ModifLife(-LevelData.DamageTraps[zone], -1);
 			break;
 		case 10:
-			GlobalData.isPoisoned = true;
-			GlobalData.POISON_FORCE++;
-			GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, LevelData.DamagePoison[3 * zone]);
-			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+			Poison(LevelData.DamagePoison[3 * zone]);
 			GlobalData.PLAYER_LIFE -= LevelData.DamageTrapsPoison[zone];
 			ModifLife(-LevelData.DamageTrapsPoison[zone], -1);
 			break;
@@ -314,8 +310,6 @@ public partial class GameManager : MonoBehaviour
 	void ModifLife(int life, int type)
 	{
 		DrinkMe(life, type);
-		UIManager.Instance.UpdateLife();
-		UIManager.Instance.UpdateLifeBar();
 		UIManager.Instance.UpdatePlayerStats();
 	}
 
@@ -359,9 +353,9 @@ public partial class GameManager : MonoBehaviour
 	void ShowUpgradePlayer()
 	{
 		int c = GlobalData.PLAYER_CLASSNUM;
-		if (statsLevel == 0)
+		if (!statsSet)
 		{
-			statsLevel = GlobalData.PLAYER_LEVEL;
+			statsSet = true;
 			if (!GlobalData.ReloadSavePoint)
 			{
 				int up = GlobalData.PLAYER_LEVEL - 1;
@@ -382,9 +376,8 @@ public partial class GameManager : MonoBehaviour
 			GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX += classStats[c, 7];
 			AudioController.Play("LevelUp");
 		}
-		statsLevel = GlobalData.PLAYER_LEVEL;
-		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + Mathf.RoundToInt(GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f);
-		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE + Mathf.RoundToInt(GlobalData.PLAYER_DEFENSE * (GlobalData.PLAYER_DEFENSE_BONUS * 10f) / 100f);
+		GlobalData.PLAYER_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_ATTACK, GlobalData.PLAYER_ATTACK_BONUS);
+		GlobalData.PLAYER_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.PLAYER_DEFENSE, GlobalData.PLAYER_DEFENSE_BONUS);
 		InitLevelPlayer();
 		UIManager.Instance.UpdatePlayerStats();
 	}
@@ -443,12 +436,9 @@ public partial class GameManager : MonoBehaviour
 	void ToNextLevel()
 	{
 		if (GlobalData.GameMode == "EDITOR") { ToMainMenu(); return; }
-		AudioController.Play("Click");
-		EndLevel();
 		GlobalData.numberLevelToLoad++;
 		GlobalData.levelToLoad = "Level " + GlobalData.numberLevelToLoad;
-		PrepReload();
-		Application.LoadLevel("DungeonBoard");
+		ToRestart();
 	}
 
 	// the main menu, or the editor for a level tried from it

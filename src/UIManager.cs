@@ -51,17 +51,13 @@ public class UIManager : MonoBehaviour
 		{
 			if (!GameManager.cantRun) LoadMob(x, y, int.Parse(cell[1]), int.Parse(cell[2]));
 			if (x == GlobalData.MOB_LOCX && y == GlobalData.MOB_LOCY)
-				info = "MOB " + mobNames[GlobalData.MOB_TYPE] + " LV " + GlobalData.MOB_REALLEVEL + " LIFE " + GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX
+				info = "MOB " + UIManagerRPG.mobNames[GlobalData.MOB_TYPE] + " LV " + GlobalData.MOB_REALLEVEL + " LIFE " + GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX
 					+ " ATT " + GlobalData.MOB_ATTACK_TOTAL + " DEF " + GlobalData.MOB_DEFENSE_TOTAL;
 		}
-		else if (cell[0] == "ITEM" && int.Parse(cell[1]) < itemNames.Length) info = itemNames[int.Parse(cell[1])];
-		Write(infoText, info);
+		else if (cell[0] == "ITEM" && int.Parse(cell[1]) < UIManagerRPG.itemNames.Length) info = UIManagerRPG.itemNames[int.Parse(cell[1])];
+		// the names of the RPG HUD, in this HUD's capitals
+		Write(infoText, info.ToUpperInvariant());
 	}
-
-	static string[] mobNames = { "BASIC", "ELEMENTAL", "VAMPIRIC", "MAGICAL", "POISONOUS", "UNDEAD", "HIDDEN", "HIDDEN", "DRAGON", "DEMON" };
-	static string[] itemNames = { "SEER", "CHICKEN", "MANA PEACH", "SWORD", "MEDAL", "GOLD", "TEMPLE", "SHOP", "TRAP", "TRAP", "TRAP",
-		"GOLD DOOR", "GOLD KEY", "SILVER DOOR", "SILVER KEY", "DIAMOND DOOR", "DIAMOND KEY",
-		"TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "TELEPORTER", "SIGN" };
 
 	// the mob on (x,y) of the given type and base level, with its stats from the level tables
 	static void LoadMob(int x, int y, int type, int level)
@@ -75,9 +71,9 @@ public class UIManager : MonoBehaviour
 		GlobalData.MOB_LIFE = GlobalData.MOB_LIFEMAX = LevelData.mobHP[type, level - 1];
 		GlobalData.MOB_ATTACK = LevelData.mobATT[type, level - 1];
 		GlobalData.MOB_DEFENSE = LevelData.mobDEF[type, level - 1];
-		// each bonus or malus point is 10 percent of the base value
-		GlobalData.MOB_ATTACK_TOTAL = GlobalData.MOB_ATTACK + Mathf.RoundToInt(GlobalData.MOB_ATTACK * (GlobalData.MOB_ATTACK_BONUS - GlobalData.MOB_ATTACK_MALUS) * 10f / 100f);
-		GlobalData.MOB_DEFENSE_TOTAL = GlobalData.MOB_DEFENSE + Mathf.RoundToInt(GlobalData.MOB_DEFENSE * (GlobalData.MOB_DEFENSE_BONUS - GlobalData.MOB_DEFENSE_MALUS) * 10f / 100f);
+		// a malus point takes off what a bonus point adds
+		GlobalData.MOB_ATTACK_TOTAL = UIManagerRPG.WithBonus(GlobalData.MOB_ATTACK, GlobalData.MOB_ATTACK_BONUS - GlobalData.MOB_ATTACK_MALUS);
+		GlobalData.MOB_DEFENSE_TOTAL = UIManagerRPG.WithBonus(GlobalData.MOB_DEFENSE, GlobalData.MOB_DEFENSE_BONUS - GlobalData.MOB_DEFENSE_MALUS);
 	}
 
 	// The life text; at no life left the death panel opens and the board stops.
