@@ -111,7 +111,7 @@ namespace UnityEngine
 		internal static string pendingLevel;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		internal class Invocation { public MonoBehaviour target; public string method; public float due, repeat; }
+		internal class Invocation { public MonoBehaviour target; public string method; public float due; }
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
@@ -165,7 +165,6 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			Input.BeginFrame();
-			invokes.RemoveAll(i => i.target.destroyed || i.target.gameObject.destroyed);
 			var all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
 			foreach (var b in all.Where(b => !b.started))
 			{
@@ -175,7 +174,7 @@ namespace UnityEngine
 			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "Update");
 			foreach (var i in invokes.Where(i => i.due <= Time.time + 1e-4f).ToList())
 			{
-				if (i.repeat < 0) invokes.Remove(i); else i.due += Math.Max(i.repeat, 1e-3f);
+				invokes.Remove(i);
 				if (Live(i.target)) { var m = FindMethod(i.target.GetType(), i.method); if (m != null) Call(i.target, m); }
 			}
 			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else if (c.owner.destroyed || c.owner.gameObject.destroyed || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
