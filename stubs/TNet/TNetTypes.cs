@@ -9,11 +9,7 @@ namespace TNet
 
 		public int size { get { return items.Count; } }
 
-		public T this[int i]
-		{
-			get { return items[i]; }
-			set { items[i] = value; }
-		}
+		public T this[int i] { get { return items[i]; } }
 
 		public void Add(T item) { items.Add(item); }
 

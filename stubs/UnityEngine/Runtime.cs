@@ -96,7 +96,6 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static void Log(object message) => StandIn.Print("log: " + message);
-		public static void LogWarning(object message) => StandIn.Print("warning: " + message);
 		public static void LogError(object message) => StandIn.Print("error: " + message);
 	}
 

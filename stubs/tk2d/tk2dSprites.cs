@@ -12,7 +12,6 @@ public class tk2dBaseSprite : MonoBehaviour
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
 	public int spriteId;
-	public tk2dSpriteCollectionData collection;
 	List<string> spriteNames;
 
 	// Art is absent, so a sprite's ids are given out in the order its names are first asked for.
@@ -27,7 +26,6 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public bool SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
 	{
-		collection = newCollection;
 		spriteId = GetSpriteIdByName(spriteName);
 		return true;
 	}
