@@ -1,5 +1,5 @@
 // Stand-in for 2D Toolkit (tk2d) text meshes, UI controls, buttons and camera: components holding
-// what the game sets. A text change is printed.
+// what the game sets. A text change is printed; a button's Press() sends its message as a click would.
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -60,13 +60,28 @@ public class tk2dButton : MonoBehaviour
 {
 	public GameObject targetObject;
 	public string messageName = string.Empty;
+
+	public virtual void Press()
+	{
+		if (enabled && targetObject != null && messageName != string.Empty)
+			targetObject.SendMessage(messageName);
+	}
 }
 
-// The project's own button script, with the sound it plays and the option it passes with its message.
+// The project's own button script: plays SoundChosen and passes messageOption when it is set.
 public class tk2dButtonOriginal : tk2dButton
 {
 	public int messageOption;
 	public string SoundChosen = string.Empty;
+
+	public override void Press()
+	{
+		if (!enabled) return;
+		if (SoundChosen != string.Empty) AudioController.Play(SoundChosen);
+		if (targetObject == null || messageName == string.Empty) return;
+		if (messageOption != 0) targetObject.SendMessage(messageName, messageOption);
+		else targetObject.SendMessage(messageName);
+	}
 }
 
 // The project's own button script that also shows a tooltip (not drawn here).
