@@ -1,5 +1,5 @@
 // Stand-in for Easy Save's ES2Web: Upload posts the data as text to the URL (mapped to the game's
-// stand-in server like WWW) and reports an HTTP failure through isError/errorCode/error.
+// stand-in server like WWW; the engine waits for the reply as for a WWW) and reports an HTTP failure through isError/errorCode/error.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -25,7 +25,7 @@ public class ES2Web
 	{
 		var content = new StringContent(Convert.ToString(data, CultureInfo.InvariantCulture), Encoding.UTF8);
 		var post = http.PostAsync(WWW.MapUrl(url), content);
-		while (!post.IsCompleted) yield return null;
+		yield return post;
 		if (post.IsFaulted)
 		{
 			isError = true;

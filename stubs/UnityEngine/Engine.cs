@@ -239,14 +239,15 @@ namespace UnityEngine
 			switch (c.routine.Current)
 			{
 				case WaitForSeconds w: var due = Time.time + w.seconds - 1e-4f; c.wait = () => Time.time >= due; break;
-				// frames run faster than real time: the frame after the request waits for the reply
-				case WWW w: c.wait = () => System.Threading.SpinWait.SpinUntil(() => w.isDone, 15000) || true; break;
+				// frames run faster than real time: the frame after a request (a WWW, or a stand-in's task) waits for the reply
+				case WWW w: c.wait = Reply(w.task); break;
+				case System.Threading.Tasks.Task t: c.wait = Reply(t); break;
 				case Coroutine inner: c.wait = () => inner.done; break;
 				case IEnumerator e: var n = Start(c.owner, e); c.wait = () => n.done; break;
-				case null: break;
-				default: break;
 			}
 		}
+
+		static Func<bool> Reply(System.Threading.Tasks.Task t) => () => System.Threading.SpinWait.SpinUntil(() => t.IsCompleted, 15000) || true;
 
 		// Instantiate: copies the object's tree with its components; references inside the tree point to the copies.
 		internal static Object Clone(Object original, Action<Transform> place)

@@ -25,10 +25,9 @@ namespace UnityEngine
 	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
-		readonly Task task;
+		internal readonly Task task;
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
-		public bool isDone => task.IsCompleted;
 
 		public WWW(string url)
 		{
