@@ -128,7 +128,6 @@ public class TNManager : MonoBehaviour
 
 	public static void JoinChannel(int channelID, string levelName)
 	{
-		connecting.Wait(3000);
 		if (isConnected) Application.LoadLevel(levelName);
 	}
 }
