@@ -24,13 +24,13 @@ namespace UnityEngine
 		/// <summary>A part (child) named NAME of the prefab placeholder PREFAB.</summary>
 		public static GameObject Part(GameObject prefab, string name)
 		{
-			var g = new GameObject(name, true) { placeholder = true };
+			var g = new GameObject(name, true);
 			g.transform.parent = prefab.transform;
 			return g;
 		}
 
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
-		public static bool Building { get; private set; }
+		internal static bool Building;
 
 		/// <summary>Every object of the scene (active or not), in the order they were made.</summary>
 		public static IEnumerable<GameObject> Objects => Engine.objects.ToList();
@@ -60,7 +60,7 @@ namespace UnityEngine
 		public static void Build(string name, Action build)
 		{
 			Application.loadedLevelName = name;
-			Building = Engine.deferAwake = true;
+			Building = true;
 			try
 			{
 				var cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -70,7 +70,7 @@ namespace UnityEngine
 				foreach (var c in Engine.objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(c => c.GetType().Assembly != typeof(StandIn).Assembly).ToList())
 					FillFields(c);
 			}
-			finally { Building = Engine.deferAwake = false; }
+			finally { Building = false; }
 			foreach (var g in Engine.objects.ToList()) Engine.AwakeTree(g);
 		}
 
@@ -107,7 +107,6 @@ namespace UnityEngine
 		internal static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static bool deferAwake;
 		internal static string pendingLevel;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
@@ -149,7 +148,7 @@ namespace UnityEngine
 
 		internal static void AwakeTree(GameObject go)
 		{
-			if (deferAwake) return;
+			if (StandIn.Building) return;
 			foreach (var g in Tree(go).ToList())
 				if (g.activeInHierarchy) foreach (var c in g.components.ToList()) Awake(c);
 		}

@@ -71,7 +71,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (!Engine.deferAwake && !isAsset && activeInHierarchy) Engine.Awake(c);
+			if (!StandIn.Building && !isAsset && activeInHierarchy) Engine.Awake(c);
 			return c;
 		}
 
