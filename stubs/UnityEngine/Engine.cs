@@ -176,7 +176,7 @@ namespace UnityEngine
 				invokes.Remove(i);
 				if (Live(i.target)) { var m = FindMethod(i.target.GetType(), i.method); if (m != null) Call(i.target, m); }
 			}
-			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else if (c.owner.destroyed || c.owner.gameObject.destroyed || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
+			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else coroutines.Remove(c);
 			foreach (var r in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList()) r.Tick();
 			GUI.BeginFrame();
 			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "OnGUI");
