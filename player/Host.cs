@@ -152,42 +152,35 @@ namespace Player
 			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
 		}
 
-		static object Static(string type, string member)
-		{
-			var t = typeof(LoadLevelo).Assembly.GetType(type);
-			return t?.GetField(member)?.GetValue(null) ?? t?.GetProperty(member)?.GetValue(null);
-		}
-
 		void Show()
 		{
 			StandIn.Print("current scene: " + Application.loadedLevelName);
 			foreach (var g in AllActive())
 				foreach (var c in g.GetComponents<Component>())
 				{
-					var m = (MemberInfo)c.GetType().GetProperty("text") ?? c.GetType().GetProperty("Text") ?? (MemberInfo)c.GetType().GetField("text") ?? c.GetType().GetField("Text");
-					var v = m is PropertyInfo p ? p.GetValue(c) : (m as FieldInfo)?.GetValue(c);
-					if (v is string s && s.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
+					var s = c is tk2dTextMesh m ? m.text : (c as tk2dUITextInput)?.Text;
+					if (s?.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
 				}
 			foreach (var l in GUI.Shown) StandIn.Print("  gui " + l);
 			if (Camera.main != null) StandIn.Print("camera: fieldOfView " + Camera.main.fieldOfView);
-			if (Static("LevelData", "dataTilesLayer") is bool[,] tiles && Static("LevelData", "dataObjectsLayer") is string[,] objs && Static("LevelData", "dataDarksLayer") is bool[,] darks
-				&& Static("GlobalData", "COLUMNS") is int cols && Static("GlobalData", "ROWS") is int rows
-				&& (tiles.Cast<bool>().Any(b => b) || objs.Cast<string>().Any(o => o != null && o.Length > 0 && o[0] != '0')))
+			static bool IsObject(string o) => o != null && o.Length > 0 && o[0] != '0';
+			if (LevelData.dataTilesLayer is bool[,] tiles && LevelData.dataObjectsLayer is string[,] objs && LevelData.dataDarksLayer is bool[,] darks
+				&& (tiles.Cast<bool>().Any(b => b) || objs.Cast<string>().Any(IsObject)))
 			{
 				StandIn.Print("board (# wall, . floor, first letter of an object; lower case or , in the dark):");
-				for (int y = rows - 1; y >= 0; y--)
+				for (int y = GlobalData.ROWS - 1; y >= 0; y--)
 				{
 					var row = new StringBuilder();
-					for (int x = 0; x < cols; x++)
+					for (int x = 0; x < GlobalData.COLUMNS; x++)
 					{
-						char ch = tiles[x, y] ? '#' : objs[x, y] != null && objs[x, y].Length > 0 && objs[x, y][0] != '0' ? objs[x, y][0] : '.';
+						char ch = tiles[x, y] ? '#' : IsObject(objs[x, y]) ? objs[x, y][0] : '.';
 						row.Append(darks[x, y] ? (ch == '.' ? ',' : char.ToLowerInvariant(ch)) : ch);
 					}
 					StandIn.Print(y.ToString().PadLeft(3) + " " + row);
 				}
 			}
-			var stats = new[] { "PLAYER_LIFE", "PLAYER_LIFEMAX", "PLAYER_MANA", "PLAYER_GOLD", "PLAYER_XP", "PLAYER_LEVEL", "GameState", "DUNGEON_MODE" };
-			StandIn.Print("stats: " + string.Join(" ", stats.Select(s => (s.StartsWith("PLAYER_") ? s.Substring(7) : s) + " " + Static("GlobalData", s))));
+			StandIn.Print("stats: LIFE " + GlobalData.PLAYER_LIFE + " LIFEMAX " + GlobalData.PLAYER_LIFEMAX + " MANA " + GlobalData.PLAYER_MANA + " GOLD " + GlobalData.PLAYER_GOLD
+				+ " XP " + GlobalData.PLAYER_XP + " LEVEL " + GlobalData.PLAYER_LEVEL + " GameState " + GlobalData.GameState + " DUNGEON_MODE " + GlobalData.DUNGEON_MODE);
 		}
 	}
 }
