@@ -93,9 +93,10 @@ namespace Player
 						Input.Tap(a[0] == "click" ? "mouse0" : "mouse1");
 						break;
 					case "scroll": Input.Scroll(F(1)); break;
-					case "type": Set(a[1], "tk2dUITextInput", "Text", Rest(2)); break;
-					case "toggle": Set(a[1], "tk2dUIToggleButton", "IsOn", a[2] == "on"); break;
-					case "slide": Set(a[1], "tk2dUIScrollbar", "Value", F(2)); break;
+					// a text mesh is typed into as the label of its input
+					case "type": Set(a[1], "Text", Rest(2), typeof(tk2dUITextInput), typeof(tk2dTextMesh)); break;
+					case "toggle": Set(a[1], "IsOn", a[2] == "on", typeof(tk2dUIToggleButton), typeof(tk2dUIToggleControl)); break;
+					case "slide": Set(a[1], "Value", F(2), typeof(tk2dUIScrollbar)); break;
 					case "gui": GUI.Press(Rest(1)); break;
 					case "field": GUI.Type(a[1], Rest(2)); break;
 					case "wait": frames = (int)Math.Ceiling(F(1) * 30); break;
@@ -142,11 +143,11 @@ namespace Player
 			?? AllActive().FirstOrDefault(g => g.name.ToUpperInvariant().Contains("MANAGER") && g.GetComponents<Component>().Any(IsGame))
 			?? AllActive().FirstOrDefault(g => g.GetComponents<Component>().Any(IsGame));
 
-		static void Set(string objectName, string typeName, string member, object value)
+		// Sets MEMBER (property, else field; a text mesh's is "text") of the object's first component of one of TYPES.
+		static void Set(string objectName, string member, object value, params Type[] types)
 		{
-			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == typeName || (typeName == "tk2dUIToggleButton" && x.GetType().Name == "tk2dUIToggleControl")
-				|| (typeName == "tk2dUITextInput" && x is tk2dTextMesh));	// a text mesh is typed into as the label of its input
-			if (c == null) { StandIn.Print("no " + typeName + " on " + objectName); return; }
+			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => types.Contains(x.GetType()));
+			if (c == null) { StandIn.Print("no " + types[0].Name + " on " + objectName); return; }
 			var t = c.GetType();
 			var p = t.GetProperty(member) ?? t.GetProperty(member.ToLowerInvariant());
 			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
