@@ -80,17 +80,16 @@ namespace UnityEngine
 
 	public sealed class PlayerPrefs
 	{
+		// Read from the data folder at first use (StandIn.Reset drops them, so a new folder is read afresh).
 		internal static Dictionary<string, string> values;
-		static string file;
 
 		static Dictionary<string, string> Values
 		{
 			get
 			{
-				var f = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
-				if (values == null || f != file)
+				if (values == null)
 				{
-					file = f;
+					var f = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 					values = new Dictionary<string, string>();
 					if (File.Exists(f))
 						foreach (var line in File.ReadAllLines(f))
