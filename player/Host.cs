@@ -33,7 +33,7 @@ namespace Player
 		}
 
 		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>
-		public int FramesPerCommand = 2;
+		const int FramesPerCommand = 2;
 
 		/// <summary>Starts the stand-in game server, loads the saved profile and the first scene.</summary>
 		public void Start(string scene)
@@ -44,16 +44,11 @@ namespace Player
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			StandIn.SceneBuilder = Build;
 			LoadLevelo.LoadPlayerPrefs();
-			Load(scene);
-		}
-
-		public void Load(string scene)
-		{
 			Application.LoadLevel(scene);
 			Frames(1 + FramesPerCommand);
 		}
 
-		public void Frames(int n)
+		static void Frames(int n)
 		{
 			for (int i = 0; i < n; i++) StandIn.Frame();
 		}
