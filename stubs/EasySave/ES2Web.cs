@@ -1,5 +1,6 @@
-// Stand-in for Easy Save's ES2Web: Upload posts the data as text to the URL (mapped to the game's
-// stand-in server like WWW; the engine waits for the reply as for a WWW) and reports an HTTP failure through isError/errorCode/error.
+// Stand-in for Easy Save's ES2Web: Upload posts the data as text to the URL with WWW's client (mapped to
+// the game's stand-in server like WWW; the engine waits for the reply as for a WWW) and reports an HTTP
+// failure through isError/errorCode/error.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -9,7 +10,6 @@ using UnityEngine;
 
 public class ES2Web
 {
-	static readonly HttpClient http = new HttpClient();
 	readonly string url;
 
 	public bool isError { get; private set; }
@@ -24,7 +24,7 @@ public class ES2Web
 	public IEnumerator Upload<T>(T data)
 	{
 		var content = new StringContent(Convert.ToString(data, CultureInfo.InvariantCulture), Encoding.UTF8);
-		var post = http.PostAsync(WWW.MapUrl(url), content);
+		var post = WWW.client.PostAsync(WWW.MapUrl(url), content);
 		yield return post;
 		if (post.IsFaulted)
 		{

@@ -24,7 +24,7 @@ namespace UnityEngine
 
 	public sealed class WWW
 	{
-		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		internal static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		internal readonly Task task;
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
