@@ -33,7 +33,7 @@ namespace Player
 		}
 
 		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>
-		public int FramesPerCommand = 2;
+		const int FramesPerCommand = 2;
 
 		/// <summary>Starts the stand-in game server, loads the saved profile and the first scene.</summary>
 		public void Start(string scene)
@@ -44,16 +44,11 @@ namespace Player
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
 			StandIn.SceneBuilder = Build;
 			LoadLevelo.LoadPlayerPrefs();
-			Load(scene);
-		}
-
-		public void Load(string scene)
-		{
 			Application.LoadLevel(scene);
 			Frames(1 + FramesPerCommand);
 		}
 
-		public void Frames(int n)
+		static void Frames(int n)
 		{
 			for (int i = 0; i < n; i++) StandIn.Frame();
 		}
@@ -93,9 +88,10 @@ namespace Player
 						Input.Tap(a[0] == "click" ? "mouse0" : "mouse1");
 						break;
 					case "scroll": Input.Scroll(F(1)); break;
-					case "type": Set(a[1], "tk2dUITextInput", "Text", Rest(2)); break;
-					case "toggle": Set(a[1], "tk2dUIToggleButton", "IsOn", a[2] == "on"); break;
-					case "slide": Set(a[1], "tk2dUIScrollbar", "Value", F(2)); break;
+					// a text mesh is typed into as the label of its input
+					case "type": Set(a[1], "Text", Rest(2), typeof(tk2dUITextInput), typeof(tk2dTextMesh)); break;
+					case "toggle": Set(a[1], "IsOn", a[2] == "on", typeof(tk2dUIToggleButton), typeof(tk2dUIToggleControl)); break;
+					case "slide": Set(a[1], "Value", F(2), typeof(tk2dUIScrollbar)); break;
 					case "gui": GUI.Press(Rest(1)); break;
 					case "field": GUI.Type(a[1], Rest(2)); break;
 					case "wait": frames = (int)Math.Ceiling(F(1) * 30); break;
@@ -142,20 +138,14 @@ namespace Player
 			?? AllActive().FirstOrDefault(g => g.name.ToUpperInvariant().Contains("MANAGER") && g.GetComponents<Component>().Any(IsGame))
 			?? AllActive().FirstOrDefault(g => g.GetComponents<Component>().Any(IsGame));
 
-		static void Set(string objectName, string typeName, string member, object value)
+		// Sets MEMBER (property, else field; a text mesh's is "text") of the object's first component of one of TYPES.
+		static void Set(string objectName, string member, object value, params Type[] types)
 		{
-			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == typeName || (typeName == "tk2dUIToggleButton" && x.GetType().Name == "tk2dUIToggleControl")
-				|| (typeName == "tk2dUITextInput" && x is tk2dTextMesh));	// a text mesh is typed into as the label of its input
-			if (c == null) { StandIn.Print("no " + typeName + " on " + objectName); return; }
+			var c = GameObject.Find(objectName)?.GetComponents<Component>().FirstOrDefault(x => types.Contains(x.GetType()));
+			if (c == null) { StandIn.Print("no " + types[0].Name + " on " + objectName); return; }
 			var t = c.GetType();
 			var p = t.GetProperty(member) ?? t.GetProperty(member.ToLowerInvariant());
 			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
-		}
-
-		static object Static(string type, string member)
-		{
-			var t = typeof(LoadLevelo).Assembly.GetType(type);
-			return t?.GetField(member)?.GetValue(null) ?? t?.GetProperty(member)?.GetValue(null);
 		}
 
 		void Show()
@@ -164,30 +154,29 @@ namespace Player
 			foreach (var g in AllActive())
 				foreach (var c in g.GetComponents<Component>())
 				{
-					var m = (MemberInfo)c.GetType().GetProperty("text") ?? c.GetType().GetProperty("Text") ?? (MemberInfo)c.GetType().GetField("text") ?? c.GetType().GetField("Text");
-					var v = m is PropertyInfo p ? p.GetValue(c) : (m as FieldInfo)?.GetValue(c);
-					if (v is string s && s.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
+					var s = c is tk2dTextMesh m ? m.text : (c as tk2dUITextInput)?.Text;
+					if (s?.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
 				}
 			foreach (var l in GUI.Shown) StandIn.Print("  gui " + l);
 			if (Camera.main != null) StandIn.Print("camera: fieldOfView " + Camera.main.fieldOfView);
-			if (Static("LevelData", "dataTilesLayer") is bool[,] tiles && Static("LevelData", "dataObjectsLayer") is string[,] objs && Static("LevelData", "dataDarksLayer") is bool[,] darks
-				&& Static("GlobalData", "COLUMNS") is int cols && Static("GlobalData", "ROWS") is int rows
-				&& (tiles.Cast<bool>().Any(b => b) || objs.Cast<string>().Any(o => o != null && o.Length > 0 && o[0] != '0')))
+			static bool IsObject(string o) => o != null && o.Length > 0 && o[0] != '0';
+			if (LevelData.dataTilesLayer is bool[,] tiles && LevelData.dataObjectsLayer is string[,] objs && LevelData.dataDarksLayer is bool[,] darks
+				&& (tiles.Cast<bool>().Any(b => b) || objs.Cast<string>().Any(IsObject)))
 			{
 				StandIn.Print("board (# wall, . floor, first letter of an object; lower case or , in the dark):");
-				for (int y = rows - 1; y >= 0; y--)
+				for (int y = GlobalData.ROWS - 1; y >= 0; y--)
 				{
 					var row = new StringBuilder();
-					for (int x = 0; x < cols; x++)
+					for (int x = 0; x < GlobalData.COLUMNS; x++)
 					{
-						char ch = tiles[x, y] ? '#' : objs[x, y] != null && objs[x, y].Length > 0 && objs[x, y][0] != '0' ? objs[x, y][0] : '.';
+						char ch = tiles[x, y] ? '#' : IsObject(objs[x, y]) ? objs[x, y][0] : '.';
 						row.Append(darks[x, y] ? (ch == '.' ? ',' : char.ToLowerInvariant(ch)) : ch);
 					}
 					StandIn.Print(y.ToString().PadLeft(3) + " " + row);
 				}
 			}
-			var stats = new[] { "PLAYER_LIFE", "PLAYER_LIFEMAX", "PLAYER_MANA", "PLAYER_GOLD", "PLAYER_XP", "PLAYER_LEVEL", "GameState", "DUNGEON_MODE" };
-			StandIn.Print("stats: " + string.Join(" ", stats.Select(s => (s.StartsWith("PLAYER_") ? s.Substring(7) : s) + " " + Static("GlobalData", s))));
+			StandIn.Print("stats: LIFE " + GlobalData.PLAYER_LIFE + " LIFEMAX " + GlobalData.PLAYER_LIFEMAX + " MANA " + GlobalData.PLAYER_MANA + " GOLD " + GlobalData.PLAYER_GOLD
+				+ " XP " + GlobalData.PLAYER_XP + " LEVEL " + GlobalData.PLAYER_LEVEL + " GameState " + GlobalData.GameState + " DUNGEON_MODE " + GlobalData.DUNGEON_MODE);
 		}
 	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 384;
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
 		public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z - transform.position.z);
-		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x - transform.position.x + Screen.width / 2f, p.y - transform.position.y + Screen.height / 2f, p.z - transform.position.z);
 	}
 
 	public sealed class AudioSource : Behaviour
@@ -81,17 +80,16 @@ namespace UnityEngine
 
 	public sealed class PlayerPrefs
 	{
+		// Read from the data folder at first use (StandIn.Reset drops them, so a new folder is read afresh).
 		internal static Dictionary<string, string> values;
-		static string file;
 
 		static Dictionary<string, string> Values
 		{
 			get
 			{
-				var f = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
-				if (values == null || f != file)
+				if (values == null)
 				{
-					file = f;
+					var f = Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 					values = new Dictionary<string, string>();
 					if (File.Exists(f))
 						foreach (var line in File.ReadAllLines(f))
@@ -107,7 +105,7 @@ namespace UnityEngine
 		public static void Save() => File.WriteAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"),
 			Values.Select(p => p.Key + "=" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
+		public static void SetString(string key, string value) => Values[key] = value ?? "";
 		public static string GetString(string key) => Values.TryGetValue(key, out var v) ? v : "";
 	}
 }

@@ -24,13 +24,13 @@ namespace UnityEngine
 		/// <summary>A part (child) named NAME of the prefab placeholder PREFAB.</summary>
 		public static GameObject Part(GameObject prefab, string name)
 		{
-			var g = new GameObject(name, true) { placeholder = true };
+			var g = new GameObject(name, true);
 			g.transform.parent = prefab.transform;
 			return g;
 		}
 
 		/// <summary>True while the player builds a scene: objects made are placeholders and Awake waits.</summary>
-		public static bool Building { get; private set; }
+		internal static bool Building;
 
 		/// <summary>Every object of the scene (active or not), in the order they were made.</summary>
 		public static IEnumerable<GameObject> Objects => Engine.objects.ToList();
@@ -60,7 +60,7 @@ namespace UnityEngine
 		public static void Build(string name, Action build)
 		{
 			Application.loadedLevelName = name;
-			Building = Engine.deferAwake = true;
+			Building = true;
 			try
 			{
 				var cam = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -70,7 +70,7 @@ namespace UnityEngine
 				foreach (var c in Engine.objects.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(c => c.GetType().Assembly != typeof(StandIn).Assembly).ToList())
 					FillFields(c);
 			}
-			finally { Building = Engine.deferAwake = false; }
+			finally { Building = false; }
 			foreach (var g in Engine.objects.ToList()) Engine.AwakeTree(g);
 		}
 
@@ -107,11 +107,10 @@ namespace UnityEngine
 		internal static readonly List<(Object obj, float due)> destroyQueue = new List<(Object, float)>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal static bool deferAwake;
 		internal static string pendingLevel;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-		internal class Invocation { public MonoBehaviour target; public string method; public float due, repeat; }
+		internal class Invocation { public MonoBehaviour target; public string method; public float due; }
 
 		internal static MethodInfo FindMethod(Type type, string name)
 		{
@@ -149,7 +148,7 @@ namespace UnityEngine
 
 		internal static void AwakeTree(GameObject go)
 		{
-			if (deferAwake) return;
+			if (StandIn.Building) return;
 			foreach (var g in Tree(go).ToList())
 				if (g.activeInHierarchy) foreach (var c in g.components.ToList()) Awake(c);
 		}
@@ -165,7 +164,6 @@ namespace UnityEngine
 		internal static void Frame()
 		{
 			Input.BeginFrame();
-			invokes.RemoveAll(i => i.target.destroyed || i.target.gameObject.destroyed);
 			var all = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
 			foreach (var b in all.Where(b => !b.started))
 			{
@@ -175,10 +173,10 @@ namespace UnityEngine
 			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "Update");
 			foreach (var i in invokes.Where(i => i.due <= Time.time + 1e-4f).ToList())
 			{
-				if (i.repeat < 0) invokes.Remove(i); else i.due += Math.Max(i.repeat, 1e-3f);
+				invokes.Remove(i);
 				if (Live(i.target)) { var m = FindMethod(i.target.GetType(), i.method); if (m != null) Call(i.target, m); }
 			}
-			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else if (c.owner.destroyed || c.owner.gameObject.destroyed || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
+			foreach (var c in coroutines.ToList()) if (Live(c.owner)) Step(c); else coroutines.Remove(c);
 			foreach (var r in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList()) r.Tick();
 			GUI.BeginFrame();
 			foreach (var b in all) if (Live(b) && b.enabled) Message(b, "OnGUI");
@@ -240,14 +238,15 @@ namespace UnityEngine
 			switch (c.routine.Current)
 			{
 				case WaitForSeconds w: var due = Time.time + w.seconds - 1e-4f; c.wait = () => Time.time >= due; break;
-				// frames run faster than real time: the frame after the request waits for the reply
-				case WWW w: c.wait = () => System.Threading.SpinWait.SpinUntil(() => w.isDone, 15000) || true; break;
+				// frames run faster than real time: the frame after a request (a WWW, or a stand-in's task) waits for the reply
+				case WWW w: c.wait = Reply(w.task); break;
+				case System.Threading.Tasks.Task t: c.wait = Reply(t); break;
 				case Coroutine inner: c.wait = () => inner.done; break;
 				case IEnumerator e: var n = Start(c.owner, e); c.wait = () => n.done; break;
-				case null: break;
-				default: break;
 			}
 		}
+
+		static Func<bool> Reply(System.Threading.Tasks.Task t) => () => System.Threading.SpinWait.SpinUntil(() => t.IsCompleted, 15000) || true;
 
 		// Instantiate: copies the object's tree with its components; references inside the tree point to the copies.
 		internal static Object Clone(Object original, Action<Transform> place)
