@@ -105,7 +105,7 @@ namespace UnityEngine
 		public static void Save() => File.WriteAllLines(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"),
 			Values.Select(p => p.Key + "=" + p.Value.Replace("\\", "\\\\").Replace("\n", "\\n")));
 		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void SetString(string key, string value) => Values[key] = value ?? "";
+		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 		public static string GetString(string key) => Values.TryGetValue(key, out var v) ? v : "";
 	}
 }
