@@ -160,8 +160,7 @@ namespace Game.Tests
 			GlobalData.PLAYER_ID = "ann@mail.example";
 			GlobalData.PLAYER_NAME = "Ann";
 			g.Do("click 3 3", "send CallFile", "send ShowPublish", "type textPublishMapName Cave", "type publishInput A small cave", "send PublishValidate");
-			// The server answers in real time, the frames run faster.
-			for (int i = 0; i < 200 && !g.Output.Contains("HealingTile"); i++) { System.Threading.Thread.Sleep(20); g.Do("frames 1"); }
+			g.Do("frames 2");
 			string said = g.Output;
 			Assert.Contains("infoPublish: Connecting...", said);
 			Assert.Contains("sound: HealingTile", said);

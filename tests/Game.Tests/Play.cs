@@ -19,11 +19,11 @@ namespace Game.Tests
 		readonly StringBuilder output = new StringBuilder();
 		public string Output { get { lock (output) return output.ToString(); } }
 
-		/// <summary>DATADIR: a data folder an earlier Play left (a restart), or none for a fresh one; SEED: of Random.</summary>
-		public Play(string scene, string dataDir = null, int seed = 1)
+		/// <summary>DATADIR: a data folder an earlier Play left (a restart), or none for a fresh one.</summary>
+		public Play(string scene, string dataDir = null)
 		{
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
-			Environment.SetEnvironmentVariable("GAME_SEED", seed.ToString());
+			Environment.SetEnvironmentVariable("GAME_SEED", "1");
 			TNManager.Disconnect();
 			TNServerInstance.Stop();
 			ResetStatics(typeof(GlobalData).Assembly, typeof(GameObject).Assembly);
