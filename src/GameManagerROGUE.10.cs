@@ -137,6 +137,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		LoadLevelo.LoadGameLevelToTxtAsset(GlobalData.rogueLevelToLoad);
 		GlobalData.newRogueGame = true;
 		GlobalData.loadbackRogue = false;
+		GlobalData.nextRogueLevel = false;
 		GlobalData.GameMode = "NORMAL";
 	}
 

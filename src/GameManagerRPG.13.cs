@@ -310,8 +310,13 @@ public partial class GameManagerRPG : MonoBehaviour
 			firstHit = true;
 			StartAttack(x, y);
 		}
-		else if (LevelData.dataTilesLayer[x, y] && inside && (next || GlobalData.WallSpell))
+		else if (LevelData.dataTilesLayer[x, y])
 		{
+			if (!inside || !(next || GlobalData.WallSpell))
+			{
+				AudioController.Play("NotGood");
+				return;
+			}
 			destroyWall(x, y);
 			MoveMonsters();
 		}
@@ -402,7 +407,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		aPathX.Clear(); aPathY.Clear(); aMobX.Clear(); aMobY.Clear();
 		int tx = GlobalData.boardX, ty = GlobalData.boardY;
 		int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
-		if (LevelData.dataDarksLayer[tx, ty] || (tx == px && ty == py)) return;
+		if (LevelData.dataDarksLayer[tx, ty] || LevelData.dataTilesLayer[tx, ty] || (tx == px && ty == py)) return;
 		SearchNode node = PathFinder.FindPath(world, new Point3D(px, py, 0), new Point3D(tx, ty, 0));
 		if (node == null) return;
 		aPathX.Add(px); aPathY.Add(py);

@@ -629,7 +629,7 @@ public class IntroManager : MonoBehaviour {
 		AudioController.Play("Toggle");
 		GameObject holdGUI1 = GameObject.Find("INFO"+helpnum);
 		Destroy (holdGUI1);
-		if (helpnum==1) helpnum = 5;
+		if (helpnum==1) helpnum = 6;
 		
 		GameObject holdGUI = Instantiate(questionsPrefabs[-2+helpnum], myRef.transform.position, transform.rotation) as GameObject;
 		helpcount = helpnum-1;

@@ -74,6 +74,8 @@ namespace Game.Tests
 			Assert.True(Shown("INFO2") && !Shown("INFO1"));
 			Assert.Contains("less: 1", g.Do("send ClickLess 2"));
 			Assert.True(Shown("INFO1") && !Shown("INFO2"));
+			g.Do("send ClickLess 1");
+			Assert.True(Shown("INFO5") && !Shown("INFO1"));
 			g.Do("send ToCancel");
 			Assert.False(IntroManager.questionAsk);
 		}

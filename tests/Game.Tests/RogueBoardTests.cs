@@ -95,6 +95,11 @@ namespace Game.Tests
 			Assert.Contains("stats: LIFE " + life + " LIFEMAX 100 MANA 22 GOLD " + GlobalData.PLAYER_GOLD + " XP " + xp, next);
 			Assert.True(GlobalData.PLAYER_GOLD >= gold);
 			Assert.DoesNotContain("  StartInfos", next);
+			// a restart from here is a new run from floor 1
+			string restart = g.Do("key Escape", "send ToRestart", "show");
+			Assert.Contains("  StartInfos: A NEW RUN", restart);
+			Assert.Equal(0, GlobalData.actualRogueLevel);
+			Assert.Contains("stats: LIFE 100 LIFEMAX 100 MANA 22 GOLD 0 XP 0", restart);
 		}
 
 		[Fact]

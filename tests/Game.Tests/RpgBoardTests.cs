@@ -86,6 +86,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWallOutOfReachIsRefused()
+		{
+			var g = Board(With("#P.............#", "#..#...........#"));
+			g.Do("click 2 1");
+			Assert.Contains("sound: NotGood", g.Do("click 3 2"));
+			Assert.Equal((2, 1), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+		}
+
+		[Fact]
 		public void PickUpItems()
 		{
 			var g = Board(With("#Pgsmkd9cnatb..#", "#o.............#", "#..............#", "#..............#", "#............u.#"),
