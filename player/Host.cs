@@ -26,10 +26,13 @@ namespace Player
 
 		/// <summary>Cell X,Y on the screen where the camera's corner is at (BasePosX, BasePosY), zoomed out by 4/3 or 2
 		/// (the editor and the RPG and rogue boards: cells centred on (64X, 64Y)).</summary>
-		public static Vector2 ThroughBasePos(float x, float y)
+		public static Vector2 ThroughBasePos(float x, float y) => Through(new Vector3(GlobalData.BasePosX, GlobalData.BasePosY, 0), x, y);
+
+		/// <summary>Board point (64X, 64Y) on the screen where the camera's corner is at CORNER, zoomed out by 4/3 or 2.</summary>
+		public static Vector2 Through(Vector3 corner, float x, float y)
 		{
 			float zoom = new[] { 1f, 1.333f, 2f }[GlobalData.zoomState];
-			return new Vector2((x * 64 - GlobalData.BasePosX) / zoom, (y * 64 - GlobalData.BasePosY) / zoom);
+			return new Vector2((x * 64 - corner.x) / zoom, (y * 64 - corner.y) / zoom);
 		}
 
 		/// <summary>Frames run after each command, so that presses, messages and scene loads take effect.</summary>

@@ -665,34 +665,7 @@ public partial class GameManager : MonoBehaviour
             {
                 UIManager.Instance.WinLevel();
             }
-            plusB = 0;
-            if (GlobalData.BonusRestoreLife == true)
-            {
-                // The heal is 20 percent of PLAYER_LIFEMAX, rounded, so a maximum of 87 gives
-                // 17.4, which rounds to 17. Life is then capped at PLAYER_LIFEMAX.
-                plusB = plusB + Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
-                GlobalData.PLAYER_LIFE += plusB;
-                if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
-                {
-                    GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
-                }
-            }
-            if (GlobalData.BonusLifeAfterFight == true)
-            {
-                plusB = plusB + Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
-                GlobalData.PLAYER_LIFE += plusB;
-                if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
-                {
-                    GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
-                }
-            }
-            if (plusB > 0)
-            {
-                // Both methods are invoked by name one second later, so renaming ModifLife2 or
-                // ShowAfterLife breaks these calls without a compile error.
-                Invoke("ModifLife2", 1.0f);
-                Invoke("ShowAfterLife", 1.0f);
-            }
+            HealAfterKill();
         }
         // This runs on every cast, including the one that kills the mob.
         ModifLifeMob(value);
@@ -702,6 +675,42 @@ public partial class GameManager : MonoBehaviour
             // Both sides are made float so the ratio is not integer-divided down to 0. For
             // example, 30 life out of 120 gives a bar height of 0.25.
             mobLifeSprite.scale = new Vector3(1f, GlobalData.MOB_LIFE * 1f / (GlobalData.MOB_LIFEMAX * 1f), 1f);
+        }
+    }
+
+    /// <summary>
+    /// The heal after a kill, with the Priest's cross and with BonusLifeAfterFight, shown a
+    /// second later.
+    /// </summary>
+    private void HealAfterKill()
+    {
+        plusB = 0;
+        if (GlobalData.BonusRestoreLife == true)
+        {
+            // The heal is 20 percent of PLAYER_LIFEMAX, rounded, so a maximum of 87 gives
+            // 17.4, which rounds to 17. Life is then capped at PLAYER_LIFEMAX.
+            plusB = plusB + Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
+            GlobalData.PLAYER_LIFE += plusB;
+            if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
+            {
+                GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
+            }
+        }
+        if (GlobalData.BonusLifeAfterFight == true)
+        {
+            plusB = plusB + Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
+            GlobalData.PLAYER_LIFE += plusB;
+            if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
+            {
+                GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
+            }
+        }
+        if (plusB > 0)
+        {
+            // Both methods are invoked by name one second later, so renaming ModifLife2 or
+            // ShowAfterLife breaks these calls without a compile error.
+            Invoke("ModifLife2", 1.0f);
+            Invoke("ShowAfterLife", 1.0f);
         }
     }
 

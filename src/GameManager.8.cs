@@ -124,6 +124,12 @@ public partial class GameManager : MonoBehaviour
 			mobLifeBar.transform.parent = activeMob.transform;
 			mobLifeBar.name = "mobLifeBar";
 			initFace();
+			// deity 2's blessings: a point of attack bonus against a poisonous or an elemental mob
+			if ((GlobalData.MOB_TYPE == 4 && GlobalData.BonusPlant) || (GlobalData.MOB_TYPE == 1 && GlobalData.BonusEarth))
+			{
+				GlobalData.PLAYER_ATTACK_BONUS++;
+				ShowUpgradePlayer();
+			}
 		}
 		TestPoison(1);
 		TestFire(1);
@@ -136,6 +142,14 @@ public partial class GameManager : MonoBehaviour
 		UIManager.Instance.ShowMobDamages(toMob);
 		if (!GlobalData.FirstStrike || GlobalData.MOB_LIFE > 0)
 		{
+			// a vampiric mob still alive drains its level x 1.2 (the editor's figure for this mode) into its life
+			if (GlobalData.MOB_TYPE == 2 && GlobalData.MOB_LIFE > 0)
+			{
+				int drain = Mathf.RoundToInt(GlobalData.MOB_REALLEVEL * 1.2f);
+				toPlayer += drain;
+				GlobalData.MOB_LIFE += drain;
+				HealMob(drain);
+			}
 			GlobalData.PLAYER_LIFE -= toPlayer;
 			UIManager.Instance.ShowPlayerDamages(toPlayer);
 			if (firstDamage) MobEffect();
@@ -152,6 +166,7 @@ public partial class GameManager : MonoBehaviour
 			LevelData.dataObjectsLayer[x, y] = "0-0-0-1";
 			ColorRarityPlayer();
 			if (GlobalData.MOB_LEVEL == GlobalData.BOSSLEVEL && GlobalData.PLAYER_LIFE > 0) UIManager.Instance.WinLevel();
+			HealAfterKill();
 		}
 		ModifLifeMob(toMob);
 	}
@@ -244,11 +259,11 @@ public partial class GameManager : MonoBehaviour
 		UIManager.Instance.UpdatePlayerStats();
 	}
 
-	// Mouse position to the board cell under it (GlobalData.boardX/boardY); a new cell gets its
-	// path traced.
+	// Mouse position to the board cell under it (GlobalData.boardX/boardY) through the board
+	// camera, whose corner is at camSprite; a new cell gets its path traced.
 	void detectLocation()
 	{
-		Vector3 world = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 world = camSprite.transform.position + Input.mousePosition * pixelSize;
 		GlobalData.boardX = Mathf.Clamp(Mathf.FloorToInt(world.x / 64f), 0, GlobalData.COLUMNS - 1);
 		GlobalData.boardY = Mathf.Clamp(Mathf.FloorToInt(world.y / 64f), 0, GlobalData.ROWS - 1);
 		string here = GlobalData.boardX + "_" + GlobalData.boardY;

@@ -21,6 +21,8 @@ namespace Player
 			StandIn.Prefab = BoardPrefab;
 			var gm = new GameObject("GAMEMANAGER").AddComponent<GameManager>();
 			gm.camSprite = new GameObject("camSprite");
+			// cells span (64X, 64Y) to (64X+64, 64Y+64) on this board
+			Host.CellOnScreen = (x, y) => Host.Through(gm.camSprite.transform.position, x + 0.5f, y + 0.5f);
 			var aligned = new GameObject("AlignedCamera");
 			aligned.transform.parent = gm.camSprite.transform;
 			aligned.AddComponent<Camera>();

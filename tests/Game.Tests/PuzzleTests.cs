@@ -6,7 +6,7 @@ namespace Game.Tests
 	public class PuzzleTests
 	{
 		// A 16x12 level, rows from the bottom (y 1) up inside the border wall; one letter a cell:
-		// # wall, . floor, P player, m mob (level 1), p poisonous mob, u undead mob, B boss (level 3),
+		// # wall, . floor, P player, m mob (level 1), p poisonous mob, u undead mob, v vampiric mob, e elemental mob, B boss (level 3),
 		// D a mob of level 20, g gold, S shop, T temple, o sword, c mana peach, x damage trap,
 		// F force wall, f fire wall, w water, A/a a teleporter pair.
 		static Play Board(params string[] rows)
@@ -21,10 +21,10 @@ namespace Game.Tests
 					char c = x == 0 || y == 0 || x == 15 || y == 11 ? '#' : y - 1 < rows.Length && x - 1 < rows[y - 1].Length ? rows[y - 1][x - 1] : '.';
 					LevelData.dataTilesLayer[x, y] = c == '#';
 					LevelData.dataSpecialTilesLayer[x, y] = c == 'F' ? 1 : c == 'f' ? 2 : c == 'w' ? 3 : 0;
-					int at = "PmpuBDgSTocxFfAa".IndexOf(c);
+					int at = "PmpuBDgSTocxFfAave".IndexOf(c);
 					LevelData.dataObjectsLayer[x, y] = at < 0 ? "0-0-0-1" : new[] { "PLAYER-0-1-0", "MOB-0-1-0", "MOB-4-1-0", "MOB-5-1-0", "MOB-0-3-0",
 						"MOB-0-20-0", "ITEM-5-0-0", "ITEM-7-0-0", "ITEM-6-0-0", "ITEM-3-0-0", "ITEM-2-0-0", "ITEM-9-0-0", "WALL-1-0-0", "WALL-2-0-0",
-						"ITEM-17-0-0", "ITEM-18-0-0" }[at];
+						"ITEM-17-0-0", "ITEM-18-0-0", "MOB-2-1-0", "MOB-1-1-0" }[at];
 				}
 			LevelData.CalcMaxLevel();
 			GlobalData.dungeonLayersTXT = LevelData.ConvertLevelToText(LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
@@ -87,6 +87,33 @@ namespace Game.Tests
 			Assert.Contains("sound: Poof", said);
 			Assert.Contains("levelText: LV 1 XP 10/30", said);
 			Assert.StartsWith("#P.,", Row(g, 1));
+		}
+
+		[Fact]
+		public void ClicksOnALargeBoardFollowTheCameraToItsFarCorner()
+		{
+			var g = new Play("Editor");
+			g.Do("send ToCancel", "send SelectDungeonMode", "send ModeSelected 2", "send SelectDungeonSize", "send SizeSelected 2", "send TryLevel", "wait 1");
+			for (int x = 2; x <= 24; x++) Click(g, x + " " + System.Math.Min(x, 20));
+			Assert.Equal((24, 20), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+		}
+
+		[Fact]
+		public void VampiricMobsDrainTheCrossHealsAKillAndTheEarthBlessingHitsElementals()
+		{
+			var g = Board("Pvee", "", "", "", "", "", "", "", "", ".............B");
+			Assert.Contains("fightText: PLAYER -2", Click(g, "2 1"));
+			Assert.Equal(14 - 8 + 1, GlobalData.MOB_LIFE);
+			Assert.DoesNotContain("sound: Heal", g.Do("click 2 1", "wait 1"));
+			GlobalData.PLAYER_GOLD = 70;
+			g.Do("send BuyPriestCross");
+			Assert.Contains("fightText: MOB -8", Click(g, "2 1", "3 1"));
+			var said = g.Do("click 3 1", "wait 1");
+			Assert.Contains("sound: Heal", said);
+			Assert.Contains("lifeText: LIFE 40/40", said);
+			GlobalData.PLAYER_PIETY = 50;
+			g.Do("send Dunatis1");
+			Assert.Contains("fightText: MOB -9", Click(g, "3 1", "4 1"));
 		}
 
 		[Fact]
