@@ -148,13 +148,21 @@ namespace Player
 			if (p != null) p.SetValue(c, value); else t.GetField(member).SetValue(c, value);
 		}
 
+		// A texture the game drew (a map's thumbnail): its pixels counted by colour; nothing for a blank one.
+		static string Drawn(Texture2D t)
+		{
+			var pixels = t == null ? new List<Color>() : Enumerable.Range(0, t.width * t.height).Select(i => t.GetPixel(i % t.width, i / t.width)).ToList();
+			var colours = new[] { ("grey", Color.grey), ("red", Color.red), ("blue", Color.blue), ("white", Color.white) };
+			return pixels.Any(p => p.a > 0) ? "texture: " + string.Join(", ", colours.Select(k => pixels.Count(p => p.Equals(k.Item2)) + " " + k.Item1)) : null;
+		}
+
 		void Show()
 		{
 			StandIn.Print("current scene: " + Application.loadedLevelName);
 			foreach (var g in AllActive())
 				foreach (var c in g.GetComponents<Component>())
 				{
-					var s = c is tk2dTextMesh m ? m.text : (c as tk2dUITextInput)?.Text;
+					var s = c is tk2dTextMesh m ? m.text : c is Renderer r ? Drawn(r.material.mainTexture as Texture2D) : (c as tk2dUITextInput)?.Text;
 					if (s?.Length > 0) StandIn.Print("  " + g.name + ": " + s.Replace("\n", "\\n"));
 				}
 			foreach (var l in GUI.Shown) StandIn.Print("  gui " + l);

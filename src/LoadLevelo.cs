@@ -48,7 +48,7 @@ public class LoadLevelo {
 		UseLevel(level.text);
 	}
 
-	static void UseLevel(string txt) {
+	public static void UseLevel(string txt) {
 		GlobalData.dungeonLayersTXT = txt;
 		LevelData.ReadHeader(txt, true);
 	}

@@ -44,7 +44,7 @@ namespace Player
 				if (n > 0) foreach (var part in new[] { "ToCancel", "More", "Less" }) StandIn.Part(prefab, part + n);
 				if (path == "Prefabs/Online/SearchOnlineManager")
 				{
-					prefab.AddComponent<SearchOnline>();
+					prefab.AddComponent<SearchOnline>().preview = StandIn.Part(prefab, "Preview");
 					prefab.AddComponent<SearchSpecific>().style = new GUIStyle();
 				}
 				if (path == "Prefabs/Intro/NetworkManager") prefab.AddComponent<GameOnLan>();

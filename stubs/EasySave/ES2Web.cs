@@ -1,16 +1,18 @@
-// Stand-in for Easy Save's ES2Web: Upload posts the data as text to the URL with WWW's client (mapped to
-// the game's stand-in server like WWW; the engine waits for the reply as for a WWW) and reports an HTTP
-// failure through isError/errorCode/error.
+// Stand-in for Easy Save's ES2Web: Upload posts the data as text to the URL and Download gets the file there
+// (Load gives its text), with WWW's client (mapped to the game's stand-in server like WWW; the engine waits
+// for the reply as for a WWW); an HTTP failure shows through isError/errorCode/error.
 using System;
 using System.Collections;
 using System.Globalization;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 
 public class ES2Web
 {
 	readonly string url;
+	string text;
 
 	public bool isError { get; private set; }
 	public string error { get; private set; }
@@ -24,19 +26,28 @@ public class ES2Web
 	public IEnumerator Upload<T>(T data)
 	{
 		var content = new StringContent(Convert.ToString(data, CultureInfo.InvariantCulture), Encoding.UTF8);
-		var post = WWW.client.PostAsync(WWW.MapUrl(url), content);
-		yield return post;
-		if (post.IsFaulted)
+		return Send(WWW.client.PostAsync(WWW.MapUrl(url), content));
+	}
+
+	public IEnumerator Download() => Send(WWW.client.GetAsync(WWW.MapUrl(url)));
+
+	public T Load<T>(string tag) => (T)Convert.ChangeType(text, typeof(T), CultureInfo.InvariantCulture);
+
+	IEnumerator Send(Task<HttpResponseMessage> request)
+	{
+		yield return request;
+		if (request.IsFaulted)
 		{
 			isError = true;
 			errorCode = "0";
-			error = post.Exception.GetBaseException().Message;
+			error = request.Exception.GetBaseException().Message;
 		}
-		else if (!post.Result.IsSuccessStatusCode)
+		else if (!request.Result.IsSuccessStatusCode)
 		{
 			isError = true;
-			errorCode = ((int)post.Result.StatusCode).ToString();
-			error = post.Result.ReasonPhrase;
+			errorCode = ((int)request.Result.StatusCode).ToString();
+			error = request.Result.ReasonPhrase;
 		}
+		else text = request.Result.Content.ReadAsStringAsync().Result;
 	}
 }

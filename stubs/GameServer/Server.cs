@@ -1,9 +1,10 @@
 // Stand-in for the game's web server (accounts and map publishing): an HttpListener on 127.0.0.1 that
-// answers adduser.php, loguser.php, changename.php, publishmap.php and ES2.php in the formats the game
-// parses. Users, maps and uploaded files are kept in memory for the life of the process.
+// answers adduser.php, loguser.php, changename.php, publishmap.php, searchmap.php and ES2.php in the formats
+// the game parses. Users, maps and uploaded files are kept in memory for the life of the process.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
@@ -119,6 +120,12 @@ namespace GameServer
 						Description = q["Description"], Type = q["Type"], Size = q["Size"], Tier = q["Tier"] };
 					maps.Add(map);
 					return map.Id;
+
+				// the maps whose id is Code and whose name and creator hold Name and Creator (an empty one matches any)
+				case "searchmap.php":
+					string code = q["Code"] ?? "";
+					return string.Concat(maps.Where(m => (code.Length == 0 || m.Id == code) && m.Name.Contains(q["Name"] ?? "", StringComparison.OrdinalIgnoreCase)
+						&& m.Creator.Contains(q["Creator"] ?? "", StringComparison.OrdinalIgnoreCase)).Select(m => string.Join("\t", m.Id, m.Name, m.Creator, m.Type, m.Size, m.Tier) + "\n"));
 
 				case "ES2.php":
 					string file = q["webfilename"] ?? "";

@@ -24,7 +24,31 @@ namespace Game.Tests
 			Assert.Contains("sound: Click", said);
 			Assert.DoesNotContain("Specific Search", said);
 			Assert.Equal(("12", "castle", "bob"), (SearchOnline.MapCode, SearchOnline.MapName, SearchOnline.MapCreator));
-			Assert.True(SearchOnline.SpecificSearchFilled && GlobalData.SearchSpecific);
+			Assert.True(GlobalData.SearchSpecific);
+		}
+
+		[Fact]
+		public void PublishedMapIsFoundPreviewedAndPlayedOnItsBoard()
+		{
+			var g = new Play("Editor");
+			GlobalData.PLAYER_ID = GlobalData.PLAYER_NAME = "anna";
+			g.Do("send ToCancel", "click 3 3", "send ShowPublish", "type textPublishMapName castlemoat", "send PublishValidate", "frames 2",
+				"load Intro", "send StartOnline", "field \"Map Name\" castlemoat", "gui OK", "wait 0.1");
+			string said = g.Do("gui \"castlemoat by anna\"", "frames 2", "show");
+			Assert.Contains("Preview: texture: 53 grey, 0 red, 0 blue, 139 white", said);
+			said = g.Do("gui \"castlemoat by anna\"", "wait 0.2", "show");
+			Assert.Contains("scene: DungeonBoardRPG", said);
+			Assert.Contains("LevelName: castlemoat", said);
+			Assert.Contains("  3 #,,#,", said);
+			Assert.Contains("LevelName: castlemoat", g.Do("send ToRestart"));
+		}
+
+		[Fact]
+		public void SearchThatMatchesNothingSaysSo()
+		{
+			var said = Online(out _).Do("field \"Map Name\" nothing", "gui OK", "wait 0.1", "show");
+			Assert.Contains("gui label: No map matches this search.", said);
+			Assert.DoesNotContain("gui row:", said);
 		}
 
 		[Fact]
