@@ -154,7 +154,8 @@ namespace Player
 		// A texture the game drew (a map's thumbnail): its pixels counted by colour; nothing for a blank one.
 		static string Drawn(Texture2D t)
 		{
-			var pixels = t == null ? new List<Color>() : Enumerable.Range(0, t.width * t.height).Select(i => t.GetPixel(i % t.width, i / t.width)).ToList();
+			if (t == null) return null;
+			var pixels = Enumerable.Range(0, t.width * t.height).Select(i => t.GetPixel(i % t.width, i / t.width)).ToList();
 			var colours = new[] { ("grey", Color.grey), ("red", Color.red), ("blue", Color.blue), ("white", Color.white) };
 			return pixels.Any(p => p.a > 0) ? "texture: " + string.Join(", ", colours.Select(k => pixels.Count(p => p.Equals(k.Item2)) + " " + k.Item1)) : null;
 		}

@@ -25,7 +25,6 @@ namespace Player
 			Host.CellOnScreen = (x, y) => Host.Through(gm.camSprite.transform.position, x + 0.5f, y + 0.5f);
 			var aligned = new GameObject("AlignedCamera");
 			aligned.transform.parent = gm.camSprite.transform;
-			aligned.AddComponent<Camera>();
 			aligned.AddComponent<AlignedCamera>();
 			gm.camUI = new GameObject("camUI");
 			gm.camUI.AddComponent<tk2dCamera>();

@@ -41,7 +41,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView { get; set; } = 60;
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
-		public Vector3 ScreenToWorldPoint(Vector3 p) => transform.position + new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z - transform.position.z);
 	}
 
 	public sealed class AudioSource : Behaviour
