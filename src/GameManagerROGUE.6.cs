@@ -577,13 +577,16 @@ public partial class GameManagerROGUE : MonoBehaviour
     public void ToNextLevel()
     {
         SaveLevel.SavePoint();
-        // actualRogueLevel counts from 0, and levelsRogue is indexed with the new value, so it
-        // needs at least actualRogueLevel + 1 entries. For example, moving from index 1 to 2 loads
-        // levelsRogue[2] and the name "Level " + levelsRogue[2].
+        // actualRogueLevel counts from 0, and levelsRogue is read at the new value only where it
+        // has that index. For example, moving from index 1 to 2 loads levelsRogue[2] and the name
+        // "Level " + levelsRogue[2]; past the last floor, Start ends the run.
         GlobalData.actualRogueLevel++;
         int curl = GlobalData.actualRogueLevel + 1;
-        GlobalData.rogueNumberLevelToLoad = GlobalData.levelsRogue[GlobalData.actualRogueLevel];
-        GlobalData.rogueLevelToLoad = "Level " + GlobalData.rogueNumberLevelToLoad;
+        if (GlobalData.actualRogueLevel < GlobalData.levelsRogue.Count)
+        {
+            GlobalData.rogueNumberLevelToLoad = GlobalData.levelsRogue[GlobalData.actualRogueLevel];
+            GlobalData.rogueLevelToLoad = "Level " + GlobalData.rogueNumberLevelToLoad;
+        }
         GlobalData.ExistSavePoint = false;
         PrepReload();
         GlobalData.newRogueGame = false;

@@ -170,6 +170,12 @@ namespace Game.Tests
 			Assert.Contains("LevelName: DRAGONS LAIR 01", lair);
 			Assert.Contains("  WarningBoss: A LAIR", lair);
 			Assert.Contains("music: BossMusic", lair);
+			// the last floor's next-floor button ends the run
+			GlobalData.actualRogueLevel = 123;
+			Assert.Contains("LevelName: THE DEMONS LAIR", g.Do("send ToNextLevel", "show"));
+			string end = g.Do("send ToNextLevel");
+			Assert.DoesNotContain("exception:", end);
+			Assert.Contains("scene: DungeonBoardRPG", end);
 		}
 	}
 }
