@@ -581,7 +581,6 @@ public partial class GameManagerROGUE : MonoBehaviour
         // has that index. For example, moving from index 1 to 2 loads levelsRogue[2] and the name
         // "Level " + levelsRogue[2]; past the last floor, Start ends the run.
         GlobalData.actualRogueLevel++;
-        int curl = GlobalData.actualRogueLevel + 1;
         if (GlobalData.actualRogueLevel < GlobalData.levelsRogue.Count)
         {
             GlobalData.rogueNumberLevelToLoad = GlobalData.levelsRogue[GlobalData.actualRogueLevel];
