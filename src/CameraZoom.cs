@@ -23,8 +23,8 @@ public class CameraZoom : MonoBehaviour {
 	
 	
 	public void ZoomBoard() {
-        int normal = 20;
-        int far = 60;
+        int normal = 60;
+        int far = 20;
         int max = 120;
 		if (zoomState == 1) {
 			Camera.main.fieldOfView = normal;

@@ -33,8 +33,8 @@ namespace Game.Tests
 			var g = new Play("SelectGameType");
 			Assert.Contains("fieldOfView 120", g.Do("scroll -1", "show"));
 			Assert.Contains("fieldOfView 120", g.Do("scroll -1", "show"));
-			Assert.Contains("fieldOfView 20", g.Do("scroll 1", "show"));
 			Assert.Contains("fieldOfView 60", g.Do("scroll 1", "show"));
+			Assert.Contains("fieldOfView 20", g.Do("scroll 1", "show"));
 		}
 
 		[Fact]
