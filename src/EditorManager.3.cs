@@ -549,7 +549,7 @@ public partial class EditorManager : MonoBehaviour {
 				}
 			}
 			//no wall
-			else if(LevelData.dataSpecialTilesLayer[boardX + 1, boardY] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4){
+			else if(LevelData.dataSpecialTilesLayer[boardX + 1, boardY] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4 & boardX + 2 < GlobalData.COLUMNS){
 				LevelData.dataSpecialTilesLayer[boardX + 1, boardY] = 3;
 				AudioController.Play ("Draw");
 				EraseQuadWalls(boardX + 1, boardY, 3);
@@ -586,7 +586,7 @@ public partial class EditorManager : MonoBehaviour {
 				}
 			}
 			//no wall
-			else if(LevelData.dataSpecialTilesLayer[boardX, boardY + 1] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4){
+			else if(LevelData.dataSpecialTilesLayer[boardX, boardY + 1] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4 & boardY + 2 < GlobalData.ROWS){
 				LevelData.dataSpecialTilesLayer[boardX, boardY + 1] = 3;
 				AudioController.Play ("Draw");
 				EraseQuadWalls(boardX, boardY + 1, 3);
@@ -623,7 +623,7 @@ public partial class EditorManager : MonoBehaviour {
 				}
 			}
 			//no wall
-			else if(LevelData.dataSpecialTilesLayer[boardX + 1, boardY + 1] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4){
+			else if(LevelData.dataSpecialTilesLayer[boardX + 1, boardY + 1] == 0 & !GlobalData.questionAsk & !GlobalData.moveState & tileToDraw == 4 & boardY + 2 < GlobalData.ROWS & boardX + 2 < GlobalData.COLUMNS){
 				LevelData.dataSpecialTilesLayer[boardX + 1, boardY + 1] = 3;
 				AudioController.Play ("Draw");
 				EraseQuadWalls(boardX + 1, boardY + 1, 3);
