@@ -105,7 +105,8 @@ public partial class EditorManager : MonoBehaviour {
 				DestroyItem(boardX + 1, boardY);
 			} else if(LevelData.dataTilesLayer[boardX + 1, boardY] && 
 			          	Input.mousePosition.x + 64 < dontGoX && 
-			   			Input.mousePosition.y < dontGoY) { 
+			   			Input.mousePosition.y < dontGoY && 
+				        boardX + 2 < GlobalData.COLUMNS) { 
 				LevelData.dataTilesLayer[boardX + 1, boardY] = false;
 				AudioController.Play ("Erase");
 				EraseQuadTiles(boardX + 1, boardY);
@@ -140,7 +141,8 @@ public partial class EditorManager : MonoBehaviour {
 				DestroyItem(boardX, boardY + 1);
 			} else if(LevelData.dataTilesLayer[boardX, boardY + 1] && 
 			          	Input.mousePosition.x < dontGoX && 
-			   			Input.mousePosition.y + 64 < dontGoY) { 
+			   			Input.mousePosition.y + 64 < dontGoY && 
+				        boardY + 2 < GlobalData.ROWS) { 
 				LevelData.dataTilesLayer[boardX, boardY + 1] = false;
 				AudioController.Play ("Erase");
 				EraseQuadTiles(boardX, boardY + 1);
@@ -174,7 +176,9 @@ public partial class EditorManager : MonoBehaviour {
 				DestroyItem(boardX + 1, boardY + 1);
 			} else if(LevelData.dataTilesLayer[boardX + 1, boardY + 1] && 
 			          	Input.mousePosition.x + 64 < dontGoX && 
-			   			Input.mousePosition.y + 64 < dontGoY) { 
+			   			Input.mousePosition.y + 64 < dontGoY && 
+				        boardX + 2 < GlobalData.COLUMNS && 
+				        boardY + 2 < GlobalData.ROWS) { 
 				LevelData.dataTilesLayer[boardX + 1, boardY + 1] = false;
 				AudioController.Play ("Erase");
 				EraseQuadTiles(boardX + 1, boardY + 1);
