@@ -561,6 +561,7 @@ public partial class EditorManager : MonoBehaviour
 					refreshMobsColor();
 					checkNextNotEmptyMob();
 					baseLevelSelected = nextNotEmptyMob;
+					realLevelSelected = baseLevelSelected + (GlobalData.DUNGEON_ZONE - 1) * 20;
 					GameObject gameObject = GameObject.Find("TextLevelMobs");
 					gameObject.GetComponent<tk2dTextMesh>().text = string.Empty + realLevelSelected;
 					gameObject.GetComponent<tk2dTextMesh>().Commit();
