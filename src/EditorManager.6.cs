@@ -343,7 +343,7 @@ public partial class EditorManager : MonoBehaviour
 	{
 		// The counts are reset first, so validCounter covers item types 0 to 6 before any
 		// placement decrements them.
-		InitNumbers();
+		if(!GlobalData.moveState && !GlobalData.questionAsk) InitNumbers();
 		int validCounter = 0;
 		for(int forEquip = 0; forEquip < 7; forEquip++){
 			validCounter = validCounter + objNumToPlace[forEquip];

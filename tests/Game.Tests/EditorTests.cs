@@ -93,6 +93,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void RandomFillWhileAMobIsMovedKeepsTheBudget()
+		{
+			var g = Editor();
+			g.Do("key 3", "click 3 3", "click 3 3", "key 7", "click 6 6", "key 4", "key 3");
+			Assert.Equal("2 TO PLACE", GameObject.Find("TextToPlaceMobs").GetComponent<tk2dTextMesh>().text);
+		}
+
+		[Fact]
 		public void PlacingPastTheBudgetIsRefused()
 		{
 			var g = Editor();
