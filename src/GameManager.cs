@@ -198,8 +198,8 @@ public partial class GameManager : MonoBehaviour {
 	private int actualPos = 0;
 	private int numPrefab;
 	
-	private int dontGo=Screen.width-256;
-	private int dontGo2=Screen.height-85;
+	private int dontGo;
+	private int dontGo2;
 
 	private int[,,] numIDFace = new int[,,] 
 	{{{9,26,31,34,43,50}, {3,19,25,32,45,57}},
@@ -216,6 +216,8 @@ public partial class GameManager : MonoBehaviour {
 		// Instance from their own Start.
 		instance=this; // pour y avoir accès n'importe quand
 		GlobalData.GameState = "PUZZLE";
+		dontGo=Screen.width-256;
+		dontGo2=Screen.height-85;
 	}
 
 	void Start () {
