@@ -290,7 +290,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					{
 						values[1] = 9;
 						print ("change");
-						LevelData.dataObjectsLayer[i,j] = "TEM-9-0-1-0-0-0-0";
+						LevelData.dataObjectsLayer[i,j] = "ITEM-9-0-1-0-0-0-0";
 					}
 					
 					// Item 23 only clears its record, and no object is spawned for it.
