@@ -81,7 +81,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			// 1..COLUMNS-2 and boardY in 1..ROWS-2.
 			GlobalData.boardX = Mathf.Clamp (GlobalData.boardX, 1, GlobalData.COLUMNS - 2);
 			GlobalData.boardY = Mathf.Clamp (GlobalData.boardY, 1, GlobalData.ROWS - 2);
-			actualPos= GlobalData.boardX + GlobalData.boardY;
+			actualPos= GlobalData.boardX * GlobalData.ROWS + GlobalData.boardY;
 			// The old path is cleared whenever the value changes, even when cantRun stops a new
 			// one from being traced.
 			if (actualPos!=oldPos) {
@@ -91,7 +91,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
                     TracePath();
                 }
 			}
-            oldPos = GlobalData.boardX + GlobalData.boardY;
+            oldPos = GlobalData.boardX * GlobalData.ROWS + GlobalData.boardY;
         }
 	}
 	
