@@ -293,10 +293,10 @@ public partial class GameManagerROGUE : MonoBehaviour
 		float yourLife = GlobalData.PLAYER_LIFE;
 		float PosX = movex*64.0f;
 		float PosY = movey*64.0f;
-		// The current cell is checked and written before the spell test, so this runs for the
-		// spell path too.
+		// The current cell is checked before the spell test, but only written when the player
+		// moves off it.
 		testIndex(GlobalData.PlayerPosX,GlobalData.PlayerPosY);
-		if (!(indexTest[0]=="ITEM" && (int.Parse(indexTest[1])>=6 && int.Parse(indexTest[1])<=10)) && 
+		if (!GlobalData.WallSpell && !(indexTest[0]=="ITEM" && (int.Parse(indexTest[1])>=6 && int.Parse(indexTest[1])<=10)) && 
 			!(indexTest[0]=="ITEM" && (int.Parse(indexTest[1])>=17 && int.Parse(indexTest[1])<=23)) && 
 			!(indexTest[0]=="WALL" && (int.Parse(indexTest[1])>=2 && int.Parse(indexTest[1])<=3)))
         	LevelData.dataObjectsLayer[GlobalData.PlayerPosX,GlobalData.PlayerPosY] = "0-0-0-1-0-0-0-0";

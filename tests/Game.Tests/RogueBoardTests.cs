@@ -52,6 +52,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWallSpellBreaksAFarWallAndTheHeroKeepsHisCell()
+		{
+			var g = Run();
+			Click(g, (2, 1), (3, 1), (4, 1), (5, 1), (6, 1), (6, 2));
+			GlobalData.spellTaken = 1;
+			Assert.Contains("sound: WallSpell", g.Do("send CastWallSpell", "click 7 3"));
+			Assert.False(LevelData.dataTilesLayer[7, 3]);
+			Assert.StartsWith("PLAYER", LevelData.dataObjectsLayer[6, 2]);
+		}
+
+		[Fact]
 		public void PlayAFloor()
 		{
 			var g = Run();
