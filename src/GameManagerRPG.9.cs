@@ -240,7 +240,7 @@ public partial class GameManagerRPG : MonoBehaviour {
                             // Losing sight while hunting drops the monster back to alert with a
                             // fresh NbRoundAlert count, never straight to sleep.
                             this.listMonsters[i].mobRound--;
-                            if (this.listMonsters[i].mobRound == 0) {
+                            if (this.listMonsters[i].mobRound <= 0) {
                                 this.listMonsters[i].mobState = 2;
                                 this.listMonsters[i].mobRound = GlobalData.NbRoundAlert;
                                 this.anim = this.listMonsters[i].mobStatus.GetComponent<tk2dSpriteAnimator>();
