@@ -330,6 +330,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			ind3=ind-1;ind4=ind+1;ind5=ind2-1;ind6=ind2+1;
 
 
+			player=objectsLayer[ind,ind2];
 			InitLevelPlayer();
 			ombre=GameObject.Find("OmbrePlayer").GetComponent<tk2dSprite>();
 
