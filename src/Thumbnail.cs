@@ -13,7 +13,7 @@ public class Thumbnail : MonoBehaviour {
 	void Start () {
 		datalayers = LevelData.dataObjectsLayer;
 		walllayers = LevelData.dataTilesLayer;
-		thumbShot = new Texture2D(64,48, TextureFormat.ARGB32, false);
+		thumbShot = new Texture2D(16,12, TextureFormat.ARGB32, false);
 
 		for (int i=0; i < 16; i++){
 			for (int j=0; j < 12; j++){

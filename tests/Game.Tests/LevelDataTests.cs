@@ -130,6 +130,7 @@ namespace Game.Tests
 			g.Do("frames 1");
 
 			var picture = (Texture2D)thumb.renderer.material.mainTexture;
+			Assert.Equal((16, 12), (picture.width, picture.height));
 			// Level 1 (RPG): a mob at (5,3), an item at (3,5), the floor at (2,2)
 			Assert.Equal(new[] { Color.grey, Color.red, Color.blue, Color.white },
 				new[] { picture.GetPixel(0, 0), picture.GetPixel(5, 3), picture.GetPixel(3, 5), picture.GetPixel(2, 2) });
