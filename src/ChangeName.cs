@@ -10,8 +10,8 @@ public class ChangeName : MonoBehaviour
 	public GUISkin myGUISkin;
 	
 	//   adjust the windows size
-	private int sizeW = Screen.width/2 - 200;
-	private int sizeH = Screen.height/2 -200;
+	private int sizeW;
+	private int sizeH;
 	
 	//   restriction for the toggle username input
 	private bool usernameExist;
@@ -39,6 +39,8 @@ public class ChangeName : MonoBehaviour
 	void Start ()
 	{
 		style.normal.textColor = Color.white;
+		sizeW = Screen.width/2 - 200;
+		sizeH = Screen.height/2 -200;
 	}
 	
 	//   GUI message effect

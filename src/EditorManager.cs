@@ -37,8 +37,8 @@ public partial class EditorManager : MonoBehaviour
 	/// <summary>
 	/// Replaced in Awake once the UI ratio is chosen.
 	/// </summary>
-	int dontGoX = Screen.width-358;
-	int dontGoY = Screen.height-100;
+	int dontGoX;
+	int dontGoY;
 	int lvlXpReached = 1;
 	int lvlofBoss = 1;
 
@@ -914,9 +914,8 @@ public partial class EditorManager : MonoBehaviour
 		// Called again now that the ratio and the camera position are set.
 		InitFondDraw();
 		
-		// Recomputed now that ratioUI is known, replacing the values taken when the component was
-		// created. With ratio 0.75, 358 × 0.75 = 268.5 rounds to 268 and 100 × 0.75 gives 75, so a
-		// 1024 × 700 screen gives 756 and 625.
+		// Computed now that ratioUI is known. With ratio 0.75, 358 × 0.75 = 268.5 rounds to 268
+		// and 100 × 0.75 gives 75, so a 1024 × 700 screen gives 756 and 625.
 		dontGoX = Screen.width - Mathf.RoundToInt(358*ratioUI);
 		dontGoY = Screen.height - Mathf.RoundToInt(100*ratioUI);
 		

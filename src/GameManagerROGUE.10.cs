@@ -49,7 +49,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	int activeSpellEffect, actualPos, oldPos, compte, counterlife, diviseur = 2, dir, miniActive, mobdamages, mobDiceChosen, mobRarity;
 	int mobZoneOrigin = 1, modifmob, modifplayer, numMob, playerdamages, plusB, poolmax, quart, rariplayer, timeLerped, UIRatio, UIRatio2;
 	int xtest, ytest, locXDemon, locXDragon, locYDemon, locYDragon, fondCarreauX, fondCarreauY;
-	int dontGo = Screen.width - 256, dontGo2 = Screen.height - 85;
+	int dontGo, dontGo2;
 	bool altActivated, attackClicked, firstDamage, cantClick, cantHitKey, choosingSet, finishingFight, firstFireDamages, firstHit = true, flameOn;
 	bool inFight, isBoss, isRolling, mainMenuOn, nothurt = true, onlyOneAttack, onlyOneDefense, onlyOneGhost;
 	bool teleport1A, teleport1B, teleport2A, teleport2B, teleport3A, teleport3B;
@@ -75,6 +75,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	void Awake() {
 		instance = this;
 		GlobalData.GameState = "ROGUE";
+		dontGo = Screen.width - 256;
+		dontGo2 = Screen.height - 85;
 	}
 
 	#region Cells

@@ -7,11 +7,11 @@ public class SearchSpecific : MonoBehaviour {
 		
 	#region Global variable that will receive the size in Y and X of the menu part
         /// <summary>
-        /// Computed once when the component is created, so the dialog keeps its position if the
+        /// Computed once in Start, so the dialog keeps its position if the
         /// screen is resized later. At 1920 wide, sizeW is 760 and the window's left edge is 660.
         /// </summary>
-        int sizeW = Screen.width / 2 - 200;
-        int sizeH = Screen.height / 2 - 200;
+        int sizeW;
+        int sizeH;
         string MapName = string.Empty;
         string MapCode = string.Empty;
         string MapCreator = string.Empty;
@@ -33,6 +33,8 @@ public class SearchSpecific : MonoBehaviour {
         {
             SearchOnline.questionAsk = true;
             style.normal.textColor = Color.white;
+            sizeW = Screen.width / 2 - 200;
+            sizeH = Screen.height / 2 - 200;
         }
 
         void OnGUI()
