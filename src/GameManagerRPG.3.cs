@@ -307,7 +307,7 @@ public partial class GameManagerRPG : MonoBehaviour
         testIndex(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
         // Same keep-rule as movePosition, with `&` throughout, so every int.Parse runs whatever
         // the tag.
-        if (!(indexTest[0] == "ITEM" & (int.Parse(indexTest[1]) >= 6 & int.Parse(indexTest[1]) <= 10)) & !(indexTest[0] == "ITEM" & (int.Parse(indexTest[1]) >= 17 & int.Parse(indexTest[1]) <= 23)) & !(indexTest[0] == "WALL" & (int.Parse(indexTest[1]) >= 2 & int.Parse(indexTest[1]) <= 3)))
+        if (!GlobalData.WallSpell & !(indexTest[0] == "ITEM" & (int.Parse(indexTest[1]) >= 6 & int.Parse(indexTest[1]) <= 10)) & !(indexTest[0] == "ITEM" & (int.Parse(indexTest[1]) >= 17 & int.Parse(indexTest[1]) <= 23)) & !(indexTest[0] == "WALL" & (int.Parse(indexTest[1]) >= 2 & int.Parse(indexTest[1]) <= 3)))
         {
             LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
         }

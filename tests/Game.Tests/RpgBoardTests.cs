@@ -120,6 +120,7 @@ namespace Game.Tests
 			Assert.Contains("sound: WallSpell", g.Do("send CastWallSpell", "click 3 1"));
 			Assert.False(LevelData.dataTilesLayer[3, 1]);
 			Assert.Equal((2, 1), (GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+			Assert.StartsWith("PLAYER", LevelData.dataObjectsLayer[2, 1]);
 			GlobalData.spellTaken = 1;
 			string blast = g.Do("send CastIceSpell", "click 3 2");
 			Assert.Contains("sound: IceSpell", blast);
