@@ -219,7 +219,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 								// back to alert with a fresh NbRoundAlert count, not straight to
 								// sleep.
 								GameManagerROGUE.listMonsters[Mid].mobRound--;
-								if (GameManagerROGUE.listMonsters[Mid].mobRound == 0) {
+								if (GameManagerROGUE.listMonsters[Mid].mobRound <= 0) {
 									GameManagerROGUE.listMonsters[Mid].mobState = 2;
 									GameManagerROGUE.listMonsters[Mid].mobRound = GlobalData.NbRoundAlert;
 									this.anim = GameManagerROGUE.listMonsters[Mid].mobStatus.GetComponent<tk2dSpriteAnimator>();
