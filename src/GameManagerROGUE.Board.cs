@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-// The path finder (Point3D, World, PathFinder) stands nested in GameManager (GameManager.7) and
-// GameManagerRPG (.11/.12); the rogue board uses GameManager's, the fullest copy.
+// The path finder (Point3D, World, PathFinder) stands nested in GameManager (GameManager.PotionsAndPathFinder)
+// and GameManagerRPG (GameManagerRPG.AltPowers/.PathWorld); the rogue board uses GameManager's, the fullest copy.
 using Paths = GameManager;
 
 // The rogue board's state and the members its other parts call but none holds: board input,
