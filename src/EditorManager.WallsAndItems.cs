@@ -8,29 +8,29 @@ public partial class EditorManager : MonoBehaviour
 	{
 		// Base prefab index per wall type: 15, 30 or 45. Any other value keeps 15 and zero
 		// offsets, yet cells are still compared against that value.
-		int num = 15;
-		int num2 = 0;
-		int num3 = 0;
-		bool flag = true;
-		bool flag2 = true;
-		bool flag3 = true;
-		bool flag4 = true;
+		int wallNum = 15;
+		int wallNumW = 0;
+		int wallNumH = 0;
+		bool insTopLeft = true;
+		bool insTopRight = true;
+		bool insBotLeft = true;
+		bool insBotRight = true;
 		if (valueWall == 1)
 		{
-			num = 15;
+			wallNum = 15;
 		}
 		else if (valueWall == 2)
 		{
-			num = 30;
+			wallNum = 30;
 			// Wall type 2 is shifted +2 in x and -2 in y from the corner point; type 3 by 4.
-			num2 = 2;
-			num3 = -2;
+			wallNumW = 2;
+			wallNumH = -2;
 		}
 		else if (valueWall == 3)
 		{
-			num = 45;
-			num2 = 4;
-			num3 = -4;
+			wallNum = 45;
+			wallNumW = 4;
+			wallNumH = -4;
 		}
 		// Each (i, j) is the corner shared by cells i, i+1 and j, j+1, so the two loops cover the
 		// four corners around cell (valueX, valueY). Indices reach valueX-1 to valueX+1, so valueX
@@ -39,227 +39,227 @@ public partial class EditorManager : MonoBehaviour
 		{
 			for (int j = valueY - 1; j < valueY + 1; j++)
 			{
-				// flag is cell (i, j), flag2 (i+1, j), flag3 (i, j+1), flag4 (i+1, j+1); a cell
-				// counts only if it holds this exact wall type.
-				flag = ((LevelData.dataSpecialTilesLayer[i, j] == valueWall) ? true : false);
-				flag2 = ((LevelData.dataSpecialTilesLayer[i + 1, j] == valueWall) ? true : false);
-				flag3 = ((LevelData.dataSpecialTilesLayer[i, j + 1] == valueWall) ? true : false);
-				flag4 = ((LevelData.dataSpecialTilesLayer[i + 1, j + 1] == valueWall) ? true : false);
+				// insTopLeft is cell (i, j), insTopRight (i+1, j), insBotLeft (i, j+1) and insBotRight
+				// (i+1, j+1); a cell counts only if it holds this exact wall type.
+				insTopLeft = LevelData.dataSpecialTilesLayer[i, j] == valueWall;
+				insTopRight = LevelData.dataSpecialTilesLayer[i + 1, j] == valueWall;
+				insBotLeft = LevelData.dataSpecialTilesLayer[i, j + 1] == valueWall;
+				insBotRight = LevelData.dataSpecialTilesLayer[i + 1, j + 1] == valueWall;
 				// The fifteen branches cover every pattern except all four false, which places
-				// nothing. Each wall type owns fifteen prefabs, num to num + 14.
-				if (flag && !flag2 && flag3 && flag4)
+				// nothing. Each wall type owns fifteen prefabs, wallNum to wallNum + 14.
+				if (insTopLeft && !insTopRight && insBotLeft && insBotRight)
 				{
 					// Overwrites tilesLayer[i, j] without destroying what it held. The name set
 					// below is what EraseQuadWalls searches for, so both must build it the same
 					// way.
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 4], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 4], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
 						// i*64 + 32 is halfway between cells i and i+1 (objects sit at boardX*64),
 						// so the piece lands on their shared corner. Wall type 3 gets a fixed z of
 						// 99 instead of the per-cell depth.
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && flag2 && flag3 && flag4)
+				else if (!insTopLeft && insTopRight && insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 5], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 5], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && flag2 && !flag3 && flag4)
+				else if (insTopLeft && insTopRight && !insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 6], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 6], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && flag2 && flag3 && !flag4)
+				else if (insTopLeft && insTopRight && insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 7], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 7], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && !flag2 && flag3 && !flag4)
+				else if (!insTopLeft && !insTopRight && insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 2], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 2], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && !flag2 && !flag3 && flag4)
+				else if (!insTopLeft && !insTopRight && !insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 1], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 1], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && flag2 && !flag3 && !flag4)
+				else if (!insTopLeft && insTopRight && !insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && !flag2 && !flag3 && !flag4)
+				else if (insTopLeft && !insTopRight && !insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 3], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 3], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && !flag2 && flag3 && !flag4)
+				else if (insTopLeft && !insTopRight && insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 8], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 8], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && !flag2 && flag3 && flag4)
+				else if (!insTopLeft && !insTopRight && insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 9], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 9], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && flag2 && !flag3 && flag4)
+				else if (!insTopLeft && insTopRight && !insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 10], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 10], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && flag2 && !flag3 && !flag4)
+				else if (insTopLeft && insTopRight && !insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 11], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 11], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (!flag && flag2 && flag3 && !flag4)
+				else if (!insTopLeft && insTopRight && insBotLeft && !insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 13], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 13], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && !flag2 && !flag3 && flag4)
+				else if (insTopLeft && !insTopRight && !insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 12], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 12], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
-				else if (flag && flag2 && flag3 && flag4)
+				else if (insTopLeft && insTopRight && insBotLeft && insBotRight)
 				{
-					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[num + 14], base.transform.position, base.transform.rotation) as GameObject);
+					tilesLayer[i, j] = (UnityEngine.Object.Instantiate(LevelData.levelPrefabs[wallNum + 14], base.transform.position, base.transform.rotation) as GameObject);
 					tilesLayer[i, j].name = "wall" + valueWall + "_" + i + "_" + j;
 					if (valueWall == 3)
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), 99f);
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, 99f);
 					}
 					else
 					{
-						tilesLayer[i, j].transform.position = new Vector3((float)(i * 64 + 32 + num2), (float)(j * 64 + 32 + num3), GlobalData.calcZ1(i, j));
+						tilesLayer[i, j].transform.position = new Vector3(i * 64 + 32 + wallNumW, j * 64 + 32 + wallNumH, GlobalData.calcZ1(i, j));
 					}
 					tilesLayer[i, j].tag = "tile";
 				}
@@ -293,27 +293,27 @@ public partial class EditorManager : MonoBehaviour
 				lvlofBoss = baseLevelSelected;
 			}
 			xpReached += baseLevelSelected * 10;
-			int num = 1;
-			float num2;
+			int z = 1;
+			float calc;
 			// XP thresholds follow n/2*(60 + (n-1)*30): 30, 90, 180, 300 for n = 1 to 4. The loop
 			// stops at the first threshold above the XP, leaving out one mob of the highest base
 			// level placed (lvlofBoss*10). For 100 it stops at n = 3, so lvlXpReached is 3; with 0
 			// XP it is 1.
 			do
 			{
-				num2 = (float)num / 2f * (60f + (float)(num - 1) * 30f);
-				num++;
+				calc = z / 2f * (60f + (z - 1) * 30f);
+				z++;
 			}
-			while (num2 <= (float)(xpReached - lvlofBoss * 10));
-			lvlXpReached = num - 1;
+			while (calc <= xpReached - lvlofBoss * 10);
+			lvlXpReached = z - 1;
 			// Each dungeon zone adds 20 levels, the same step used for realLevelSelected.
 			lvlXpReached += 20 * (GlobalData.DUNGEON_ZONE - 1);
-			int num3 = randomPlace;
+			int randomTag = randomPlace;
 			// Type 7 marks its cell as a tile, redraws the tiles around it and never carries a
 			// random tag. DestroyItem2 refuses tile cells, so this mob cannot be deleted there.
 			if (mobSelected == 7)
 			{
-				num3 = 0;
+				randomTag = 0;
 				tileToDraw = 1;
 				LevelData.dataTilesLayer[boardX, boardY] = true;
 				EraseQuadTiles(boardX, boardY);
@@ -321,7 +321,7 @@ public partial class EditorManager : MonoBehaviour
 			}
 			// Cell format is CATEGORY-type-level-random, split on '-' by DetectItem. mobLevels is
 			// indexed by baseLevelSelected - 1, so levels start at 1.
-			LevelData.dataObjectsLayer[boardX, boardY] = "MOB-" + mobSelected + "-" + baseLevelSelected + "-" + num3;
+			LevelData.dataObjectsLayer[boardX, boardY] = "MOB-" + mobSelected + "-" + baseLevelSelected + "-" + randomTag;
 			mobLevels[baseLevelSelected - 1]--;
 			testMobsColor();
 			// Types above 5 have one prefab each, at type + 13. Types 0 to 5 have three each,
@@ -342,7 +342,7 @@ public partial class EditorManager : MonoBehaviour
 			objectsLayer[boardX, boardY].tag = "object";
 			objectsLayer[boardX, boardY].transform.position = new Vector3(boardX * 64, boardY * 64, GlobalData.calcZ(boardX, boardY));
 			UpdateRedNumbers(objectsLayer[boardX, boardY], realLevelSelected, mobSelected);
-			PlaceRandomTag(objectsLayer[boardX, boardY], num3, boardX, boardY);
+			PlaceRandomTag(objectsLayer[boardX, boardY], randomTag, boardX, boardY);
 			if (mobLevels[baseLevelSelected - 1] == 0 && activeButton != 1 && limitedItems)
 			{
 				// nextNotEmptyMob is read right after this call, so the call must come first.
@@ -350,26 +350,26 @@ public partial class EditorManager : MonoBehaviour
 				baseLevelSelected = nextNotEmptyMob;
 				// Zone 2 with base level 3 shows level 23.
 				realLevelSelected = baseLevelSelected + (GlobalData.DUNGEON_ZONE - 1) * 20;
-				GameObject gameObject = GameObject.Find("TextLevelMobs");
-				gameObject.GetComponent<tk2dTextMesh>().text = string.Empty + realLevelSelected;
-				gameObject.GetComponent<tk2dTextMesh>().Commit();
-				GameObject gameObject2 = GameObject.Find("TextToPlaceMobs");
-				gameObject2.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
-				gameObject2.GetComponent<tk2dTextMesh>().Commit();
+				GameObject textLevelMobs = GameObject.Find("TextLevelMobs");
+				textLevelMobs.GetComponent<tk2dTextMesh>().text = string.Empty + realLevelSelected;
+				textLevelMobs.GetComponent<tk2dTextMesh>().Commit();
+				GameObject textToPlaceMobs = GameObject.Find("TextToPlaceMobs");
+				textToPlaceMobs.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
+				textToPlaceMobs.GetComponent<tk2dTextMesh>().Commit();
 				InitFondDraw();
 			}
 			else if (activeButton != 1)
 			{
-				GameObject gameObject3 = GameObject.Find("TextToPlaceMobs");
+				GameObject textToPlaceMobs = GameObject.Find("TextToPlaceMobs");
 				if (limitedItems)
 				{
-					gameObject3.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
-					gameObject3.GetComponent<tk2dTextMesh>().Commit();
+					textToPlaceMobs.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
+					textToPlaceMobs.GetComponent<tk2dTextMesh>().Commit();
 				}
 				else
 				{
-					gameObject3.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
-					gameObject3.GetComponent<tk2dTextMesh>().Commit();
+					textToPlaceMobs.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
+					textToPlaceMobs.GetComponent<tk2dTextMesh>().Commit();
 				}
 			}
 			refreshMobsColor();
@@ -380,12 +380,12 @@ public partial class EditorManager : MonoBehaviour
 			// out of freePanels until the panel is deleted.
 			if ((objSelected == 23 && freePanels.Count != 0) || objSelected != 23)
 			{
-				int num4 = randomPlace;
+				int randomTag = randomPlace;
 				typeSelected = 0;
 				// Item types above 10 never carry a random tag.
 				if (objSelected > 10)
 				{
-					num4 = 0;
+					randomTag = 0;
 				}
 				if (objSelected == 23)
 				{
@@ -393,20 +393,20 @@ public partial class EditorManager : MonoBehaviour
 					freePanels.RemoveAt(0);
 				}
 				AudioController.Play("Place");
-				LevelData.dataObjectsLayer[boardX, boardY] = "ITEM-" + objSelected + "-" + typeSelected + "-" + num4;
+				LevelData.dataObjectsLayer[boardX, boardY] = "ITEM-" + objSelected + "-" + typeSelected + "-" + randomTag;
 				objNumToPlace[objSelected]--;
 				testObjsColor();
 				objectsLayer[boardX, boardY] = (UnityEngine.Object.Instantiate(LevelData.itemsPrefabs[objSelected], base.transform.position, base.transform.rotation) as GameObject);
 				objectsLayer[boardX, boardY].name = "ITEM_" + boardX + "_" + boardY;
 				objectsLayer[boardX, boardY].tag = "object";
 				objectsLayer[boardX, boardY].transform.position = new Vector3(boardX * 64, boardY * 64, GlobalData.calcZ(boardX, boardY));
-				PlaceRandomTag(objectsLayer[boardX, boardY], num4, boardX, boardY);
+				PlaceRandomTag(objectsLayer[boardX, boardY], randomTag, boardX, boardY);
 				if (objSelected == 23)
 				{
 					panelModif = false;
 					infoPanel = string.Empty;
-					GameObject gameObject4 = UnityEngine.Object.Instantiate(EditorData.ShowItemPrefabs[24], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
-					gameObject4.name = "BigPanel";
+					GameObject bigPanel = UnityEngine.Object.Instantiate(EditorData.ShowItemPrefabs[24], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
+					bigPanel.name = "BigPanel";
 				}
 				if (objNumToPlace[objSelected] == 0 && activeButton != 1 && limitedItems)
 				{
@@ -419,22 +419,22 @@ public partial class EditorManager : MonoBehaviour
 					obj2.GetComponent<tk2dSprite>().spriteId = numiObj[objSelected];
 					int index2 = (objSelected + 1 != maxObjType) ? (objSelected + 1) : 0;
 					obj3.GetComponent<tk2dSprite>().spriteId = numiObj[index2];
-					GameObject gameObject5 = GameObject.Find("TextToPlaceObjs");
-					gameObject5.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
-					gameObject5.GetComponent<tk2dTextMesh>().Commit();
+					GameObject textToPlaceObjs = GameObject.Find("TextToPlaceObjs");
+					textToPlaceObjs.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
+					textToPlaceObjs.GetComponent<tk2dTextMesh>().Commit();
 				}
 				else if (activeButton != 1)
 				{
-					GameObject gameObject6 = GameObject.Find("TextToPlaceObjs");
+					GameObject textToPlaceObjs = GameObject.Find("TextToPlaceObjs");
 					if (limitedItems)
 					{
-						gameObject6.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
-						gameObject6.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().Commit();
 					}
 					else
 					{
-						gameObject6.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
-						gameObject6.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().Commit();
 					}
 				}
 				refreshObjsColor();
@@ -455,16 +455,16 @@ public partial class EditorManager : MonoBehaviour
 		LevelData.dataObjectsLayer[boardX, boardY] = detectedCat + "-" + detectedType + "-" + detectedLevel + "-" + detectedRandom;
 		if (detectedCat == "MOB")
 		{
-			int num = 0;
+			int prefabIndex = 0;
 			if (detectedType <= 5)
 			{
-				num = detectedType * 3 + 1 + (LevelData.rapportLevel[detectedLevel] - 1);
+				prefabIndex = detectedType * 3 + 1 + (LevelData.rapportLevel[detectedLevel] - 1);
 			}
 			else
 			{
-				num = detectedType + 13;
+				prefabIndex = detectedType + 13;
 			}
-			objectsLayer[boardX, boardY] = (UnityEngine.Object.Instantiate(LevelData.mobsPrefabs[num], base.transform.position, base.transform.rotation) as GameObject);
+			objectsLayer[boardX, boardY] = (UnityEngine.Object.Instantiate(LevelData.mobsPrefabs[prefabIndex], base.transform.position, base.transform.rotation) as GameObject);
 			objectsLayer[boardX, boardY].name = "MOB_" + boardX + "_" + boardY;
 			objectsLayer[boardX, boardY].tag = "object";
 			objectsLayer[boardX, boardY].transform.position = new Vector3(boardX * 64, boardY * 64, GlobalData.calcZ(boardX, boardY));
@@ -482,8 +482,8 @@ public partial class EditorManager : MonoBehaviour
 			{
 				panelModif = true;
 				infoPanel = GlobalData.panelContent[detectedLevel];
-				GameObject gameObject = UnityEngine.Object.Instantiate(EditorData.ShowItemPrefabs[24], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
-				gameObject.name = "BigPanel";
+				GameObject bigPanel = UnityEngine.Object.Instantiate(EditorData.ShowItemPrefabs[24], emptyQuestion.transform.position, emptyQuestion.transform.rotation) as GameObject;
+				bigPanel.name = "BigPanel";
 			}
 		}
 		else if (detectedCat == "PLAYER")
@@ -494,8 +494,8 @@ public partial class EditorManager : MonoBehaviour
 			objectsLayer[boardX, boardY].tag = "object";
 			objectsLayer[boardX, boardY].transform.position = new Vector3(boardX * 64, boardY * 64, GlobalData.calcZ(boardX, boardY));
 			PlaceRandomTag(objectsLayer[boardX, boardY], 0, boardX, boardY);
-			GameObject gameObject2 = GameObject.Find("AnimatedFlame");
-			gameObject2.SetActive(false);
+			GameObject animatedFlame = GameObject.Find("AnimatedFlame");
+			animatedFlame.SetActive(false);
 			GlobalData.PlayerPosX = boardX;
 			GlobalData.PlayerPosY = boardY;
 			// The 0.1 s delay makes it run in a later frame, after the Destroy calls above have
@@ -562,19 +562,19 @@ public partial class EditorManager : MonoBehaviour
 					checkNextNotEmptyMob();
 					baseLevelSelected = nextNotEmptyMob;
 					realLevelSelected = baseLevelSelected + (GlobalData.DUNGEON_ZONE - 1) * 20;
-					GameObject gameObject = GameObject.Find("TextLevelMobs");
-					gameObject.GetComponent<tk2dTextMesh>().text = string.Empty + realLevelSelected;
-					gameObject.GetComponent<tk2dTextMesh>().Commit();
-					GameObject gameObject2 = GameObject.Find("TextToPlaceMobs");
+					GameObject textLevelMobs = GameObject.Find("TextLevelMobs");
+					textLevelMobs.GetComponent<tk2dTextMesh>().text = string.Empty + realLevelSelected;
+					textLevelMobs.GetComponent<tk2dTextMesh>().Commit();
+					GameObject textToPlaceMobs = GameObject.Find("TextToPlaceMobs");
 					if (limitedItems)
 					{
-						gameObject2.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
-						gameObject2.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceMobs.GetComponent<tk2dTextMesh>().text = mobLevels[baseLevelSelected - 1] + " TO PLACE";
+						textToPlaceMobs.GetComponent<tk2dTextMesh>().Commit();
 					}
 					else
 					{
-						gameObject2.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
-						gameObject2.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceMobs.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
+						textToPlaceMobs.GetComponent<tk2dTextMesh>().Commit();
 					}
 				}
 			}
@@ -593,22 +593,22 @@ public partial class EditorManager : MonoBehaviour
 					checkNextNotEmptyObj();
 					objSelected = nextNotEmptyObj;
 					refreshObjsColor();
-					GameObject gameObject3 = GameObject.Find("TextToPlaceObjs");
+					GameObject textToPlaceObjs = GameObject.Find("TextToPlaceObjs");
 					if (limitedItems)
 					{
-						gameObject3.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
-						gameObject3.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().text = objNumToPlace[objSelected] + " TO PLACE";
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().Commit();
 					}
 					else
 					{
-						gameObject3.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
-						gameObject3.GetComponent<tk2dTextMesh>().Commit();
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().text = "Player lvl " + lvlXpReached;
+						textToPlaceObjs.GetComponent<tk2dTextMesh>().Commit();
 					}
 				}
 			}
 			// Ends the move: removes the Trash object and the move marker, and clears moveState.
-			GameObject gameObject4 = GameObject.Find("Trash");
-			UnityEngine.Object.Destroy(gameObject4);
+			GameObject trash = GameObject.Find("Trash");
+			UnityEngine.Object.Destroy(trash);
 			UnityEngine.Object.Destroy(toMove);
 			GlobalData.moveState = false;
 		}
