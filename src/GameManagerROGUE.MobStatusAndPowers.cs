@@ -9,9 +9,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// Without one, mobRound counts down and the monster falls back.
 	/// </summary>
 	private void TestMobStatus() {
-		bool far;
-		int num = 0;
-		int num2 = 0;
+		bool inSight;
+		int stepX = 0;
+		int stepY = 0;
 		// The whole update is skipped while cantRun or POWER_Vanish is set. ResetPower clears
 		// POWER_Vanish, which turns monster updates back on.
 		if ((!GameManagerROGUE.cantRun) && (!GlobalData.POWER_Vanish)) {
@@ -36,9 +36,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 							}
 							break;
 						case 1:
-							far = false;
+							inSight = false;
 							if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX > GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
+								inSight = true;
 								// Only cells strictly between monster and player are tested. When
 								// they are adjacent the loop is empty and sight holds. A cell
 								// blocks when its object entry differs from the value written into
@@ -46,32 +46,32 @@ public partial class GameManagerROGUE : MonoBehaviour {
 								// monster at (2,5) and player at (6,5) tests x = 3, 4 and 5.
 								for (int j = GameManagerROGUE.listMonsters[Mid].locX + 1; j < GlobalData.PlayerPosX; j++) {
 									if (((LevelData.dataObjectsLayer[j, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[j, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[j, GlobalData.PlayerPosY]))) {
-										far = false;
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX < GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
+								inSight = true;
 								for (int k = GameManagerROGUE.listMonsters[Mid].locX - 1; k > GlobalData.PlayerPosX; k--) {
 									if (((LevelData.dataObjectsLayer[k, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[k, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[k, GlobalData.PlayerPosY]))) {
-										far = false;
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY > GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
+								inSight = true;
 								for (int m = GameManagerROGUE.listMonsters[Mid].locY + 1; m < GlobalData.PlayerPosY; m++) {
 									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, m] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, m] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, m]))) {
-										far = false;
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY < GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
+								inSight = true;
 								for (int n = GameManagerROGUE.listMonsters[Mid].locY - 1; n > GlobalData.PlayerPosY; n--) {
 									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, n] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, n] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, n]))) {
-										far = false;
+										inSight = false;
 									}
 								}
 							}
-							if (far) {
+							if (inSight) {
 								GameManagerROGUE.listMonsters[Mid].mobState = 2;
 								GameManagerROGUE.listMonsters[Mid].mobRound = GlobalData.NbRoundAlert;
 								this.anim = GameManagerROGUE.listMonsters[Mid].mobStatus.GetComponent<tk2dSpriteAnimator>();
@@ -88,37 +88,37 @@ public partial class GameManagerROGUE : MonoBehaviour {
 							}
 							break;
 						case 2:	//alert
-							far = false;
+							inSight = false;
 							if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX > GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
-								for (int num6 = GameManagerROGUE.listMonsters[Mid].locX + 1; num6 < GlobalData.PlayerPosX; num6++) {
-									if (((LevelData.dataObjectsLayer[num6, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[num6, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[num6, GlobalData.PlayerPosY]))) {
-										far = false;
+								inSight = true;
+								for (int x = GameManagerROGUE.listMonsters[Mid].locX + 1; x < GlobalData.PlayerPosX; x++) {
+									if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[x, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]))) {
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX < GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
-								for (int num7 = GameManagerROGUE.listMonsters[Mid].locX - 1; num7 > GlobalData.PlayerPosX; num7--) {
-									if (((LevelData.dataObjectsLayer[num7, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[num7, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[num7, GlobalData.PlayerPosY]))) {
-										far = false;
+								inSight = true;
+								for (int x = GameManagerROGUE.listMonsters[Mid].locX - 1; x > GlobalData.PlayerPosX; x--) {
+									if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[x, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]))) {
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY > GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
-								for (int num8 = GameManagerROGUE.listMonsters[Mid].locY + 1; num8 < GlobalData.PlayerPosY; num8++) {
-									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num8] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, num8] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num8]))) {
-										far = false;
+								inSight = true;
+								for (int y = GameManagerROGUE.listMonsters[Mid].locY + 1; y < GlobalData.PlayerPosY; y++) {
+									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, y] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]))) {
+										inSight = false;
 									}
 								}
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY < GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
-								for (int num9 = GameManagerROGUE.listMonsters[Mid].locY - 1; num9 > GlobalData.PlayerPosY; num9--) {
-									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num9] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, num9] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num9]))) {
-										far = false;
+								inSight = true;
+								for (int y = GameManagerROGUE.listMonsters[Mid].locY - 1; y > GlobalData.PlayerPosY; y--) {
+									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, y] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]))) {
+										inSight = false;
 									}
 								}
 							}
-							if (far) {
+							if (inSight) {
 								GameManagerROGUE.listMonsters[Mid].mobState = 3;
 								GameManagerROGUE.listMonsters[Mid].mobRound = GlobalData.NbRoundHunt;
 								this.anim = GameManagerROGUE.listMonsters[Mid].mobStatus.GetComponent<tk2dSpriteAnimator>();
@@ -134,62 +134,62 @@ public partial class GameManagerROGUE : MonoBehaviour {
 							break;
 						case 3:	//hunt
 						{
-							far = false;
-							// num and num2 are declared outside the loop, so they are reset for
+							inSight = false;
+							// stepX and stepY are declared outside the loop, so they are reset for
 							// each monster. If the player shares no row or column they stay 0 and
-							// far stays false.
-							num = 0;
-							num2 = 0;
+							// inSight stays false.
+							stepX = 0;
+							stepY = 0;
 							if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX > GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
-								for (int num10 = GameManagerROGUE.listMonsters[Mid].locX + 1; num10 < GlobalData.PlayerPosX; num10++) {
-									if (((LevelData.dataObjectsLayer[num10, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[num10, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[num10, GlobalData.PlayerPosY]))) {
-										far = false;
+								inSight = true;
+								for (int x = GameManagerROGUE.listMonsters[Mid].locX + 1; x < GlobalData.PlayerPosX; x++) {
+									if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[x, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]))) {
+										inSight = false;
 									}
 								}
-								// num and num2 form the unit step toward the player: (1,0),
+								// stepX and stepY form the unit step toward the player: (1,0),
 								// (-1,0), (0,1) or (0,-1).
-								num = 1;
-								num2 = 0;
+								stepX = 1;
+								stepY = 0;
 							} else if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[Mid].locY) && (GlobalData.PlayerPosX < GameManagerROGUE.listMonsters[Mid].locX)) {
-								far = true;
+								inSight = true;
 
-								for (int num4 = GameManagerROGUE.listMonsters[Mid].locX - 1; num4 > GlobalData.PlayerPosX; num4--) {
-									if (((LevelData.dataObjectsLayer[num4, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[num4, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[num4, GlobalData.PlayerPosY]))) {
-										far = false;
+								for (int x = GameManagerROGUE.listMonsters[Mid].locX - 1; x > GlobalData.PlayerPosX; x--) {
+									if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[x, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]))) {
+										inSight = false;
 									}
 								}
-								num = -1;
-								num2 = 0;
+								stepX = -1;
+								stepY = 0;
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY > GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
-								for (int num11 = GameManagerROGUE.listMonsters[Mid].locY + 1; num11 < GlobalData.PlayerPosY; num11++) {
-									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num11] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, num11] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num11]))) {
-										far = false;
+								inSight = true;
+								for (int y = GameManagerROGUE.listMonsters[Mid].locY + 1; y < GlobalData.PlayerPosY; y++) {
+									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, y] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]))) {
+										inSight = false;
 									}
 								}
-								num = 0;
-								num2 = 1;
+								stepX = 0;
+								stepY = 1;
 							} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[Mid].locX) && (GlobalData.PlayerPosY < GameManagerROGUE.listMonsters[Mid].locY)) {
-								far = true;
-								for (int num12 = GameManagerROGUE.listMonsters[Mid].locY - 1; num12 > GlobalData.PlayerPosY; num12--) {
-									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num12] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, num12] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num12]))) {
-										far = false;
+								inSight = true;
+								for (int y = GameManagerROGUE.listMonsters[Mid].locY - 1; y > GlobalData.PlayerPosY; y--) {
+									if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, y] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]))) {
+										inSight = false;
 									}
 								}
-								num = 0;
-								num2 = -1;
+								stepX = 0;
+								stepY = -1;
 							}
-							if (far) {
+							if (inSight) {
 								// The monster attacks only when the player is the very next cell
 								// along the line. Otherwise it closes in by one cell.
-								if (((GlobalData.PlayerPosX == (GameManagerROGUE.listMonsters[Mid].locX + num)) && (GlobalData.PlayerPosY == (GameManagerROGUE.listMonsters[Mid].locY + num2)))) {
+								if (((GlobalData.PlayerPosX == (GameManagerROGUE.listMonsters[Mid].locX + stepX)) && (GlobalData.PlayerPosY == (GameManagerROGUE.listMonsters[Mid].locY + stepY)))) {
 									GameManagerROGUE.listMonsters[Mid].mobAttack = true;
 									GameManagerROGUE.listMonsters[Mid].mobRound = 0;
 								} else if (((GameManagerROGUE.listMonsters[Mid].mobType<6) || (((GameManagerROGUE.listMonsters[Mid].mobType >= 8) && (GameManagerROGUE.listMonsters[Mid].mobType <= 9)) && (GameManagerROGUE.listMonsters[Mid].mobLevel < GlobalData.BOSSLEVEL))))
 								{
 									//making monster moves
-									LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[Mid].locX + num,GameManagerROGUE.listMonsters[Mid].locY + num2] = LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[Mid].locX,GameManagerROGUE.listMonsters[Mid].locY];
+									LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[Mid].locX + stepX,GameManagerROGUE.listMonsters[Mid].locY + stepY] = LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[Mid].locX,GameManagerROGUE.listMonsters[Mid].locY];
 									// The old cell is cleared only after its value has been copied
 									// to the new cell. Swapping these two lines would overwrite
 									// the monster's entry with the empty value and lose it.
@@ -197,16 +197,16 @@ public partial class GameManagerROGUE : MonoBehaviour {
 									// Keeps world's marks in step with the object layer: the old
 									// cell is marked false and the new cell true.
 									world.MarkPosition(new Point3D(GameManagerROGUE.listMonsters[Mid].locX, GameManagerROGUE.listMonsters[Mid].locY, 0), false);
-									world.MarkPosition(new Point3D(GameManagerROGUE.listMonsters[Mid].locX + num, GameManagerROGUE.listMonsters[Mid].locY + num2, 0), true);
+									world.MarkPosition(new Point3D(GameManagerROGUE.listMonsters[Mid].locX + stepX, GameManagerROGUE.listMonsters[Mid].locY + stepY, 0), true);
 									// The step target is always clear: the sight loop checked
 									// every cell between monster and player, and this branch runs
 									// only when the player is not the next cell, so the next cell
 									// was one of those checked.
-									GameManagerROGUE.listMonsters[Mid].locX+=num;
-									GameManagerROGUE.listMonsters[Mid].locY+=num2;
-									// One grid cell equals 64 world units. A step with num = -1
+									GameManagerROGUE.listMonsters[Mid].locX+=stepX;
+									GameManagerROGUE.listMonsters[Mid].locY+=stepY;
+									// One grid cell equals 64 world units. A step with stepX = -1
 									// moves the sprite 64 units left.
-									GameManagerROGUE.listMonsters[Mid].mob.transform.position = new Vector3(GameManagerROGUE.listMonsters[Mid].mob.transform.position.x + (((float) num) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.y + (((float)num2) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.z);
+									GameManagerROGUE.listMonsters[Mid].mob.transform.position = new Vector3(GameManagerROGUE.listMonsters[Mid].mob.transform.position.x + (((float) stepX) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.y + (((float)stepY) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.z);
 									// The object name carries the new cell, for example "mob_4_5"
 									// after reaching x = 4, y = 5.
 									GameManagerROGUE.listMonsters[Mid].mob.name = "mob_" + GameManagerROGUE.listMonsters[Mid].locX + "_" + GameManagerROGUE.listMonsters[Mid].locY;
@@ -452,26 +452,26 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	/// column with the player and nothing blocks the line between them.
 	/// </summary>
 	private void ResolveRepulse(int mobAtX, int mobAtY) {
-		bool flag = false;
-		// num counts push steps. It starts at 1 and the loop stops once it passes 3, so the
+		bool resolved = false;
+		// loop counts push steps. It starts at 1 and the loop stops once it passes 3, so the
 		// monster moves at most three cells.
-		int num = 1;
+		int loop = 1;
 		for (int i = 0; i < GameManagerROGUE.listMonsters.Count; i++) {
 			if ((GameManagerROGUE.listMonsters[i].locX == mobAtX) && (GameManagerROGUE.listMonsters[i].locY == mobAtY)) {
 				this.numMob = i;
 			}
 		}
-		bool far = false;
+		bool result = false;
 		// The monster is pushed directly away from the player. Here the player is to its left, so
 		// it moves toward +x.
 		if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[this.numMob].locY) && (GlobalData.PlayerPosX < GameManagerROGUE.listMonsters[this.numMob].locX)) {
-			far = true;
+			result = true;
 			for (int j = GameManagerROGUE.listMonsters[this.numMob].locX - 1; j > GlobalData.PlayerPosX; j--) {
 				if (((LevelData.dataObjectsLayer[j, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[j, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[j, GlobalData.PlayerPosY]))) {
-					far = false;
+					result = false;
 				}
 			}
-			if (far) {
+			if (result) {
 				do {
 					// A push cell must hold the empty object value and have no tile. Darkness does
 					// not stop the push, though it does block the sight check above.
@@ -487,19 +487,19 @@ public partial class GameManagerROGUE : MonoBehaviour {
 						GameManagerROGUE.listMonsters[this.numMob].mobAttack = false;
 					} else {
 						// The first blocked cell ends the push. Cells beyond it are not tried.
-						flag = true;
+						resolved = true;
 					}
-					num++;
-				} while (!flag && (num <= 3));
+					loop++;
+				} while (!resolved && (loop <= 3));
 			}
 		} else if ((GlobalData.PlayerPosY == GameManagerROGUE.listMonsters[this.numMob].locY) && (GlobalData.PlayerPosX > GameManagerROGUE.listMonsters[this.numMob].locX)) {
-			far = true;
+			result = true;
 			for (int k = GameManagerROGUE.listMonsters[this.numMob].locX + 1; k < GlobalData.PlayerPosX; k++) {
 				if (((LevelData.dataObjectsLayer[k, GlobalData.PlayerPosY] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[k, GlobalData.PlayerPosY] || LevelData.dataTilesLayer[k, GlobalData.PlayerPosY]))) {
-					far = false;
+					result = false;
 				}
 			}
-			if (far) {
+			if (result) {
 				do {
 					if ((LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX - 1, GameManagerROGUE.listMonsters[this.numMob].locY] == "0-0-0-1-0-0-0-0") && !LevelData.dataTilesLayer[GameManagerROGUE.listMonsters[this.numMob].locX - 1, GameManagerROGUE.listMonsters[this.numMob].locY]) {
 						LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX - 1, GameManagerROGUE.listMonsters[this.numMob].locY] = LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY];
@@ -512,19 +512,19 @@ public partial class GameManagerROGUE : MonoBehaviour {
 						AudioController.Play("MoveMob");
 						GameManagerROGUE.listMonsters[this.numMob].mobAttack = false;
 					} else {
-						flag = true;
+						resolved = true;
 					}
-					num++;
-				} while (!flag && (num <= 3));
+					loop++;
+				} while (!resolved && (loop <= 3));
 			}
 		} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[this.numMob].locX) && (GlobalData.PlayerPosY < GameManagerROGUE.listMonsters[this.numMob].locY)) {
-			far = true;
+			result = true;
 			for (int l = GameManagerROGUE.listMonsters[this.numMob].locY - 1; l > GlobalData.PlayerPosY; l--) {
 				if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, l] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, l] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, l]))) {
-					far = false;
+					result = false;
 				}
 			}
-			if (far) {
+			if (result) {
 				do {
 					if ((LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY + 1] == "0-0-0-1-0-0-0-0") && !LevelData.dataTilesLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY + 1]) {
 						LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY + 1] = LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY];
@@ -537,19 +537,19 @@ public partial class GameManagerROGUE : MonoBehaviour {
 						AudioController.Play("MoveMob");
 						GameManagerROGUE.listMonsters[this.numMob].mobAttack = false;
 					} else {
-						flag = true;
+						resolved = true;
 					}
-					num++;
-				} while (!flag && (num <= 3));
+					loop++;
+				} while (!resolved && (loop <= 3));
 			}
 		} else if ((GlobalData.PlayerPosX == GameManagerROGUE.listMonsters[this.numMob].locX) && (GlobalData.PlayerPosY > GameManagerROGUE.listMonsters[this.numMob].locY)) {
-			far = true;
+			result = true;
 			for (int m = GameManagerROGUE.listMonsters[this.numMob].locY + 1; m < GlobalData.PlayerPosY; m++) {
 				if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, m] != "0-0-0-1-0-0-0-0") || (LevelData.dataDarksLayer[GlobalData.PlayerPosX, m] || LevelData.dataTilesLayer[GlobalData.PlayerPosX, m]))) {
-					far = false;
+					result = false;
 				}
 			}
-			if (far) {
+			if (result) {
 				do {
 					if ((LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY - 1] == "0-0-0-1-0-0-0-0") && !LevelData.dataTilesLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY - 1]) {
 						LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY - 1] = LevelData.dataObjectsLayer[GameManagerROGUE.listMonsters[this.numMob].locX, GameManagerROGUE.listMonsters[this.numMob].locY];
@@ -562,16 +562,16 @@ public partial class GameManagerROGUE : MonoBehaviour {
 						AudioController.Play("MoveMob");
 						GameManagerROGUE.listMonsters[this.numMob].mobAttack = false;
 					} else {
-						flag = true;
+						resolved = true;
 					}
-					num++;
-				} while (!flag && (num <= 3));
+					loop++;
+				} while (!resolved && (loop <= 3));
 			}
 		}
 		// Without a clear line the spell fails with a sound and stays selected, so another target
 		// can be picked. With a clear line the spell is spent even if the first cell was blocked
 		// and the monster did not move.
-		if (!far) {
+		if (!result) {
 			AudioController.Play("NotGood");
 		} else {
 			AudioController.Play("PowerSpell");

@@ -9,9 +9,9 @@ public partial class GameManagerRPG : MonoBehaviour {
         // countdown freezes on those turns. ResetPower clears POWER_Vanish, so picking or
         // resolving any power resumes these updates.
         if (!(GameManagerRPG.cantRun || GlobalData.POWER_Vanish)) {
-            bool flag = false;
-            int num = 0;
-            int num2 = 0;
+            bool inSight = false;
+            int stepX = 0;
+            int stepY = 0;
             for (int i = 0; i < this.listMonsters.Count; i++) {
                 // A monster on a dark cell is skipped for this turn. It neither wakes, counts
                 // down, sees nor moves.
@@ -50,45 +50,45 @@ public partial class GameManagerRPG : MonoBehaviour {
                         break;
 
                     case 1:
-                        flag = false;
+                        inSight = false;
                         // Line of sight works only along the player's row or column. A diagonal
-                        // leaves flag false. A player next to the monster passes, because the loop
+                        // leaves inSight false. A player next to the monster passes, because the loop
                         // has no cells to test. Every cell strictly between must hold "0-0-0-1",
                         // the value written into a cell a monster leaves, and must be neither dark
                         // nor a tile. Another monster in between blocks the view.
                         if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX > this.listMonsters[i].locX)) {
-                            flag = true;
+                            inSight = true;
                             for (int j = this.listMonsters[i].locX + 1; j < GlobalData.PlayerPosX; j++) {
                                 if (((LevelData.dataObjectsLayer[j, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[j, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[j, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX < this.listMonsters[i].locX)) {
-                            flag = true;
+                            inSight = true;
                             for (int k = this.listMonsters[i].locX - 1; k > GlobalData.PlayerPosX; k--) {
                                 if (((LevelData.dataObjectsLayer[k, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[k, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[k, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY > this.listMonsters[i].locY)) {
-                            flag = true;
+                            inSight = true;
                             for (int m = this.listMonsters[i].locY + 1; m < GlobalData.PlayerPosY; m++) {
                                 if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, m] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, m]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, m]) {
-                                    flag = false;
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY < this.listMonsters[i].locY)) {
-                            flag = true;
+                            inSight = true;
                             for (int n = this.listMonsters[i].locY - 1; n > GlobalData.PlayerPosY; n--) {
                                 if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, n] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, n]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, n]) {
-                                    flag = false;
+                                    inSight = false;
                                 }
                             }
                         }
-                        if (flag) {
+                        if (inSight) {
                             this.listMonsters[i].mobState = 2;
                             this.listMonsters[i].mobRound = GlobalData.NbRoundAlert;
                             this.anim = this.listMonsters[i].mobStatus.GetComponent<tk2dSpriteAnimator>();
@@ -107,42 +107,42 @@ public partial class GameManagerRPG : MonoBehaviour {
                         break;
 
                     case 2:
-                        flag = false;
+                        inSight = false;
                         if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX > this.listMonsters[i].locX)) {
-                            flag = true;
-                            for (int num5 = this.listMonsters[i].locX + 1; num5 < GlobalData.PlayerPosX; num5++) {
-                                if (((LevelData.dataObjectsLayer[num5, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[num5, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[num5, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int x = this.listMonsters[i].locX + 1; x < GlobalData.PlayerPosX; x++) {
+                                if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[x, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]) {
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX < this.listMonsters[i].locX)) {
-                            flag = true;
-                            for (int num6 = this.listMonsters[i].locX - 1; num6 > GlobalData.PlayerPosX; num6--) {
-                                if (((LevelData.dataObjectsLayer[num6, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[num6, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[num6, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int x = this.listMonsters[i].locX - 1; x > GlobalData.PlayerPosX; x--) {
+                                if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[x, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]) {
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY > this.listMonsters[i].locY)) {
-                            flag = true;
-                            for (int num7 = this.listMonsters[i].locY + 1; num7 < GlobalData.PlayerPosY; num7++) {
-                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num7] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, num7]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num7]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int y = this.listMonsters[i].locY + 1; y < GlobalData.PlayerPosY; y++) {
+                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, y]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]) {
+                                    inSight = false;
                                 }
                             }
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY < this.listMonsters[i].locY)) {
-                            flag = true;
-                            for (int num8 = this.listMonsters[i].locY - 1; num8 > GlobalData.PlayerPosY; num8--) {
-                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num8] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, num8]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num8]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int y = this.listMonsters[i].locY - 1; y > GlobalData.PlayerPosY; y--) {
+                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, y]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]) {
+                                    inSight = false;
                                 }
                             }
                         }
                         // Seeing the player again while alert starts the hunt with NbRoundHunt
                         // turns.
-                        if (flag) {
+                        if (inSight) {
                             this.listMonsters[i].mobState = 3;
                             this.listMonsters[i].mobRound = GlobalData.NbRoundHunt;
                             this.anim = this.listMonsters[i].mobStatus.GetComponent<tk2dSpriteAnimator>();
@@ -158,58 +158,58 @@ public partial class GameManagerRPG : MonoBehaviour {
                         break;
 
                     case 3:
-                        flag = false;
-                        // num and num2 are the unit step toward the player. They are read only
-                        // when flag is true, and only a branch that also sets them can make it
+                        inSight = false;
+                        // stepX and stepY are the unit step toward the player. They are read only
+                        // when inSight is true, and only a branch that also sets them can make it
                         // true.
-                        num = 0;
-                        num2 = 0;
+                        stepX = 0;
+                        stepY = 0;
                         if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX > this.listMonsters[i].locX)) {
-                            flag = true;
-                            for (int num9 = this.listMonsters[i].locX + 1; num9 < GlobalData.PlayerPosX; num9++) {
-                                if (((LevelData.dataObjectsLayer[num9, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[num9, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[num9, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int x = this.listMonsters[i].locX + 1; x < GlobalData.PlayerPosX; x++) {
+                                if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[x, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]) {
+                                    inSight = false;
                                 }
                             }
-                            // Example: monster at (4,7) and player at (9,7) gives num 1 and num2
+                            // Example: monster at (4,7) and player at (9,7) gives stepX 1 and stepY
                             // 0, so the monster steps to (5,7).
-                            num = 1;
-                            num2 = 0;
+                            stepX = 1;
+                            stepY = 0;
                         }
                         else if ((GlobalData.PlayerPosY == this.listMonsters[i].locY) && (GlobalData.PlayerPosX < this.listMonsters[i].locX)) {
-                            flag = true;
-                            for (int num10 = this.listMonsters[i].locX - 1; num10 > GlobalData.PlayerPosX; num10--) {
-                                if (((LevelData.dataObjectsLayer[num10, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[num10, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[num10, GlobalData.PlayerPosY]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int x = this.listMonsters[i].locX - 1; x > GlobalData.PlayerPosX; x--) {
+                                if (((LevelData.dataObjectsLayer[x, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[x, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[x, GlobalData.PlayerPosY]) {
+                                    inSight = false;
                                 }
                             }
-                            num = -1;
-                            num2 = 0;
+                            stepX = -1;
+                            stepY = 0;
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY > this.listMonsters[i].locY)) {
-                            flag = true;
-                            for (int num11 = this.listMonsters[i].locY + 1; num11 < GlobalData.PlayerPosY; num11++) {
-                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num11] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, num11]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num11]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int y = this.listMonsters[i].locY + 1; y < GlobalData.PlayerPosY; y++) {
+                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, y]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]) {
+                                    inSight = false;
                                 }
                             }
-                            num = 0;
-                            num2 = 1;
+                            stepX = 0;
+                            stepY = 1;
                         }
                         else if ((GlobalData.PlayerPosX == this.listMonsters[i].locX) && (GlobalData.PlayerPosY < this.listMonsters[i].locY)) {
-                            flag = true;
-                            for (int num12 = this.listMonsters[i].locY - 1; num12 > GlobalData.PlayerPosY; num12--) {
-                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, num12] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, num12]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, num12]) {
-                                    flag = false;
+                            inSight = true;
+                            for (int y = this.listMonsters[i].locY - 1; y > GlobalData.PlayerPosY; y--) {
+                                if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, y] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, y]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, y]) {
+                                    inSight = false;
                                 }
                             }
-                            num = 0;
-                            num2 = -1;
+                            stepX = 0;
+                            stepY = -1;
                         }
-                        if (flag) {
+                        if (inSight) {
                             // A player in the very next cell is attacked instead of approached.
                             // The monster stays in place and mobRound is set to 0.
-                            if ((GlobalData.PlayerPosX == (this.listMonsters[i].locX + num)) && (GlobalData.PlayerPosY == (this.listMonsters[i].locY + num2))) {
+                            if ((GlobalData.PlayerPosX == (this.listMonsters[i].locX + stepX)) && (GlobalData.PlayerPosY == (this.listMonsters[i].locY + stepY))) {
                                 this.listMonsters[i].mobAttack = true;
                                 this.listMonsters[i].mobRound = 0;
                             } else if ((this.listMonsters[i].mobType < 6) || (((this.listMonsters[i].mobType >= 8) && (this.listMonsters[i].mobType <= 9)) && (this.listMonsters[i].mobLevel < GlobalData.BOSSLEVEL))) {
@@ -219,17 +219,17 @@ public partial class GameManagerRPG : MonoBehaviour {
                                 // MarkPosition calls use the old location. Monsters later in the
                                 // list read this updated layer, so the moved monster now blocks
                                 // their sight and its old cell is open.
-                                LevelData.dataObjectsLayer[this.listMonsters[i].locX + num, this.listMonsters[i].locY + num2] = LevelData.dataObjectsLayer[this.listMonsters[i].locX, this.listMonsters[i].locY];
+                                LevelData.dataObjectsLayer[this.listMonsters[i].locX + stepX, this.listMonsters[i].locY + stepY] = LevelData.dataObjectsLayer[this.listMonsters[i].locX, this.listMonsters[i].locY];
                                 LevelData.dataObjectsLayer[this.listMonsters[i].locX, this.listMonsters[i].locY] = "0-0-0-1";
                                 this.world.MarkPosition(new GameManagerRPG.Point3D(this.listMonsters[i].locX, this.listMonsters[i].locY, 0), false);
-                                this.world.MarkPosition(new GameManagerRPG.Point3D(this.listMonsters[i].locX + num, this.listMonsters[i].locY + num2, 0), true);
+                                this.world.MarkPosition(new GameManagerRPG.Point3D(this.listMonsters[i].locX + stepX, this.listMonsters[i].locY + stepY, 0), true);
                                 // The location is updated only after the grid writes, because
                                 // those index by the old cell.
-                                this.listMonsters[i].locX += num;
-                                this.listMonsters[i].locY += num2;
-                                // One cell is 64 world units, so a step with num of -1 moves the
+                                this.listMonsters[i].locX += stepX;
+                                this.listMonsters[i].locY += stepY;
+                                // One cell is 64 world units, so a step with stepX of -1 moves the
                                 // sprite 64 units left.
-                                this.listMonsters[i].mob.transform.position = new Vector3(this.listMonsters[i].mob.transform.position.x + (num * 64f), this.listMonsters[i].mob.transform.position.y + (num2 * 64f), this.listMonsters[i].mob.transform.position.z);
+                                this.listMonsters[i].mob.transform.position = new Vector3(this.listMonsters[i].mob.transform.position.x + (stepX * 64f), this.listMonsters[i].mob.transform.position.y + (stepY * 64f), this.listMonsters[i].mob.transform.position.z);
                                 // The object name is rebuilt from the new cell so it keeps
                                 // matching the monster's grid position.
                                 this.listMonsters[i].mob.name = "mob_" + this.listMonsters[i].locX + "_" + this.listMonsters[i].locY;
@@ -512,26 +512,26 @@ public partial class GameManagerRPG : MonoBehaviour {
     /// when the monster shares the player's row or column and the cells between them are clear.
     /// </summary>
     private void ResolveRepulse(int mobAtX, int mobAtY) {
-        bool flag = false;
-        // num counts push attempts. It starts at 1 and the loop runs while num <= 3, so the
+        bool resolved = false;
+        // loop counts push attempts. It starts at 1 and the loop runs while loop <= 3, so the
         // monster moves at most three cells.
-        int num = 1;
+        int loop = 1;
         for (int i = 0; i < this.listMonsters.Count; i++) {
             if ((this.listMonsters[i].locX == mobAtX) && (this.listMonsters[i].locY == mobAtY)) {
                 this.numMob = i;
             }
         }
-        bool flag3 = false;
+        bool result = false;
         // This is the same clear-line test TestMobStatus uses for sight. With the player on the
         // left, the monster is pushed right, away from the player.
         if ((GlobalData.PlayerPosY == this.listMonsters[this.numMob].locY) && (GlobalData.PlayerPosX < this.listMonsters[this.numMob].locX)) {
-            flag3 = true;
+            result = true;
             for (int j = this.listMonsters[this.numMob].locX - 1; j > GlobalData.PlayerPosX; j--) {
                 if (((LevelData.dataObjectsLayer[j, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[j, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[j, GlobalData.PlayerPosY]) {
-                    flag3 = false;
+                    result = false;
                 }
             }
-            if (flag3) {
+            if (result) {
                 do {
                     // A push cell needs "0-0-0-1" and no tile. Darkness is not checked here,
                     // unlike in the line-of-sight test. For example, a monster at x=5 with free
@@ -550,19 +550,19 @@ public partial class GameManagerRPG : MonoBehaviour {
                         this.listMonsters[this.numMob].mobAttack = false;
                     } else {
                         // The first blocked cell ends the push. The monster does not jump past it.
-                        flag = true;
+                        resolved = true;
                     }
-                    num++;
-                } while (!flag && (num <= 3));
+                    loop++;
+                } while (!resolved && (loop <= 3));
             }
         } else if ((GlobalData.PlayerPosY == this.listMonsters[this.numMob].locY) && (GlobalData.PlayerPosX > this.listMonsters[this.numMob].locX)) {
-            flag3 = true;
+            result = true;
             for (int k = this.listMonsters[this.numMob].locX + 1; k < GlobalData.PlayerPosX; k++) {
                 if (((LevelData.dataObjectsLayer[k, GlobalData.PlayerPosY] != "0-0-0-1") || LevelData.dataDarksLayer[k, GlobalData.PlayerPosY]) || LevelData.dataTilesLayer[k, GlobalData.PlayerPosY]) {
-                    flag3 = false;
+                    result = false;
                 }
             }
-            if (flag3) {
+            if (result) {
                 do {
                     if ((LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX - 1, this.listMonsters[this.numMob].locY] == "0-0-0-1") && !LevelData.dataTilesLayer[this.listMonsters[this.numMob].locX - 1, this.listMonsters[this.numMob].locY]) {
                         LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX - 1, this.listMonsters[this.numMob].locY] = LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY];
@@ -575,19 +575,19 @@ public partial class GameManagerRPG : MonoBehaviour {
                         AudioController.Play("MoveMob");
                         this.listMonsters[this.numMob].mobAttack = false;
                     } else {
-                        flag = true;
+                        resolved = true;
                     }
-                    num++;
-                } while (!flag && (num <= 3));
+                    loop++;
+                } while (!resolved && (loop <= 3));
             }
         } else if ((GlobalData.PlayerPosX == this.listMonsters[this.numMob].locX) && (GlobalData.PlayerPosY < this.listMonsters[this.numMob].locY)) {
-            flag3 = true;
+            result = true;
             for (int m = this.listMonsters[this.numMob].locY - 1; m > GlobalData.PlayerPosY; m--) {
                 if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, m] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, m]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, m]) {
-                    flag3 = false;
+                    result = false;
                 }
             }
-            if (flag3) {
+            if (result) {
                 do {
                     if ((LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY + 1] == "0-0-0-1") && !LevelData.dataTilesLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY + 1]) {
                         LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY + 1] = LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY];
@@ -600,19 +600,19 @@ public partial class GameManagerRPG : MonoBehaviour {
                         AudioController.Play("MoveMob");
                         this.listMonsters[this.numMob].mobAttack = false;
                     } else {
-                        flag = true;
+                        resolved = true;
                     }
-                    num++;
-                } while (!flag && (num <= 3));
+                    loop++;
+                } while (!resolved && (loop <= 3));
             }
         } else if ((GlobalData.PlayerPosX == this.listMonsters[this.numMob].locX) && (GlobalData.PlayerPosY > this.listMonsters[this.numMob].locY)) {
-            flag3 = true;
+            result = true;
             for (int n = this.listMonsters[this.numMob].locY + 1; n < GlobalData.PlayerPosY; n++) {
                 if (((LevelData.dataObjectsLayer[GlobalData.PlayerPosX, n] != "0-0-0-1") || LevelData.dataDarksLayer[GlobalData.PlayerPosX, n]) || LevelData.dataTilesLayer[GlobalData.PlayerPosX, n]) {
-                    flag3 = false;
+                    result = false;
                 }
             }
-            if (flag3) {
+            if (result) {
                 do {
                     if ((LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY - 1] == "0-0-0-1") && !LevelData.dataTilesLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY - 1]) {
                         LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY - 1] = LevelData.dataObjectsLayer[this.listMonsters[this.numMob].locX, this.listMonsters[this.numMob].locY];
@@ -625,15 +625,15 @@ public partial class GameManagerRPG : MonoBehaviour {
                         AudioController.Play("MoveMob");
                         this.listMonsters[this.numMob].mobAttack = false;
                     } else {
-                        flag = true;
+                        resolved = true;
                     }
-                    num++;
-                } while (!flag && (num <= 3));
+                    loop++;
+                } while (!resolved && (loop <= 3));
             }
         }
         // Without a clear line, the fail sound plays and the power stays selected for another try.
         // A clear line counts as a cast even if the monster could not move at all.
-        if (!flag3) {
+        if (!result) {
             AudioController.Play("NotGood");
         } else {
             AudioController.Play("PowerSpell");
