@@ -695,9 +695,7 @@ public partial class EditorManager : MonoBehaviour
 		{
 			// Tiling repeats are screen size over modifo: a 1280x720 screen with modifo 64 gives
 			// 20 by 11.25. A modifo of 0 gives an infinite scale.
-			float tac = Screen.width/modifo;
-			float toc = Screen.height/modifo;
-			fondcarreau.renderer.material.mainTextureScale = new Vector2(tac,toc);
+			fondcarreau.renderer.material.mainTextureScale = new Vector2(Screen.width/modifo, Screen.height/modifo);
 		}
 		
 		void DragonLevel()

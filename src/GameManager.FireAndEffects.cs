@@ -568,9 +568,7 @@ public partial class GameManager : MonoBehaviour
     {
         // The background tiling is divided by modifo, so a base of 10 with modifo 2 repeats the
         // texture 5 times.
-        float value1 = fondCarreauX / modifo;
-        float value2 = fondCarreauY / modifo;
-        fondcarreau.renderer.material.mainTextureScale = new Vector2(value1, value2);
+        fondcarreau.renderer.material.mainTextureScale = new Vector2(fondCarreauX / modifo, fondCarreauY / modifo);
     }
 
     /// <summary>

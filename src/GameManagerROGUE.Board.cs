@@ -59,7 +59,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	tk2dSprite ombre;
 	tk2dSprite[] multiScriptLife, multiScriptLife2;
 	string hitPlayerName, numberName, numberName2;
-	Texture text1, text2, text3, text4;
+	Texture playerDamageTexture, playerEffectTexture, mobDamageTexture, mobEffectTexture;
 	Transform camera;
 	Vector3 mousePos, newCamPosition;
 	float currentRatio = 64f, pixelSize = 1f, mouseX, mouseY, posX, posY, smoothMove = 0.2f, tomodX, tomodY;

@@ -511,32 +511,32 @@ public partial class GameManagerROGUE : MonoBehaviour
     private void InitDicePlayer()
     {
         // Recover init texture
-        text1 = dice[0].renderer.material.mainTexture;
+        playerDamageTexture = dice[0].renderer.material.mainTexture;
         // The current textures are read back from the materials so they can be unloaded before the
         // replacements are assigned.
-        text2 = dice[1].renderer.material.mainTexture;
-        text3 = dice[2].renderer.material.mainTexture;
-        text4 = dice[3].renderer.material.mainTexture;
+        playerEffectTexture = dice[1].renderer.material.mainTexture;
+        mobDamageTexture = dice[2].renderer.material.mainTexture;
+        mobEffectTexture = dice[3].renderer.material.mainTexture;
 
-        Resources.UnloadAsset(text1);
-        Resources.UnloadAsset(text2);
-        Resources.UnloadAsset(text3);
-        Resources.UnloadAsset(text4);      
+        Resources.UnloadAsset(playerDamageTexture);
+        Resources.UnloadAsset(playerEffectTexture);
+        Resources.UnloadAsset(mobDamageTexture);
+        Resources.UnloadAsset(mobEffectTexture);      
 
         ///// Recover texture from RPGDATA ///////////////
-        text1 = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen, GlobalData.PLAYER_CLASSNUM]].materialDamage) as Texture;
+        playerDamageTexture = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen, GlobalData.PLAYER_CLASSNUM]].materialDamage) as Texture;
         // Player textures come from the chosen set and class, so setDiceChosen must already be
         // set. The mob die comes from mobDiceChosen.
-        text2 = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen, GlobalData.PLAYER_CLASSNUM]].materialEffect) as Texture;
-        text3 = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialDamage) as Texture;
-        text4 = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialEffect) as Texture;
+        playerEffectTexture = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen, GlobalData.PLAYER_CLASSNUM]].materialEffect) as Texture;
+        mobDamageTexture = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialDamage) as Texture;
+        mobEffectTexture = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialEffect) as Texture;
 
         // PUT THE TEXTURE ---------------------
-        dice[0].renderer.material.mainTexture = text1;
+        dice[0].renderer.material.mainTexture = playerDamageTexture;
         // Assigning the loaded textures replaces the ones unloaded above.
-        dice[1].renderer.material.mainTexture = text2;
-        dice[2].renderer.material.mainTexture = text3;
-        dice[3].renderer.material.mainTexture = text4;
+        dice[1].renderer.material.mainTexture = playerEffectTexture;
+        dice[2].renderer.material.mainTexture = mobDamageTexture;
+        dice[3].renderer.material.mainTexture = mobEffectTexture;
     }
 
     private void ChooseDice()

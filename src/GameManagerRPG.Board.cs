@@ -71,7 +71,7 @@ public partial class GameManagerRPG : MonoBehaviour
 	float mouseX, mouseY, posX, posY, tomodX, tomodY;
 	Vector3 mousePos, newCamPosition;
 	string numberName, numberName2, hitPlayerName;
-	Texture text1, text2, text3, text4;
+	Texture playerDamageTexture, playerEffectTexture, mobDamageTexture, mobEffectTexture;
 
 	// input and fight state
 	bool cantClick, cantHitKey, isRolling, inFight, firstHit = true, firstDamage, finishingFight, attackClicked, attackResolved = true;

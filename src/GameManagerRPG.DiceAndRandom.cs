@@ -536,28 +536,28 @@ public partial class GameManagerRPG : MonoBehaviour
 	{
         // The current textures are read first, then unloaded, then the new ones are loaded. In any
         // other order the freshly loaded textures would be the ones unloaded.
-        text1 = dice[0].renderer.material.mainTexture;
-        text2 = dice[1].renderer.material.mainTexture;
-        text3 = dice[2].renderer.material.mainTexture;
-        text4 = dice[3].renderer.material.mainTexture;
+        playerDamageTexture = dice[0].renderer.material.mainTexture;
+        playerEffectTexture = dice[1].renderer.material.mainTexture;
+        mobDamageTexture = dice[2].renderer.material.mainTexture;
+        mobEffectTexture = dice[3].renderer.material.mainTexture;
 		
-        Resources.UnloadAsset(text1);
-        Resources.UnloadAsset(text2);
-        Resources.UnloadAsset(text3);
-        Resources.UnloadAsset(text4);
+        Resources.UnloadAsset(playerDamageTexture);
+        Resources.UnloadAsset(playerEffectTexture);
+        Resources.UnloadAsset(mobDamageTexture);
+        Resources.UnloadAsset(mobEffectTexture);
 		
 		// Player dice come from playerDiceSet for the chosen set and class, the same entry
 		// ChooseDiceSet stores in diceChosen. Mob dice come from mobDiceChosen. Resources.Load
 		// returns null for a missing path, which leaves that die without a texture.
-		text1 = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen,GlobalData.PLAYER_CLASSNUM]].materialDamage) as Texture;
-		text2 = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen,GlobalData.PLAYER_CLASSNUM]].materialEffect) as Texture;
-		text3 = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialDamage) as Texture;
-		text4 = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialEffect) as Texture;
+		playerDamageTexture = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen,GlobalData.PLAYER_CLASSNUM]].materialDamage) as Texture;
+		playerEffectTexture = Resources.Load("Textures/" + GameRPGData.playerDice[GlobalData.playerDiceSet[GlobalData.setDiceChosen,GlobalData.PLAYER_CLASSNUM]].materialEffect) as Texture;
+		mobDamageTexture = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialDamage) as Texture;
+		mobEffectTexture = Resources.Load("Textures/" + GameRPGData.mobDice[mobDiceChosen].materialEffect) as Texture;
 		
-		dice[0].renderer.material.mainTexture = text1;
-		dice[1].renderer.material.mainTexture = text2;
-		dice[2].renderer.material.mainTexture = text3;
-		dice[3].renderer.material.mainTexture = text4;
+		dice[0].renderer.material.mainTexture = playerDamageTexture;
+		dice[1].renderer.material.mainTexture = playerEffectTexture;
+		dice[2].renderer.material.mainTexture = mobDamageTexture;
+		dice[3].renderer.material.mainTexture = mobEffectTexture;
 
 	}
 	
