@@ -273,7 +273,7 @@ public partial class EditorManager : MonoBehaviour
             if (mobSelected == 2)
             {
                 GameObject drainLife = GameObject.Find("DrainLife");
-                drainLife.GetComponent<tk2dTextMesh>().text = "-" + Mathf.RoundToInt((float)realLevelSelected * 1.2f / diviseur);
+                drainLife.GetComponent<tk2dTextMesh>().text = "-" + Mathf.RoundToInt(realLevelSelected * 1.2f / diviseur);
                 drainLife.GetComponent<tk2dTextMesh>().Commit();
             }
 

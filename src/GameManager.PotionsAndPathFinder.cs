@@ -244,8 +244,8 @@ public partial class GameManager : MonoBehaviour
     void stopFire(int iciX, int iciY)
     {
         // Tile coordinates times 64 give world units, so tile (3, 5) becomes (192, 320).
-        float _a = (float)(((iciX * 64f)));
-        float _b = (float)(((iciY * 64f)));
+        float worldX = iciX * 64f;
+        float worldY = iciY * 64f;
         
         UIManager.Instance.iceActivated.SetActive(false);
         AudioController.Play("IceSpell");
@@ -256,7 +256,7 @@ public partial class GameManager : MonoBehaviour
         GlobalData.IceSpell = false;
 
         GameObject iceSpellEffect = Instantiate(GameData.effectsPrefabs[2], transform.position, transform.rotation) as GameObject;
-        iceSpellEffect.transform.position = new Vector3(_a,_b, -4f);
+        iceSpellEffect.transform.position = new Vector3(worldX,worldY, -4f);
         iceSpellEffect.name = "IceSpellEffect";
         // The tile is cleared in the level data and then marked free in the path grid, so routes
         // can go through it.

@@ -11,8 +11,8 @@ public partial class GameManagerROGUE : MonoBehaviour
         //TAKE item
         DestroyTagObjects("path");
         float posX, posY;
-        posX = (float)movex * 64;
-        posY = (float)movey * 64;
+        posX = movex * 64;
+        posY = movey * 64;
         bool isMove = true;
         // This fills values[] for the destination square; values[1] picks every branch and switch
         // case below.

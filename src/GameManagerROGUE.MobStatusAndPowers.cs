@@ -206,7 +206,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 									GameManagerROGUE.listMonsters[Mid].locY+=stepY;
 									// One grid cell equals 64 world units. A step with stepX = -1
 									// moves the sprite 64 units left.
-									GameManagerROGUE.listMonsters[Mid].mob.transform.position = new Vector3(GameManagerROGUE.listMonsters[Mid].mob.transform.position.x + (((float) stepX) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.y + (((float)stepY) * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.z);
+									GameManagerROGUE.listMonsters[Mid].mob.transform.position = new Vector3(GameManagerROGUE.listMonsters[Mid].mob.transform.position.x + (stepX * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.y + (stepY * 64f), GameManagerROGUE.listMonsters[Mid].mob.transform.position.z);
 									// The object name carries the new cell, for example "mob_4_5"
 									// after reaching x = 4, y = 5.
 									GameManagerROGUE.listMonsters[Mid].mob.name = "mob_" + GameManagerROGUE.listMonsters[Mid].locX + "_" + GameManagerROGUE.listMonsters[Mid].locY;

@@ -16,8 +16,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			
 			// Worked example on a 1366×768 screen with X=Y=10: x = 640 - (1366-250)/2 - 32 = 50,
 			// and y = 640 - 384 - 32 = 224.
-			tomodX = ((float)X)*64f - ((float)Screen.width - ((float)Screen.width/1366f)*250f)/2f - 32f;
-			tomodY = ((float)Y)*64f - ((float)Screen.height)/2f - 32f;				
+			tomodX = X*64f - (Screen.width - (Screen.width/1366f)*250f)/2f - 32f;
+			tomodY = Y*64f - Screen.height/2f - 32f;				
 			// CeilToInt rounds up to the next multiple of 64, so 50 becomes 64 and 224 becomes
 			// 256. Negative values round toward zero, so -245 becomes -192. The camera can
 			// therefore end up to 63 px past the exact centre.
@@ -43,8 +43,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			
 			// The same inputs at zoom 1 give x = 640 - (2049-375)/2 - 48 = -245, which snaps to
 			// -192.
-			tomodX = ((float)X)*64f - ((float)Screen.width*1.5f - ((float)Screen.width/1366f)*375f)/2f - 48f;
-			tomodY = ((float)Y)*64f - ((float)Screen.height*1.5f)/2f - 48f;
+			tomodX = X*64f - (Screen.width*1.5f - (Screen.width/1366f)*375f)/2f - 48f;
+			tomodY = Y*64f - (Screen.height*1.5f)/2f - 48f;
 			tomodX = Mathf.CeilToInt(tomodX/64f)*64f;
 			tomodY = Mathf.CeilToInt(tomodY/64f)*64f;
 			
@@ -66,8 +66,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 						
 			// The same inputs at zoom 2 give x = 640 - (2732-500)/2 - 64 = -540, which snaps to
 			// -512.
-			tomodX = ((float)X)*64f - ((float)Screen.width*2f - ((float)Screen.width/1366f)*500f)/2f - 64f;
-			tomodY = ((float)Y)*64f - ((float)Screen.height*2f)/2f - 64f;
+			tomodX = X*64f - (Screen.width*2f - (Screen.width/1366f)*500f)/2f - 64f;
+			tomodY = Y*64f - (Screen.height*2f)/2f - 64f;
 			tomodX = Mathf.CeilToInt(tomodX/64f)*64f;			
 			tomodY = Mathf.CeilToInt(tomodY/64f)*64f;				
 					
@@ -173,9 +173,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					if (valueWall == 3){
 						// Type 3 pieces get a fixed z of 99 instead of calcZ1. For example, with
 						// valueWall 2, i=3 and j=5: x = 192+32+2 = 226 and y = 320+32-2 = 350.
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					
 					
@@ -186,27 +186,27 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+5], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";										
 				} else if (check1 == true && check2 == true && check3 == false && check4 == true) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+6], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == true && check3 == true && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+7], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 					
@@ -215,90 +215,90 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+2], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";					
 				} else if (check1 == false && check2 == false && check3 == false && check4 == true) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+1], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";											
 				} else if (check1 == false && check2 == true && check3 == false && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == false && check3 == false && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+3], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == false && check3 == true && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+8], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == false && check2 == false && check3 == true && check4 == true) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+9], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == false && check2 == true && check3 == false && check4 == true) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+10], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == true && check3 == false && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+11], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == false && check2 == true && check3 == true && check4 == false) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+13], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == false && check3 == false && check4 == true) {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+12], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 				} else if (check1 == true && check2 == true && check3 == true && check4 == true) {
@@ -307,9 +307,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					fireLayer[i,j] = Instantiate(LevelData.levelPrefabs[objectIndex+14], transform.position, transform.rotation) as GameObject;
 					fireLayer[i,j].name = "wall" + valueWall.ToString() + "_" + i +"_" + j;
 					if (valueWall == 3){
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, 99f);													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, 99f);													
 					} else {
-						fireLayer[i,j].transform.position = new Vector3((float)i*64f + 32f + (float)offsetPlacement, (float)j*64f + 32f + (float)offseBase, GlobalData.calcZ1(i, j));													
+						fireLayer[i,j].transform.position = new Vector3(i*64f + 32f + offsetPlacement, j*64f + 32f + offseBase, GlobalData.calcZ1(i, j));													
 					}
 					fireLayer[i,j].tag = "tile";
 
@@ -388,36 +388,36 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			if (valueWall == 3){
 				// The name "wall<type>_<x>_<y>" is the same one DrawQuadWalls gives, so names
 				// alone do not tell the two kinds of piece apart.
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			} 
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == true && check3 == true && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+5], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";									
 		} else if (check1 == true && check2 == true && check3 == false && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+6], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == true && check3 == true && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+7], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 			
@@ -426,99 +426,99 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+2], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == false && check3 == false && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+1], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == true && check3 == false && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == false && check3 == false && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+3], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == false && check3 == true && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+8], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == false && check3 == true && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+9], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == true && check3 == false && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+10], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == true && check3 == false && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+11], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == false && check2 == true && check3 == true && check4 == false) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+13], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == false && check3 == false && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+12], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		} else if (check1 == true && check2 == true && check3 == true && check4 == true) {
 			g1 = Instantiate(LevelData.levelPrefabs[objectIndex+14], transform.position, transform.rotation) as GameObject;
 			g1.name = "wall" + valueWall.ToString() + "_" + x +"_" + y;
 			if (valueWall == 3){
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, 99f);													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, 99f);													
 			} else {
-				g1.transform.position = new Vector3((float)x*64f + 32f + (float)offsetPlacement, (float)y*64f + 32f + (float)offseBase, GlobalData.calcZ1(x, y));													
+				g1.transform.position = new Vector3(x*64f + 32f + offsetPlacement, y*64f + 32f + offseBase, GlobalData.calcZ1(x, y));													
 			}
 			g1.tag = "wall";
 		}	

@@ -23,7 +23,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[x, y]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)x * 64, (float)y * 64, -4);
+            effHole.transform.position = new Vector3(x * 64, y * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[x, y] = false;
             // The check below reads indexValues2 and values2 for this cell, so testValues2 has to
@@ -57,7 +57,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[mx, y]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)mx * 64, (float)y * 64, -4);
+            effHole.transform.position = new Vector3(mx * 64, y * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[mx, y] = false;
             testValues2(mx, y);
@@ -80,7 +80,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[px, y]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)px * 64, (float)y * 64, -4);
+            effHole.transform.position = new Vector3(px * 64, y * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[px, y] = false;
             testValues2(px, y);
@@ -103,7 +103,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[mx, my]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)mx * 64, (float)my * 64, -4);
+            effHole.transform.position = new Vector3(mx * 64, my * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[mx, my] = false;
             testValues2(mx, my);
@@ -126,7 +126,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[x, my]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)x * 64, (float)my * 64, -4);
+            effHole.transform.position = new Vector3(x * 64, my * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[x, my] = false;
             testValues2(x, my);
@@ -149,7 +149,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[px, my]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)px * 64, (float)my * 64, -4);
+            effHole.transform.position = new Vector3(px * 64, my * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[px, my] = false;
             testValues2(px, my);
@@ -172,7 +172,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[mx, py]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)mx * 64, (float)py * 64, -4);
+            effHole.transform.position = new Vector3(mx * 64, py * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[mx, py] = false;
             testValues2(mx, py);
@@ -195,7 +195,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[x, py]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)x * 64, (float)py * 64, -4);
+            effHole.transform.position = new Vector3(x * 64, py * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[x, py] = false;
             testValues2(x, py);
@@ -218,7 +218,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[px, py]);
             GameObject effHole;
             effHole = Instantiate(GameData.effectsPrefabs[3], transform.position, transform.rotation) as GameObject;
-            effHole.transform.position = new Vector3((float)px * 64, (float)py * 64, -4);
+            effHole.transform.position = new Vector3(px * 64, py * 64, -4);
             effHole.tag = "shatter";
             LevelData.dataDarksLayer[px, py] = false;
             testValues2(px, py);
