@@ -42,14 +42,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TwoByTwoNoWallPencilStopsAtTheLargestBoardsRightEdge()
+		public void TwoByTwoPencilAndEraserStopAtTheLargestBoardsRightEdge()
 		{
 			var g = Editor();
 			g.Do("send SelectDungeonSize", "send SizeSelected 3");
-			for (int i = 0; i < 20; i++) g.Do("key [4]", "wait 0.5");
+			for (int i = 0; i < 22; i++) g.Do("key [4]", "wait 0.5");
 			string said = g.Do("key 2", "send DrawTile4 4", "click 34 5");
 			Assert.DoesNotContain("exception", said);
 			Assert.Equal((3, 0), (LevelData.dataSpecialTilesLayer[34, 5], LevelData.dataSpecialTilesLayer[35, 5]));
+			Assert.DoesNotContain("exception", g.Do("key 6", "click 34 7"));
+			Assert.True(LevelData.dataTilesLayer[35, 7]);
 		}
 
 		[Fact]
