@@ -697,7 +697,7 @@ public partial class GameManager : MonoBehaviour
         if (GlobalData.BonusLifeAfterFight == true)
         {
             plusB = plusB + Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
-            GlobalData.PLAYER_LIFE += plusB;
+            GlobalData.PLAYER_LIFE += Mathf.RoundToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
             if (GlobalData.PLAYER_LIFE > GlobalData.PLAYER_LIFEMAX)
             {
                 GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;

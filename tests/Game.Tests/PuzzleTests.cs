@@ -99,7 +99,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void VampiricMobsDrainTheCrossHealsAKillAndTheEarthBlessingHitsElementals()
+		public void VampiricMobsDrainTheCrossAndTheLifeBonusHealAKillAndTheEarthBlessingHitsElementals()
 		{
 			var g = Board("Pvee", "", "", "", "", "", "", "", "", ".............B");
 			Assert.Contains("fightText: PLAYER -2", Click(g, "2 1"));
@@ -108,9 +108,11 @@ namespace Game.Tests
 			GlobalData.PLAYER_GOLD = 70;
 			g.Do("send BuyPriestCross");
 			Assert.Contains("fightText: MOB -8", Click(g, "2 1", "3 1"));
+			GlobalData.BonusLifeAfterFight = true;
+			GlobalData.PLAYER_LIFE = 10;
 			var said = g.Do("click 3 1", "wait 1");
 			Assert.Contains("sound: Heal", said);
-			Assert.Contains("lifeText: LIFE 40/40", said);
+			Assert.Contains("lifeText: LIFE 25/40", said); // 9 and twice 20 percent
 			GlobalData.PLAYER_PIETY = 50;
 			g.Do("send Dunatis1");
 			Assert.Contains("fightText: MOB -9", Click(g, "3 1", "4 1"));
