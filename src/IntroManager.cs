@@ -33,7 +33,7 @@ public class IntroManager : MonoBehaviour {
 	private bool cantHitKey;
 	
 	private string secretKey = "YOUR_SECRET_KEY";
-	public string addUserURL = "http://www.game-server.example/paperdungeonsdatabase/loguser.php?";
+	public string addUserURL = "https://www.game-server.example/paperdungeonsdatabase/loguser.php?";
 	public string changeNameURL = "http://www.game-server.example/paperdungeonsdatabase/changename.php?";
 	
 	public GameObject myRef;
@@ -1454,9 +1454,11 @@ public class IntroManager : MonoBehaviour {
 		loading.transform.localPosition = new Vector3(-300f, 124.0f, -4.0f);
 		
 		string hash = GlobalData.Md5Sum(username+password+secretKey);
-        string post_url = addUserURL + "username=" + WWW.EscapeURL(username) + "&password=" + WWW.EscapeURL(password) + "&hash=" + hash;
+        string post_url = addUserURL + "username=" + WWW.EscapeURL(username) + "&hash=" + hash;
+        WWWForm form = new WWWForm();
+        form.AddField("password", password);
 
-        WWW hs_post = new WWW(post_url);
+        WWW hs_post = new WWW(post_url, form);
 		
 		infoLogin.color = Color.green;
 			infoLogin.text = "Connecting...";
@@ -1543,10 +1545,12 @@ public class IntroManager : MonoBehaviour {
 	IEnumerator PostUsers(string email, string password, string username, int accounttype) {
 		
 		string hash = GlobalData.Md5Sum(email+password+username+accounttype+secretKey);
-		string addUserURL = "http://www.game-server.example/paperdungeonsdatabase/adduser.php?";
-        string post_url = addUserURL + "email=" + WWW.EscapeURL(email) + "&password=" + WWW.EscapeURL(password) + "&username=" + WWW.EscapeURL(username) + "&accounttype=" + accounttype + "&hash=" + hash;
+		string addUserURL = "https://www.game-server.example/paperdungeonsdatabase/adduser.php?";
+        string post_url = addUserURL + "email=" + WWW.EscapeURL(email) + "&username=" + WWW.EscapeURL(username) + "&accounttype=" + accounttype + "&hash=" + hash;
+        WWWForm form = new WWWForm();
+        form.AddField("password", password);
 
-        WWW hs_post = new WWW(post_url);
+        WWW hs_post = new WWW(post_url, form);
 		
 		infoRegister.color = Color.green;
 			infoRegister.text = "Connecting...";

@@ -78,23 +78,26 @@ namespace GameServer
 			NameValueCollection q = HttpUtility.ParseQueryString(request.Url.Query);
 			string page = request.Url.AbsolutePath.Substring(request.Url.AbsolutePath.LastIndexOf('/') + 1);
 			string hash = q["hash"];
+			// the account pages take the password in the request body
+			NameValueCollection form = page == "adduser.php" || page == "loguser.php"
+				? HttpUtility.ParseQueryString(new System.IO.StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd()) : new NameValueCollection();
 			User user;
 			switch (page)
 			{
 				case "adduser.php":
-					if (hash != Md5(q["email"] + q["password"] + q["username"] + q["accounttype"] + SecretKey))
+					if (hash != Md5(q["email"] + form["password"] + q["username"] + q["accounttype"] + SecretKey))
 						return "Invalid request.";
 					if (string.IsNullOrEmpty(q["username"]) || users.ContainsKey(q["username"].ToLowerInvariant()))
 						return "This username is already taken.";
-					user = new User { Name = q["username"], Password = q["password"], AccountType = q["accounttype"] };
+					user = new User { Name = q["username"], Password = form["password"], AccountType = q["accounttype"] };
 					users[user.Name.ToLowerInvariant()] = user;
 					byEmail[q["email"] ?? ""] = user;
 					return "";
 
 				case "loguser.php":
-					if (hash != Md5(q["username"] + q["password"] + SecretKey))
+					if (hash != Md5(q["username"] + form["password"] + SecretKey))
 						return "Invalid request.";
-					if (!users.TryGetValue((q["username"] ?? "").ToLowerInvariant(), out user) || user.Password != q["password"])
+					if (!users.TryGetValue((q["username"] ?? "").ToLowerInvariant(), out user) || user.Password != form["password"])
 						return "Wrong username or password.";
 					return "OK/" + user.Name + "/" + user.AccountType;
 

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: coroutine yields and WWW (real HTTP through HttpClient; the game's
+// Stand-in for the Unity engine: coroutine yields, WWW and WWWForm (real HTTP through HttpClient; the game's
 // server hosts, *.example, go to the address in the setting GAME_SERVER_URL).
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -29,13 +30,18 @@ namespace UnityEngine
 		public string text { get; private set; } = "";
 		public string error { get; private set; }
 
-		public WWW(string url)
+		public WWW(string url) : this(() => client.GetAsync(MapUrl(url))) { }
+
+		/// <summary>POSTs the form's fields in the request body.</summary>
+		public WWW(string url, WWWForm form) : this(() => client.PostAsync(MapUrl(url), new FormUrlEncodedContent(form.fields))) { }
+
+		WWW(Func<Task<HttpResponseMessage>> send)
 		{
 			task = Task.Run(async () =>
 			{
 				try
 				{
-					using var r = await client.GetAsync(MapUrl(url));
+					using var r = await send();
 					text = await r.Content.ReadAsStringAsync();
 					if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
@@ -52,5 +58,11 @@ namespace UnityEngine
 		}
 
 		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "").Replace("%20", "+");
+	}
+
+	public sealed class WWWForm
+	{
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
 	}
 }
