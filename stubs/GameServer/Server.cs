@@ -78,9 +78,11 @@ namespace GameServer
 			NameValueCollection q = HttpUtility.ParseQueryString(request.Url.Query);
 			string page = request.Url.AbsolutePath.Substring(request.Url.AbsolutePath.LastIndexOf('/') + 1);
 			string hash = q["hash"];
+			string body;
+			using (var reader = new System.IO.StreamReader(request.InputStream, Encoding.UTF8))
+				body = reader.ReadToEnd();
 			// the account pages take the password in the request body
-			NameValueCollection form = page == "adduser.php" || page == "loguser.php"
-				? HttpUtility.ParseQueryString(new System.IO.StreamReader(request.InputStream, Encoding.UTF8).ReadToEnd()) : new NameValueCollection();
+			NameValueCollection form = HttpUtility.ParseQueryString(body);
 			User user;
 			switch (page)
 			{
@@ -134,8 +136,7 @@ namespace GameServer
 					string file = q["webfilename"] ?? "";
 					if (request.HttpMethod == "POST")
 					{
-						using (var reader = new System.IO.StreamReader(request.InputStream, Encoding.UTF8))
-							files[file] = reader.ReadToEnd();
+						files[file] = body;
 						return "";
 					}
 					if (files.TryGetValue(file, out string text)) return text;
